@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so it adds no behaviour of its own.
+/// </summary>
+internal class DebugGizmo : MonoBehaviour
+{
+}

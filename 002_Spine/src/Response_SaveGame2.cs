@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Response_SaveGame2 : Response_BanInfo {
+	
+}

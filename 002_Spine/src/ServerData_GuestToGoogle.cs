@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+using LitJson;
+
+[Serializable]
+public class ServerData_GuestToGoogle {
+	
+	
+	
+	public ServerData_GuestToGoogle() { }
+}

@@ -1,7 +1,49 @@
-// The start: does the Unity player's part (DESIGN, The start).
+// The start: does the Unity player's part (DESIGN, The start). It holds what each scene holds, one object a class,
+// and hands the lists to the stand-in player, which runs the frames and the commands read from standard input.
+// UNITY_DATA, when set, is Application.persistentDataPath (where PlayerPrefs and saves go).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
 public static class Program
 {
+    static string[] L(string names) { return names.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries); }
+
+    public static Dictionary<string, string[]> Scenes()
+    {
+        return new Dictionary<string, string[]>
+        {
+            { "Title", L("TitleScene PUiRoot UiLanroTorCI UiTitleBackground UiTouchToStart UiTitleInfo UiTermsOfUse UiLoginSelect UiSuperBlind UiAsk " +
+                "UiNotice UiHello UiCautionLocalSave UiAskUserName UiLoading") },
+            { "Game", L("GameScene GameManager PUiRoot PGameCam PUiCam SkillResourcesHolder ScreenManager UnitManager HeroPlayManager ScrollCamera " +
+                "StageTimeManager AtkUpByStagePlayTime WorldPosition CommonParticle GameBackground GaeBal CharacterLine " +
+                "UiLoading UiField UiFieldItem UiTopInfo UiHeroState UiWave UiSystemMessage UiGameSpeedRemain UiAtkUpByStageTime " +
+                "UiAchievementCompleteNotice UiShopItemRemain UiGaeBal UiStoryBossPresent UiHotTimeEvent UiAuto_Levelup UiAuto_SingleBattle " +
+                "UiAuto_SkipAds UiAuto_RndItem UiBtnExpedition UiBtnShop UiBtnPiece UiLeaderFace UiItemsGet " +
+                "UiOfflineReward UiLoginReward UiGameBlind UiGuideLose UiGuideStage UiGuideStart UiBossScenario UiRebirthScenario " +
+                "UiRankingReward UiToastMessage UiEffectHeroGet UiHeroTalk SingleBattleBlind UiTouchFightSingleBattle UiAsk UiSuperBlind UiNetworkIcon " +
+                "AchievementManager QuestManager LoginRewardManager RebirthManager RebirthScenarioManager RankingRewardManager " +
+                "RankingPointUpdaterManager RankingManager LastStageGoldSystem LevelUpGoldCatchSystem ExpeditionManager TrainingManager " +
+                "HotTimeEventManager StoryBossPresent PvpRewardChecker PvpTicketRefillBot FocusOffReward PopupManager UserBanManager NoticeGuide " +
+                "ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_LevelUp ShopItem_Auto_SingleBattle ShopItem_Auto_SkipAds ShopItem_Auto_RndItem " +
+                "UiOption UiLanguageSelect UiCreator UiHelp UiSleepMode UiDebug MessageManager UpgradeGoldCatched UserBanPanel UiGetResource " +
+                "UiHeroPieces UiDogamFilter UiHeroDetail UiHeroDetail_Ask UiHeroDetail_Grade_Ask UiHeroDetail_GradeUp_Panel UiHeroDetail_Place " +
+                "UiEffectSkip UiHeroSelectedBox UiHeroState_AllUpgrade UiLevelUpPack UiHeroAutoSkillToggle UiLeaderBuffGuide UiTooltip UiTutorial " +
+                "UiInnerTopInfo UiDungeon DungeonManager UiExpedition UiExpeditionInfo UiQuest UiRelic UiRanking UiRebirthTry UiRebirthComplete " +
+                "UiPvpBtn UiPvpReady UiPvpTicketRefill UiRankingPvpReward UIEventList " +
+                "UiBtnAchieve UiBtnDungeon UiBtnQuest UiBtnRanking UiBtnRelic UiBtnRebirth UiBtn_MenuSort") },
+            { "Dungeon", L("DungeonScene GameManager PUiRoot PGameCam SkillResourcesHolder UnitManager ScreenManager HeroPlayManager ScrollCamera " +
+                "StageTimeManager CommonParticle WorldPosition GameBackground CharacterLine UiLoading UiField UiSystemMessage UiGameSpeedRemain " +
+                "UiShopItemRemain UiDungeonTopInfo UiLeaderFace UiHeroState UiDungeonResult UiAsk UiLeaderBuffGuide MessageManager " +
+                "AchievementManager ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_SkipAds") },
+            { "PvP", L("PvPScene GameManager PUiRoot PGameCam SkillResourcesHolder UnitManager ScreenManager HeroPlayManager ScrollCamera " +
+                "StageTimeManager CommonParticle WorldPosition GameBackground CharacterLine UiLoading UiField UiSystemMessage UiGameSpeedRemain " +
+                "UiHeroState UiPvpIntro UiVsName UiDungeonTopInfo UiPvPResult UiItemsGet UiNetworkIcon UiAsk UiSuperBlind MessageManager AchievementManager") },
+        };
+    }
+
     public static void Main(string[] args)
     {
+        Player.Run(Scenes(), "Title", Console.In, Console.Out);
     }
 }

@@ -17,7 +17,7 @@ public class ActionNotice : MonoBehaviour {
         }
     }
     
-    public void Notify(EAction _event, object _o) {
+    public void Notify(EAction _event, object _o = null) {
         // Iterates over a copy so listeners can Add or Rev during Notify. One removed mid-loop
         // still receives this event.
         List<GameEventDelegate> temp = new List<GameEventDelegate>(this.mEvents);

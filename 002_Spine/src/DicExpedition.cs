@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// One expedition row; rewardHeroes keeps only entries with a nonzero hero id and nonzero percent.

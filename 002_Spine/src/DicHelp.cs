@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// One help entry per index; content maps each name to its lines in file order.

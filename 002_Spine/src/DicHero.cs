@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// One hero; stats per enhancement rating sit in dicInfoByRating, filled from several rows with the

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// One timed event; the dates come from text parsed with the current culture.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// Leader row; name is looked up in DicMsg on every read, so it follows the loaded language.

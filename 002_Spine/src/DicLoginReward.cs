@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// One reward per day; day is also the key.

@@ -4,7 +4,6 @@ using System.Linq;
 using System.IO;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// 데이터를 Key Tab Value로 구분하는 규칙을 정하고, 데이터를 딕셔너리에 넣는.

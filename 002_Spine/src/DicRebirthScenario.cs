@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// Scenario keyed by the boss stage it follows.

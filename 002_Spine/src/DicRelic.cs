@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// Serializable so JsonUtility can fill it from the relic JSON array.

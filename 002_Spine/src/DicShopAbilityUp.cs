@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// Shop boost row; time is a float read with the current culture.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// Serializable for JsonUtility; both list fields are filled only for Auto_RndItem rows.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-using DataSet;
 
 /// <summary>
 /// Gem product; the default dates span 100 days on either side of PRealDate.Time at construction.

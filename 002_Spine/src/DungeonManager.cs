@@ -173,7 +173,7 @@ public class DungeonManager : MonoBehaviour
         get; private set;
     }
 
-    public static void SetDungeonIntoInfo(ItemType _itemType, int _dungeonId, int _startGrade)
+    public static void SetDungeonIntoInfo(ItemType _itemType, int _dungeonId, int _startGrade = 1)
     {
         selectedDungeonCostType = _itemType;
         currentDungeonId = _dungeonId;

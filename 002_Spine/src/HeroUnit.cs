@@ -577,7 +577,7 @@ public abstract class HeroUnit : Unit, IGauge_SkillHolder_Notice
     /// anything is recorded. Just-effect hits only play a particle. lastDamagedInfo is stored
     /// before the miss check, so misses are recorded too.
     /// </summary>
-    public override void Damaged(ref DamageInfo _dmgInfo, bool _playBaseDamagedEffect)
+    public override void Damaged(ref DamageInfo _dmgInfo, bool _playBaseDamagedEffect = true)
     {
         if (lockDamageSystem)
         {

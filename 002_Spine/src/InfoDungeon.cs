@@ -1,4 +1,3 @@
-using DataSet;
 
 /// <summary>
 /// Plain data holder for one dungeon row; this file shows no loader that fills it.

@@ -1,6 +1,3 @@
-using PQTools.SlotObject;
-using PQTools.Table;
-using PQTools.Tools;
 using System.Collections.Generic;
 using UnityEngine;
 

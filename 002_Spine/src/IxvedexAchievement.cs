@@ -1,3 +1,4 @@
+namespace Ixvedex {
 public class IxvedexAchievement
 {
 	public static string GetIconName(int _id)
@@ -29,4 +30,5 @@ public class IxvedexAchievement
 		var item = AchievementManager.ins.GetItem(_id);
 		return string.Format("x{0}", item.CalRewardValue());
 	}
+}
 }

@@ -109,7 +109,7 @@ public class IxvedexSkill
     /// Only LEADER_BONUS is handled here; the effect works from the owner alone, so the targets
     /// list is not read and every other skill does nothing.
     /// </summary>
-    public static void Play2(ESkill _skill, GameObject _resSkill, HeroUnit _onwer, List <Unit> _targets)
+    public static void Play2(ESkill _skill, GameObject _resSkill, HeroUnit _onwer, List <Unit> _targets = null)
     {
         GameObject newSkill = null;
 

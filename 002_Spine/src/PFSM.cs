@@ -34,7 +34,7 @@ public class PFSM : MonoBehaviour
         }
     }
 
-    public void ChangeState(EState _nextState, Action _out)
+    public void ChangeState(EState _nextState, Action _out = null)
     {
         if (mLockChangeState)
         {

@@ -95,7 +95,7 @@ public class PSaveKit
     }
 
     // Get 함수 ************************************************************************
-    public bool GetBool(string key, bool defaultValue)
+    public bool GetBool(string key, bool defaultValue = false)
     {
         if (!dataBox.ContainsKey(key))
             return defaultValue;
@@ -103,7 +103,7 @@ public class PSaveKit
         return (bool)dataBox[key];
     }
 
-    public int GetInt(string key, int defaultValue)
+    public int GetInt(string key, int defaultValue = 0)
     {
         if (!dataBox.ContainsKey(key))
             return defaultValue;
@@ -128,7 +128,7 @@ public class PSaveKit
         return (double)dataBox[key];
     }
 
-    public float GetFloat(string key, float defaultValue)
+    public float GetFloat(string key, float defaultValue = 0f)
     {
         if (!dataBox.ContainsKey(key))
             return defaultValue;

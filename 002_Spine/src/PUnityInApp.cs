@@ -111,7 +111,7 @@ public class PUnityInApp : MonoBehaviour, IStoreListener
     /// <summary>
     /// 상품 구매
     /// </summary>
-    public void BuyProductID(string productId, Action<PResult, bool> onFinish, Action onDeffered)
+    public void BuyProductID(string productId, Action<PResult, bool> onFinish, Action onDeffered = null)
     {
         PResult result = new PResult();
         try

@@ -337,6 +337,7 @@ public class PUtil
     {
         return v.ToString("#,##0");
     }
+    public static string ToMoney(float v) { return v.ToString("#,##0.##"); }
 
     /// <summary>
     /// Ex) 154,474
@@ -768,3 +769,4 @@ public class ShowOnlyAttribute : PropertyAttribute
 {
 
 }
+public static class PUtilExtension { public static int GrabIndex(this List<int> listChance) { return PUtil.GrabIndex(listChance); } public static void RotateTo(this Transform _tn, Vector3 _target) { PUtil.RotateTo(_tn, _target); } }

@@ -184,7 +184,7 @@ public class SaveManager : MonoBehaviour
     }
 
     //저장하기: ex. SaveManager.ins.data.SetString(key, value);
-    public void Save(System.Action<PResult> onSave, bool onlyLocal = true)
+    public void Save(System.Action<PResult> onSave = null, bool onlyLocal = true)
     {
         if (canSave == false)
             return;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using PQTools.Table;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using PQTools.Table;
 using System.Collections.Generic;
 using UnityEngine;
 

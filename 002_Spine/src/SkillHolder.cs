@@ -1,4 +1,3 @@
-using PQTools.SlotObject;
 using System.Collections.Generic;
 using UnityEngine;
 

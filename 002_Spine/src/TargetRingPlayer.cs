@@ -29,7 +29,7 @@ public class TargetRingPlayer : MonoBehaviour {
     }
 
     //Casting 중지단에서 콜드미스를 하여 C# nullexception 문제가 발생함... 스텝바이스텝으로 세팅하여... 이 스크립트로 분리함..
-    public void StopTargetRingEffect(float _delayEmission, float _delayDestroy) {
+    public void StopTargetRingEffect(float _delayEmission, float _delayDestroy = 2f) {
         if (mHoldTargetringEffect != null) {
             mHoldTargetringEffect.AddComponent<PParticleDestroyManual>().DelayDestroy(_delayEmission, _delayDestroy);
             mHoldTargetringEffect = null;

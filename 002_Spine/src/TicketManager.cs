@@ -67,7 +67,7 @@ public class TicketManager : MonoBehaviour {
 		}
 		return false;
 	}
-	public void MinusDungeonTicket(int _count){//티켓 사용	
+	public void MinusDungeonTicket(int _count = 1){//티켓 사용	
 		// No lower bound here, so callers should check HasTicket first.
 		DataManager.ins.dungeonTicket -= _count;
 	}

@@ -188,7 +188,7 @@ public class UiAsk : MonoBehaviour
     /// <summary>
     /// A new callback replaces any earlier one; passing null means no result is reported.
     /// </summary>
-    public void BringIn(Action<eAskResult> _onResult)
+    public void BringIn(Action<eAskResult> _onResult = null)
     {
         gameObject.SetActive(true);
 

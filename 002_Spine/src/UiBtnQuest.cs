@@ -1,5 +1,4 @@
 using DG.Tweening;
-using PBuildscript;
 using UnityEngine;
 
 public class UiBtnQuest : MonoBehaviour

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using PBuildscript;
 
 /// <summary>
 /// Shop button whose notice dot turns on when any free or ad reward can be claimed.

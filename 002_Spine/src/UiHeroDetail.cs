@@ -128,7 +128,7 @@ public class UiHeroDetail : MonoBehaviour
         if (ins == this) ins = null;
     }
     ///////////////////////////////////////// ui
-    public void BringIn(System.Action _onDissMiss)
+    public void BringIn(System.Action _onDissMiss = null)
     {        
         // Only a hidden screen takes a new dismiss callback; calling again while open just
         // refreshes the display and keeps the first callback.

@@ -50,7 +50,7 @@ public class UiHeroDetail_Place : MonoBehaviour
         }
     }
 
-    public void BringIn(Action _onDissMiss)
+    public void BringIn(Action _onDissMiss = null)
     {
         this.gameObject.SetActive(true);
         this.mOnDissMiss = _onDissMiss;

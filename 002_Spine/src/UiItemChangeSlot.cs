@@ -103,13 +103,13 @@ public class UiItemChangeSlot : MonoBehaviour
     /// 포지션을 표시하지 않는 생성
     /// </summary>
     /// <param name="_playerUnit"></param>
-    public void SetHero(PlayerUnit _playerUnit, int _index)
+    public void SetHero(HeroUnit _playerUnit, int _index)
     {
         // Detaches from the previous unit before replacing it, so the old unit stops updating this
         // slot.
         RevEvent();
 
-        this.playerUnit = _playerUnit;
+        this.playerUnit = _playerUnit as PlayerUnit;
         this.mIndexOfSlot = _index;
 
         AddEvent();
@@ -220,7 +220,7 @@ public class UiItemChangeSlot : MonoBehaviour
         }
     }
 
-    void UpdateGrade_Face()
+    public void UpdateGrade_Face()
     {
         if (this.playerUnit != null)
         {

@@ -74,7 +74,7 @@ public class UiLoading : MonoBehaviour
         PUi.ins.BackKeyOn(uiPanel.depth, BtnCancel);
     }
 
-    public void BringIn(Action _onEndBringIn)
+    public void BringIn(Action _onEndBringIn = null)
     {
         gameObject.SetActive(true);
         mOnEndBringIn = _onEndBringIn;

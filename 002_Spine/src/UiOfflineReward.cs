@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Leaf;
 
 /// <summary>
 /// Offline-earnings popup. The caller supplies what each claim path does; this class only routes

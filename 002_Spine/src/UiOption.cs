@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Leaf;
 
 /// <summary>
 /// Settings panel: sound, frame rate, language, help, links, Google account linking and coupon

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Leaf;
 
 /// <summary>
 /// Language dropdown. It shows the current language and applies a choice through GameBase.Init_Msg.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Leaf;
 
 /// <summary>
 /// One dropdown entry. A click applies the language set on this object.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Leaf;
 
 /// <summary>
 /// Named UI anchor. Other code gets a world position or a pulse effect by key.

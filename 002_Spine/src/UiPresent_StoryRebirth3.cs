@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Leaf;
 using DG.Tweening;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Leaf;
 
 /// <summary>
 /// PvP intro splash that closes itself.

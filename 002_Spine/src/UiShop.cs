@@ -1,6 +1,4 @@
 using DG.Tweening;
-using ObscuredTool;
-using PBPChat;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -37,7 +37,7 @@ public class UiTouchFightSingleBattle : MonoBehaviour
 	/// <summary>
 	/// Z is zeroed so the hand stays on the UI plane; _onStartDissMiss is not used.
 	/// </summary>
-	public void BringIn(Vector3 _bodyPosition, Action _onStartDissMiss)
+	public void BringIn(Vector3 _bodyPosition, Action _onStartDissMiss = null)
 	{
 		base.gameObject.SetActive(value: true);
 		_bodyPosition.z = 0f;

@@ -267,7 +267,7 @@ public class UiTutorial : MonoBehaviour
 	/// <summary>
 	/// The touch area size is truncated to int pixels: 80.7 gives 80.
 	/// </summary>
-	public void WaitClickMaskPoint(Vector3 _pos, float _size, eTouchMode _touchMode)
+	public void WaitClickMaskPoint(Vector3 _pos, float _size, eTouchMode _touchMode = eTouchMode.ONE)
 	{
 		mToucheMode = _touchMode;
 		touchedMaskPoint = false;

@@ -27,7 +27,7 @@ public abstract class Unit : MonoBehaviour
 		set { mUnitSide = value; }
 	}
 
-	public abstract void Damaged(ref DamageInfo _damageInfo, bool  _playBaseDamagedEffect);
+	public abstract void Damaged(ref DamageInfo _damageInfo, bool  _playBaseDamagedEffect = true);
 
 	public abstract Vector3 hitPoint { get; }
 

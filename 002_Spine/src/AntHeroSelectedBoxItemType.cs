@@ -1,0 +1,7 @@
+/// <summary>
+/// What an AntHeroSelectedBoxItem updates.
+/// </summary>
+public enum AntHeroSelectedBoxItemType
+{
+	SWITCH_SETTING_HERO,
+}

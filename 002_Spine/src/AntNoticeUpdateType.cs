@@ -1,0 +1,8 @@
+/// <summary>
+/// What an AntNotice watches.
+/// </summary>
+public enum AntNoticeUpdateType
+{
+	DungeonTicketAll,
+	RebirthLoop,
+}

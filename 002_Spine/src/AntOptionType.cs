@@ -1,0 +1,7 @@
+/// <summary>
+/// What an AntOption updates.
+/// </summary>
+public enum AntOptionType
+{
+	FPSLimit,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// What an AntRanking updates.
+/// </summary>
+public enum AntRankingUpdateType
+{
+	Null,
+	RankingRemainTime,
+	RankingPvpRemainTime,
+	BestRankingRemainTime,
+}

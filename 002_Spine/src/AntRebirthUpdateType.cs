@@ -1,0 +1,8 @@
+/// <summary>
+/// What an AntRebirth updates.
+/// </summary>
+public enum AntRebirthUpdateType
+{
+	DescStageReward,
+	Guide_StoryRebirth,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// How Leaf_HeroInfo_Cost shows a cost.
+/// </summary>
+public enum CostShowType
+{
+	HAVE_NEED,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Where a damage comes from; None is an ordinary hit.
+/// </summary>
+public enum DamageCode
+{
+	None,
+	SingleBattle,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// A facing direction.
+/// </summary>
+public enum EDirection
+{
+	Left,
+	Right,
+}

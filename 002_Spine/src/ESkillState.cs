@@ -1,0 +1,8 @@
+/// <summary>
+/// A skill's cooldown state.
+/// </summary>
+public enum ESkillState
+{
+	Ready,
+	Cooldown,
+}

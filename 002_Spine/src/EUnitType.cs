@@ -1,0 +1,7 @@
+/// <summary>
+/// The kind of a unit.
+/// </summary>
+public enum EUnitType
+{
+	Human,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Parameterless twin of IUpdateDisplay, called by MessageManager.
+/// </summary>
+public interface IUpdateDisplay2
+{
+	void UpdateDisplay();
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// What turns a Leaf_Active on.
+/// </summary>
+public enum LeafActiveBy
+{
+	NULL,
+	ADS_CAN,
+	REBIRTH_CAN,
+	REBIRTH_ADS_CAN,
+	LAST_REBIRTH_NOMAL,
+	LAST_REBIRTH_JEM_X2,
+	LAST_REBIRTH_ADS_SP,
+	LAST_REBIRTH_ADS_GRADE_STONE,
+	MUSIC_MUTE,
+	SFX_MUTE,
+	SKILL_EFFECT_MUTE,
+	SLEEP_MODE,
+	GOOGLE_SIGN_IN,
+	CAUTION_LOCAL_SAVE,
+}

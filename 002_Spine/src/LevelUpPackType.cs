@@ -1,0 +1,10 @@
+/// <summary>
+/// What a level-up pack raises.
+/// </summary>
+public enum LevelUpPackType
+{
+	GaeBal,
+	HeroUpgrade,
+	SkillLevel,
+	AllUpgrade,
+}

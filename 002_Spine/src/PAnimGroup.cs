@@ -1,0 +1,7 @@
+/// <summary>
+/// Animation groups of PAnimPlayer.
+/// </summary>
+public enum PAnimGroup
+{
+	GroupBringIn,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// State of a quest.
+/// </summary>
+public enum QuestState
+{
+	Null,
+	PLAYING,
+	WAIT_GAIN,
+	WAIT_RESET,
+}

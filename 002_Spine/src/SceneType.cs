@@ -1,0 +1,9 @@
+/// <summary>
+/// The game's scenes.
+/// </summary>
+public enum SceneType
+{
+	Game,
+	Dungeon,
+	PvP,
+}

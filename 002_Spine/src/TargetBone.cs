@@ -1,0 +1,8 @@
+/// <summary>
+/// Where a skill aims.
+/// </summary>
+public enum TargetBone
+{
+	Hand,
+	Enemys,
+}

@@ -1,0 +1,3 @@
+public class UIGrid2 : UIGrid
+{
+}

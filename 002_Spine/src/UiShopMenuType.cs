@@ -1,0 +1,11 @@
+/// <summary>
+/// Shop tabs.
+/// </summary>
+public enum UiShopMenuType
+{
+	Package,
+	Jem,
+	Resource,
+	AbilityUp,
+	Auto,
+}

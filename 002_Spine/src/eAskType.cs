@@ -1,0 +1,13 @@
+/// <summary>
+/// Layouts of UiAsk.
+/// </summary>
+public enum eAskType
+{
+	Yes,
+	YesNo,
+	Exit,
+	LackItemGoShop,
+	OfflineGoldUpByJewel,
+	SetStarUpgrade,
+	SetUserNameFail,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Physical or magical damage.
+/// </summary>
+public enum eDamageSchool
+{
+	Phycial,
+	Magical,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Kinds of field drops.
+/// </summary>
+public enum eItemType
+{
+	GOLD,
+	JEM,
+	GRADE_UP_STONE,
+	PIECE,
+}

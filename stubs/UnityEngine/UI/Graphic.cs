@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.UI (the scripts only import the namespace; its base UI element is enough).
+namespace UnityEngine.UI
+{
+	public abstract class Graphic : Behaviour
+	{
+		public virtual Color color { get; set; } = Color.white;
+	}
+}

@@ -6,7 +6,7 @@ public class LocalLanguage
 
     public static SystemLanguage currentLanguage
     {
-        get { return (SystemLanguage)PlayerPrefs.GetInt(KEY_LANGUAGE, (int)Application.systemLanguage); }
+        get { return (SystemLanguage)PlayerPrefs.GetInt(KEY_LANGUAGE, (int)SystemLanguage.Korean); }
         set
         {
             PlayerPrefs.SetInt(KEY_LANGUAGE, (int)value);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Animator, legacy Animation and AnimationCurve: they hold their state and report it (no clip data: a clip lasts its length, 1 s when blank).
+// Stand-in for UnityEngine's Animator, legacy Animation and AnimationCurve: they hold their state and report it (no clip data here: a blank clip lasts 1 s).
 using System;
 using System.Collections.Generic;
 
@@ -10,8 +10,6 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length { get; set; } = 1f;
-		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; } = true;
 	}
 
 	public class RuntimeAnimatorController : Object
@@ -21,32 +19,21 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal string name; internal float time, len;
-		public bool IsName(string name) => this.name == name || (this.name != null && name != null && name.EndsWith("." + this.name));
-		public float normalizedTime => len > 0 ? time / len : 0f;
-		public float length => len;
-		public int shortNameHash => Animator.StringToHash(name ?? "");
+		internal string name; internal float time;
+		public bool IsName(string name) => this.name == name;
+		public float normalizedTime => time;
 	}
 
+	// Holds the state that Play names and the triggers set (no state machine runs here); a state lasts 1 s.
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		readonly HashSet<string> triggers = new HashSet<string>();
 		string state = ""; float stateStart;
 		[field: SerializeField] public float speed { get; set; } = 1f;
 		[field: SerializeField] public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
-		public static int StringToHash(string name) { unchecked { int h = 0; foreach (char c in name) h = h * 31 + c; return h; } }
 		public void SetTrigger(string name) { triggers.Add(name); }
-		public void ResetTrigger(string name) { triggers.Remove(name); }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; stateStart = Time.time - normalizedTime; triggers.Clear(); }
-		public void Rebind() { state = ""; triggers.Clear(); }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state, time = (Time.time - stateStart) * speed, len = 1f };
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state, time = (Time.time - stateStart) * speed };
 	}
 
 	public sealed class AnimationState
@@ -57,8 +44,6 @@ namespace UnityEngine
 		public float length => clip != null ? clip.length : 1f;
 		public float speed { get; set; } = 1f;
 		public WrapMode wrapMode { get; set; }
-		public bool enabled { get => playing; set => playing = value; }
-		public float weight { get; set; } = 1f;
 		public float time { get => playing ? (Time.time - start) * speed : stoppedTime; set { stoppedTime = value; start = Time.time - value / (speed == 0 ? 1 : speed); } }
 		public float normalizedTime { get => length > 0 ? time / length : 0f; set => time = value * length; }
 		internal bool Running => playing && (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever || time < length);
@@ -69,7 +54,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		[field: SerializeField] public AnimationClip clip { get; set; }
 		[field: SerializeField] public WrapMode wrapMode { get; set; }
-		[field: SerializeField] public bool playAutomatically { get; set; } = true;
 		public AnimationState this[string name]
 		{
 			get
@@ -79,7 +63,6 @@ namespace UnityEngine
 			}
 		}
 		public bool isPlaying { get { foreach (var s in states.Values) if (s.Running) return true; return false; } }
-		public bool IsPlaying(string name) => states.TryGetValue(name, out var s) && s.Running;
 		public bool Play() => Play(PlayMode.StopSameLayer);
 		public bool Play(PlayMode mode) => Play(clip != null ? clip.name : "", mode);
 		public bool Play(string animation) => Play(animation, PlayMode.StopSameLayer);
@@ -90,18 +73,14 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { foreach (var s in states.Values) Stop(s); }
-		public void Stop(string name) { if (states.TryGetValue(name, out var s)) Stop(s); }
 		static void Stop(AnimationState s) { s.playing = false; s.time = 0; }
-		public void Rewind() { foreach (var s in states.Values) s.time = 0; }
-		public void Sample() { }
 	}
 
 	[Serializable]
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	[Serializable]
@@ -110,12 +89,6 @@ namespace UnityEngine
 		public Keyframe[] keys;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time)); }
 		public AnimationCurve() : this(new Keyframe[0]) { }
-		public int length => keys.Length;
-		public Keyframe this[int index] => keys[index];
-		public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-		public int AddKey(Keyframe key) { var l = new List<Keyframe>(keys) { key }; keys = new AnimationCurve(l.ToArray()).keys; return Array.IndexOf(keys, key); }
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) => new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) => Linear(timeStart, valueStart, timeEnd, valueEnd);
 		public float Evaluate(float time)
 		{
 			if (keys.Length == 0) return 0f;

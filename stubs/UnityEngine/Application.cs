@@ -9,7 +9,6 @@ namespace UnityEngine
 		internal static bool quitRequested;
 		public static int targetFrameRate = -1;
 		public static bool runInBackground;
-		public static bool isEditor => false;
 		public static string persistentDataPath
 		{
 			get

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Color and Color32 (RGBA colours).
+// Stand-in for UnityEngine.Color (RGBA colour).
 using System;
 
 namespace UnityEngine
@@ -34,15 +34,5 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Color c && Equals(c);
 		public override int GetHashCode() => ((Vector4)this).GetHashCode();
 		public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
-	}
-
-	public struct Color32
-	{
-		public byte r, g, b, a;
-		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		static byte B(float f) => (byte)Math.Round(Mathf.Clamp01(f) * 255f);
-		public static implicit operator Color32(Color c) => new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
-		public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-		public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
 	}
 }

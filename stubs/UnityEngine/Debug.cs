@@ -6,16 +6,12 @@ namespace UnityEngine
 	public static class Debug
 	{
 		static string S(object m) => m == null ? "Null" : m.ToString();
-		public static bool isDebugBuild => true;
 		public static void Log(object message) => Console.Out.WriteLine(S(message));
 		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + S(message));
 		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.Out.WriteLine("Error: " + S(message));
 		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-		public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
-		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
 		public static void LogException(Exception exception) => Console.Out.WriteLine("Exception: " + exception);
 		public static void LogException(Exception exception, Object context) => LogException(exception);
 	}

@@ -59,7 +59,7 @@ namespace UnityEngine
 		{
 			var found = Collect<T>(transform, includeInactive, true);
 			if (found.Count > 0) return found[0];
-			return (T)(object)(placeholder && !destroyed && Creatable(typeof(T)) ? Player.Add(this, typeof(T), true) : null);
+			return (T)(object)(placeholder && !destroyed && Creatable(typeof(T)) ? Player.Add(Player.NewChild(transform, typeof(T).Name).gameObject, typeof(T), true) : null);
 		}
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => Collect<T>(transform, includeInactive, false).ToArray();

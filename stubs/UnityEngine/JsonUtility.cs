@@ -86,10 +86,5 @@ namespace UnityEngine
 			try { return JsonConvert.DeserializeObject(json, type, settings) ?? Activator.CreateInstance(type); }
 			catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
 		}
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			try { JsonConvert.PopulateObject(json, objectToOverwrite, settings); }
-			catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
-		}
 	}
 }

@@ -180,21 +180,21 @@ namespace UnityEngine
 						var ch = Child(c, f.Name).gameObject;
 						f.SetValue(c, ch.Get(ft) ?? Player.Add(ch, ft, true));
 					}
-					else f.SetValue(c, NewValue(ft));
+					else f.SetValue(c, NewValue(ft, 0));
 				}
 			}
 			finally { filling.Remove(type); }
 		}
 
-		static object NewValue(Type t)
+		static object NewValue(Type t, int depth)
 		{
 			if (t == typeof(string)) return "";
 			if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
 			if (IsList(t)) return Activator.CreateInstance(t);
-			if (IsPlainClass(t) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			if (depth < 8 && IsPlainClass(t) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
 			{
 				var o = Activator.CreateInstance(t, true);
-				FillInner(o, 0);
+				FillInner(o, depth);
 				return o;
 			}
 			return null;
@@ -207,7 +207,7 @@ namespace UnityEngine
 			foreach (var f in SerializedFields(t))
 			{
 				var v = f.GetValue(o);
-				if (v == null) { if (!typeof(Object).IsAssignableFrom(f.FieldType)) f.SetValue(o, NewValue(f.FieldType)); }
+				if (v == null) { if (!typeof(Object).IsAssignableFrom(f.FieldType)) f.SetValue(o, NewValue(f.FieldType, depth + 1)); }
 				else FillInner(v, depth + 1);
 			}
 		}

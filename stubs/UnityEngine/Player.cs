@@ -434,7 +434,7 @@ namespace UnityEngine
 			{
 				if (t == typeof(string)) v = s;
 				else if (t.IsEnum) v = Enum.Parse(t, s, true);
-				else if (t == typeof(bool)) v = s == "1" || bool.Parse(s);
+				else if (t == typeof(bool)) v = s == "1" || (s != "0" && bool.Parse(s));
 				else v = System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 				return true;
 			}

@@ -9,6 +9,5 @@ namespace UnityEngine
 		public static int Range(int min, int max) => min < max ? rng.Next(min, max) : min > max ? max + 1 + rng.Next(0, min - max) : min;
 		public static float Range(float min, float max) { float t = (float)rng.NextDouble() * 1.0000001f; if (t > 1f) t = 1f; return min + (max - min) * t; }
 		public static Vector2 insideUnitCircle { get { double a = rng.NextDouble() * 2 * System.Math.PI, r = System.Math.Sqrt(rng.NextDouble()); return new Vector2((float)(r * System.Math.Cos(a)), (float)(r * System.Math.Sin(a))); } }
-		public static Vector3 insideUnitSphere { get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f); return v; } }
 	}
 }

@@ -34,8 +34,7 @@ namespace UnityEngine
 				var game = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == "Game");
 				if (game != null && game.Location != "") dirs.Add(Path.GetDirectoryName(game.Location));
 				foreach (var d in dirs)
-					foreach (var r in new[] { "Resources", Path.Combine("002_Spine", "Resources") })
-						if (Directory.Exists(Path.Combine(d, r))) return root = Path.Combine(d, r);
+					if (Directory.Exists(Path.Combine(d, "Resources"))) return root = Path.Combine(d, "Resources");
 				return Path.Combine(AppContext.BaseDirectory, "Resources");
 			}
 		}

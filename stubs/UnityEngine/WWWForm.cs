@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.WWWForm: form fields posted as application/x-www-form-urlencoded.
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -10,7 +9,6 @@ namespace UnityEngine
 		readonly List<KeyValuePair<string, string>> fields = new();
 		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
 		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-		public byte[] data => Encoding.UTF8.GetBytes(new FormUrlEncodedContent(fields).ReadAsStringAsync().Result);
 		internal HttpContent Content() => new FormUrlEncodedContent(fields);
 	}
 }

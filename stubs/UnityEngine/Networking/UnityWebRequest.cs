@@ -10,10 +10,8 @@ namespace UnityEngine.Networking
 	{
 		public byte[] data { get; internal set; }
 		public string text => data == null ? null : Encoding.UTF8.GetString(data);
-		public bool isDone { get; internal set; }
 		public void Dispose() { }
 	}
-	public class DownloadHandlerBuffer : DownloadHandler { }
 
 	public class UnityWebRequestAsyncOperation : AsyncOperation
 	{
@@ -25,40 +23,35 @@ namespace UnityEngine.Networking
 		public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST";
 		static readonly HttpClient client = new HttpClient(new HttpClientHandler()) { Timeout = Timeout.InfiniteTimeSpan };
 		HttpContent content;
-		readonly System.Collections.Generic.List<(string, string)> headers = new();
 
 		public string url { get; set; }
 		public string method { get; set; }
 		public int timeout { get; set; }
-		public DownloadHandler downloadHandler { get; set; } = new DownloadHandlerBuffer();
+		public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
 		public long responseCode { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get; private set; }
 		public bool isNetworkError { get; private set; }
 		public bool isHttpError => responseCode >= 400;
 		public float downloadProgress => isDone ? 1f : 0f;
-		public float uploadProgress => isDone ? 1f : 0f;
 
 		public UnityWebRequest() { }
 		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 
 		public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET);
 		public static UnityWebRequest Post(string uri, WWWForm formData) => new UnityWebRequest(uri, kHttpVerbPOST) { content = formData.Content() };
-		public static UnityWebRequest Post(string uri, string postData) => new UnityWebRequest(uri, kHttpVerbPOST) { content = new StringContent(Uri.EscapeDataString(postData ?? ""), Encoding.UTF8, "application/x-www-form-urlencoded") };
-		public void SetRequestHeader(string name, string value) => headers.Add((name, value));
 
 		public UnityWebRequestAsyncOperation SendWebRequest()
 		{
 			try
 			{
 				using var msg = new HttpRequestMessage(new HttpMethod(method ?? kHttpVerbGET), url) { Content = content };
-				foreach (var (n, v) in headers) if (!msg.Headers.TryAddWithoutValidation(n, v)) msg.Content?.Headers.TryAddWithoutValidation(n, v);
 				using var cts = new CancellationTokenSource(timeout > 0 ? TimeSpan.FromSeconds(timeout) : TimeSpan.FromSeconds(100));
 				using var resp = client.Send(msg, cts.Token);
 				responseCode = (long)resp.StatusCode;
 				var ms = new System.IO.MemoryStream();
 				resp.Content.ReadAsStream(cts.Token).CopyTo(ms);
-				if (downloadHandler != null) { downloadHandler.data = ms.ToArray(); downloadHandler.isDone = true; }
+				if (downloadHandler != null) downloadHandler.data = ms.ToArray();
 				if (responseCode >= 400) error = $"HTTP/1.1 {responseCode} {resp.ReasonPhrase}";
 			}
 			catch (OperationCanceledException) { isNetworkError = true; error = "Request timeout"; }
@@ -71,7 +64,6 @@ namespace UnityEngine.Networking
 			op.Finish();
 			return op;
 		}
-		public void Abort() { }
 		public void Dispose() { content?.Dispose(); content = null; }
 	}
 }

@@ -1,0 +1,82 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the start does, on a fresh phone (UNITY_DATA), with the game server stand-in running in this
+// process and the game's HTTP pointed at it through http_proxy.
+public static class GameRun
+{
+    static readonly string proxy;
+
+    static GameRun()
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        proxy = "http://127.0.0.1:" + port;
+        var server = System.Reflection.Assembly.Load("GameServer");
+        new Thread(() => server.EntryPoint.Invoke(null, new object[] { new[] { "--urls", proxy } })) { IsBackground = true }.Start();
+        for (int i = 0; i < 200; i++)
+        {
+            try { using (var c = new TcpClient("127.0.0.1", port)) break; } catch (SocketException) { Thread.Sleep(50); }
+        }
+        Environment.SetEnvironmentVariable("http_proxy", proxy);
+    }
+
+    // A new phone: an empty data folder, then the scene loaded as the start loads it.
+    public static string NewPhone(string scene = "Title")
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("UNITY_DATA", dir);
+        Restart(scene);
+        return dir;
+    }
+
+    // The same phone started again.
+    public static void Restart(string scene = "Title")
+    {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Player.Reset();
+        Player.Load(Program.Scenes(), scene);
+    }
+
+    // Runs the start's commands, one a line, and returns what they printed.
+    public static string Do(string commands)
+    {
+        var output = new StringWriter();
+        foreach (var line in commands.Split('\n'))
+            if (line.Trim() != "") Player.Command(line.Trim(), output);
+        return output.ToString();
+    }
+
+    // A new player's way from the title into the Game scene (DESIGN's example).
+    public static void ToGame(string userName)
+    {
+        Do(@"wait 10
+            click UiTouchToStart.BtnHit
+            wait 3
+            click UiTermsOfUse.BtnAgree
+            wait 2
+            click UiLoginSelect.BtnSelect_Guest
+            wait 3
+            type UiAskUserName.inputName " + userName + @"
+            click UiAskUserName.BtnYes
+            wait 3
+            click UiHello.DissMiss
+            wait 2
+            click UiCautionLocalSave.BtnToggleCheck
+            click UiCautionLocalSave.BtnYes
+            wait 5");
+    }
+}

@@ -20,23 +20,6 @@ namespace UnityEngine
 			}
 		}
 		public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Data");
-		public static SystemLanguage systemLanguage
-		{
-			get
-			{
-				switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
-				{
-					case "ko": return SystemLanguage.Korean;
-					case "ja": return SystemLanguage.Japanese;
-					case "zh": return SystemLanguage.Chinese;
-					case "fr": return SystemLanguage.French;
-					case "de": return SystemLanguage.German;
-					case "es": return SystemLanguage.Spanish;
-					case "en": case "iv": return SystemLanguage.English;
-					default: return SystemLanguage.Unknown;
-				}
-			}
-		}
 		public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL: " + url);
 		public static void Quit() { quitRequested = true; }
 	}

@@ -75,8 +75,28 @@ public static class GameRun
             wait 3
             click UiHello.DissMiss
             wait 2
-            click UiCautionLocalSave.BtnToggleCheck
             click UiCautionLocalSave.BtnYes
             wait 5");
+    }
+
+    // A returning player's start: the stored login goes straight in.
+    public static void ToGameAgain()
+    {
+        Do(@"wait 10
+            click UiTouchToStart.BtnHit
+            wait 3
+            click UiHello.DissMiss
+            wait 5");
+    }
+
+    // A player who has done every tutorial, back in the Game scene after a restart.
+    public static void ToGamePastTutorials(string userName)
+    {
+        NewPhone();
+        ToGame(userName);
+        for (int step = 1; step <= 16; step++) GameTutorial.ins.CompleteTutorialStep(step);
+        SaveManager.ins.Save();
+        Restart();
+        ToGameAgain();
     }
 }

@@ -1,4 +1,5 @@
-// The start: does the Unity player's part (DESIGN, The start). It holds what each scene holds, one object a class,
+// The start: does the Unity player's part (DESIGN, The start). It holds what each scene holds, one object a class
+// ("Parent/Class": under a placeholder parent, as UiBtnRebirth sits in its scene, or under a path in an object listed before; "Class.field=Value": a field the scene sets),
 // and hands the lists to the stand-in player, which runs the frames and the commands read from standard input.
 // UNITY_DATA, when set, is Application.persistentDataPath (where PlayerPrefs and saves go).
 using System;
@@ -25,20 +26,25 @@ public static class Program
                 "AchievementManager QuestManager LoginRewardManager RebirthManager RebirthScenarioManager RankingRewardManager " +
                 "RankingPointUpdaterManager RankingManager LastStageGoldSystem LevelUpGoldCatchSystem ExpeditionManager TrainingManager " +
                 "HotTimeEventManager StoryBossPresent PvpRewardChecker PvpTicketRefillBot FocusOffReward PopupManager UserBanManager NoticeGuide " +
-                "ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_LevelUp ShopItem_Auto_SingleBattle ShopItem_Auto_SkipAds ShopItem_Auto_RndItem " +
+                "IxvedexShop UiShop_Open_Panel ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_LevelUp ShopItem_Auto_SingleBattle ShopItem_Auto_SkipAds ShopItem_Auto_RndItem " +
                 "UiOption UiLanguageSelect UiCreator UiHelp UiSleepMode UiDebug MessageManager UpgradeGoldCatched UserBanPanel UiGetResource " +
-                "UiHeroPieces UiDogamFilter UiHeroDetail UiHeroDetail_Ask UiHeroDetail_Grade_Ask UiHeroDetail_GradeUp_Panel UiHeroDetail_Place " +
-                "UiEffectSkip UiHeroSelectedBox UiHeroState_AllUpgrade UiLevelUpPack UiHeroAutoSkillToggle UiLeaderBuffGuide UiTooltip UiTutorial " +
-                "UiInnerTopInfo UiDungeon DungeonManager UiExpedition UiExpeditionInfo UiQuest UiRelic UiRanking UiRebirthTry UiRebirthComplete " +
+                "UiHeroPieces UiDogamFilter UiHeroDetail UiHeroDetail_Ask UiHeroDetail_Grade_Ask UiHeroDetail_GradeUp_Panel UiHeroDetail_Place UiHeroDetail/LeafSkillLevelUp " +
+                "UiEffectSkip UiHeroSelectedBox UiLevelUpPack UiHeroAutoSkillToggle UiLeaderBuffGuide UiTooltip UiTutorial " +
+                "UiInnerTopInfo UiDungeon UiDungeonResult DungeonManager UiExpedition UiExpeditionInfo " +
+                "UiExpedition/grid/Leaf_Expedition_Item UiExpedition/grid/Leaf_Expedition_Item UiExpedition/grid/Leaf_Expedition_Item UiQuest UiRelic UiRanking UiRebirthTry UiRebirthComplete " +
                 "UiPvpBtn UiPvpReady UiPvpTicketRefill UiRankingPvpReward UIEventList " +
-                "UiBtnAchieve UiBtnDungeon UiBtnQuest UiBtnRanking UiBtnRelic UiBtnRebirth UiBtn_MenuSort") },
+                "UiBtnAchieve UiBtnDungeon UiBtnQuest UiBtnRanking UiBtnRelic BtnRebirth/UiBtnRebirth UiBtn_MenuSort " +
+                "UiBtnDungeon/UiBtn.action=Dungeon UiBtnExpedition/UiBtn.action=Expedition " +
+                "UiPosition UiPosition.uiPosition=HERO_PIECE " +
+                "TutorialTarget.pointName=BtnDogam TutorialTarget.pointName=dogam_tuto_hero TutorialTarget.pointName=gradeup-group TutorialTarget.pointName=skillup-group UiBtn.action=ChangeGameSpeed") },
             { "Dungeon", L("DungeonScene GameManager PUiRoot PGameCam SkillResourcesHolder UnitManager ScreenManager HeroPlayManager ScrollCamera " +
                 "StageTimeManager CommonParticle WorldPosition GameBackground CharacterLine UiLoading UiField UiSystemMessage UiGameSpeedRemain " +
                 "UiShopItemRemain UiDungeonTopInfo UiLeaderFace UiHeroState UiDungeonResult UiAsk UiLeaderBuffGuide MessageManager " +
-                "AchievementManager ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_SkipAds") },
+                "AchievementManager ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_SkipAds LevelUpGoldCatchSystem UiBtn.action=Dungeon_Exit") },
             { "PvP", L("PvPScene GameManager PUiRoot PGameCam SkillResourcesHolder UnitManager ScreenManager HeroPlayManager ScrollCamera " +
                 "StageTimeManager CommonParticle WorldPosition GameBackground CharacterLine UiLoading UiField UiSystemMessage UiGameSpeedRemain " +
-                "UiHeroState UiPvpIntro UiVsName UiDungeonTopInfo UiPvPResult UiItemsGet UiNetworkIcon UiAsk UiSuperBlind MessageManager AchievementManager") },
+                "UiHeroState UiPvpIntro UiVsName UiDungeonTopInfo UiPvPResult UiItemsGet UiNetworkIcon UiAsk UiSuperBlind MessageManager AchievementManager " +
+                "LevelUpGoldCatchSystem") },
         };
     }
 

@@ -7,12 +7,11 @@ using System.Runtime.Serialization;
 /// Immutable arbitrary-size integer for money and stats; division truncates. Saved by BinaryFormatter as its digits.
 /// </summary>
 [Serializable]
-public class BigInt : IComparable<BigInt>
+public class BigInt : IComparable<BigInt>, ISerializable
 {
 	public static readonly BigInt zero = new BigInt(0);
 
-	[NonSerialized] private BigInteger v;
-	private string digits;
+	private BigInteger v;
 
 	private BigInt() { }
 	private BigInt(BigInteger _v) { v = _v; }
@@ -21,8 +20,8 @@ public class BigInt : IComparable<BigInt>
 	public BigInt(double _v) { v = new BigInteger(Math.Truncate(_v)); }
 	public BigInt(string _s) { v = BigInteger.Parse(_s.Trim(), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture); }
 
-	[OnSerializing] void OnSerializing(StreamingContext _c) { digits = ToString(); }
-	[OnDeserialized] void OnDeserialized(StreamingContext _c) { v = BigInteger.Parse(digits, CultureInfo.InvariantCulture); }
+	protected BigInt(SerializationInfo _info, StreamingContext _c) : this(_info.GetString("digits")) { }
+	public void GetObjectData(SerializationInfo _info, StreamingContext _c) { _info.AddValue("digits", ToString()); }
 
 	public static implicit operator BigInt(int _v) { return new BigInt(_v); }
 	public static implicit operator BigInt(long _v) { return new BigInt(_v); }

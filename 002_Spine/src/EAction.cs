@@ -1,12 +1,11 @@
 /// <summary>
-/// Events sent through GameEventDelegate, and skill states.
+/// Events sent through GameEventDelegate, and skill states; GameManager hears a hero's HERO_DEAD as DEAD.
 /// </summary>
 public enum EAction
 {
 	SKILL_NULL,
 	SKILL_PLAY,
 	SKILL_STOP,
-	DEAD,
 	ABILITY_RECALCULATE,
 	COOLDOWN_CHANGED_STATE,
 	DETACH_SKILL_HERO_ACTION_LOCK,
@@ -22,4 +21,5 @@ public enum EAction
 	HERO_SKILL_DETACHED,
 	HERO_SKILL_CASTING_START,
 	HERO_SKILL_CASTING_END,
+	DEAD = HERO_DEAD,
 }

@@ -1,10 +1,10 @@
 /// <summary>
-/// State ids of PFSM (starts at NULL) and FSM (starts at NONE).
+/// State ids of PFSM (starts at NULL) and FSM (starts at NONE); the two are one value, as callers of PFSM test either.
 /// </summary>
 public enum EState
 {
 	NONE,
-	NULL,
+	NULL = NONE,
 	INIT,
 	START,
 	PLAY,

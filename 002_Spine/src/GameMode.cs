@@ -1,5 +1,5 @@
 /// <summary>
-/// The mode the game is in; NormalGame is the same as Normal.
+/// The mode the game is in; NormalGame and SingleBattle (the stage campaign, as IxvedexCal names it) are the same as Normal.
 /// </summary>
 public enum GameMode
 {
@@ -8,7 +8,7 @@ public enum GameMode
 	NormalGame = Normal,
 	Dungeon,
 	PvP,
-	SingleBattle,
+	SingleBattle = Normal,
 	TimeAttack,
 	LOBBY,
 	CATCHED,

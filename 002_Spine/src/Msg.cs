@@ -555,7 +555,10 @@ public class Msg
     public const int DescItem_GameSpeed = 20348;
     public const int DescItem_LoginRewardHeros = 20349;
     public const int DescItem_BuffAtkUp10 = 20350;
-    public const int RELIC_RANDOM_X_ = DescItem_RelicRandom, HOUR_X__FAST_GAME_SPEED = DescItem_GameSpeed, GRADE_UP_REWARD = DescItem_LoginRewardHeros, LOGIN_REWARD_BUFF_ITEM_DESC = DescItem_BuffAtkUp10;
+    public const int RELIC_RANDOM_X_ = DescItem_RelicRandom;
+    public const int HOUR_X__FAST_GAME_SPEED = DescItem_GameSpeed;
+    public const int GRADE_UP_REWARD = DescItem_LoginRewardHeros;
+    public const int LOGIN_REWARD_BUFF_ITEM_DESC = DescItem_BuffAtkUp10;
     public const int LOGIN_REWARD_TITLE = 20351;
     public const int ONE_STORE_ERROR_WORKING = 20352;
 

@@ -3,11 +3,11 @@ using UnityEngine;
 
 /// <summary>
 /// Radio group: its PRadio children are identified by their GameObject names. Until one is
-/// selected, the checked radio is defaultRadio (the first radio when not set).
+/// selected, the checked radio is defaultRadio ("0", the first of the numbered radios, when not set).
 /// </summary>
 public class PRadioGroup : MonoBehaviour
 {
-    public string mDefaultRadio;
+    public string mDefaultRadio = "0";
 
     public event Action<string> onChanged;
 

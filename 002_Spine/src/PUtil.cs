@@ -769,4 +769,15 @@ public class ShowOnlyAttribute : PropertyAttribute
 {
 
 }
-public static class PUtilExtension { public static int GrabIndex(this List<int> listChance) { return PUtil.GrabIndex(listChance); } public static void RotateTo(this Transform _tn, Vector3 _target) { PUtil.RotateTo(_tn, _target); } }
+public static class PUtilExtension
+{
+    public static int GrabIndex(this List<int> listChance)
+    {
+        return PUtil.GrabIndex(listChance);
+    }
+
+    public static void RotateTo(this Transform _tn, Vector3 _target)
+    {
+        PUtil.RotateTo(_tn, _target);
+    }
+}

@@ -1,10 +1,10 @@
 /// <summary>
-/// Bring-in / dismiss state of a window.
+/// Bring-in / dismiss state of a window; a new window starts closed (DissMissEnd).
 /// </summary>
 public enum UiState
 {
+	DissMissEnd,
 	BringInStart,
 	BringInEnd,
 	DissMissStart,
-	DissMissEnd,
 }

@@ -173,17 +173,39 @@ namespace UnityEngine
 					var v = f.GetValue(c);
 					if (v != null) { FillInner(v, 0); continue; }
 					var ft = f.FieldType;
-					if (ft == typeof(GameObject)) f.SetValue(c, Child(c, f.Name).gameObject);
+					if (ft == typeof(GameObject)) f.SetValue(c, Resources.FieldPrefab(type.Name + "." + f.Name) ?? Child(c, f.Name).gameObject);
 					else if (ft == typeof(Transform)) f.SetValue(c, Child(c, f.Name));
+					else if (ft == typeof(Transform[]) || ft.Name == "UISprite[]" || ft.Name == "UILabel[]") f.SetValue(c, Slots(c, f.Name, ft.GetElementType()));
+					else if (ft == typeof(GameObject[]) && Resources.FieldPrefab(type.Name + "." + f.Name) is GameObject items)
+						f.SetValue(c, items.transform.children.Select(x => x.gameObject).ToArray()); // the scene's array: the prefab's children, in order
 					else if (Creatable(ft))
 					{
-						var ch = Child(c, f.Name).gameObject;
+						var fp = Resources.FieldPrefab(type.Name + "." + f.Name); // a component the scene set up, with its inspector values
+						var ch = fp ? Instantiate(fp, c.transform) : Child(c, f.Name).gameObject;
+						ch.name = f.Name;
 						f.SetValue(c, ch.Get(ft) ?? Player.Add(ch, ft, true));
 					}
+					else if (ft.IsAbstract && typeof(Component).IsAssignableFrom(ft) && Resources.FieldPrefab(type.Name + "." + f.Name) is GameObject pf)
+						f.SetValue(c, pf.GetComponent(ft)); // a prefab of a concrete class under the field's base class (a skill's bullet)
 					else f.SetValue(c, NewValue(ft, 0));
 				}
 			}
 			finally { filling.Remove(type); }
+		}
+
+		// An array of Transforms, sprites or labels that the scene lays out as slots (a field's lines, a row's hero faces, a number's digits): five blanks, "field/0".."field/4".
+		static Array Slots(Component c, string name, Type et)
+		{
+			var holder = Child(c, name);
+			var at = Resources.FieldPrefab(c.GetType().Name + "." + name); // where the scene puts them (HeroPlayManager's lines)
+			if (at != null) holder.localPosition = at.transform.localPosition;
+			var a = Array.CreateInstance(et, 5);
+			for (int i = 0; i < 5; i++)
+			{
+				var ch = Player.NewChild(holder, i.ToString());
+				a.SetValue(et == typeof(Transform) ? ch : ch.gameObject.Get(et) ?? Player.Add(ch.gameObject, et, true), i);
+			}
+			return a;
 		}
 
 		static object NewValue(Type t, int depth)
@@ -219,7 +241,16 @@ namespace UnityEngine
 		{
 			var tn = c.transform;
 			foreach (var ch in tn.children) if (ch.gameObject.name == name) return ch;
+			var r = tn;
+			while (r.parentT != null) r = r.parentT;
+			if (r.go.asset && Deep(tn, name) is Transform d) return d; // a prefab file's object named after the field inside a plain group (a label in its group)
 			return Player.NewChild(tn, name);
+		}
+
+		static Transform Deep(Transform t, string name)
+		{
+			foreach (var ch in t.children) { if (ch.go.name == name) return ch; var d = ch.go.comps.Count == 1 ? Deep(ch, name) : null; if (d != null) return d; }
+			return null;
 		}
 	}
 }

@@ -342,18 +342,39 @@ namespace UnityEngine
 				if (!g.destroyed && g.transform.parentT == null && !g.asset && !g.dontDestroy) DestroyNow(g);
 			activeScene = name;
 			batch = new List<Component>();
-			foreach (var cls in scenes[name])
+			foreach (var line in scenes[name])
 			{
+				// "Parent/Class": the class's object sits under a placeholder parent, as in the scene.
+				// "Class.field=Value": a serialized field the scene sets (an enum by name, or a plain value).
+				int eq = line.IndexOf('=');
+				var entry = eq < 0 ? line : line.Substring(0, line.LastIndexOf('.', eq));
+				int slash = entry.LastIndexOf('/');
+				var cls = entry.Substring(slash + 1);
 				var t = FindType(cls);
 				if (t == null) continue;
 				if (!Object.Creatable(t)) { Debug.LogWarning("Scene " + name + ": " + cls + " is not a component class; skipped"); continue; }
-				Add(NewObject(cls, false), t, true);
+				var go = NewObject(cls, false);
+				if (slash > 0) go.transform.SetParent(SceneParent(entry.Substring(0, slash)), false);
+				var c = Add(go, t, true);
+				if (eq < 0) continue;
+				var f = t.GetField(line.Substring(entry.Length + 1, eq - entry.Length - 1));
+				var v = line.Substring(eq + 1);
+				f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v) : System.Convert.ChangeType(v, f.FieldType, CultureInfo.InvariantCulture));
 			}
 			var made = batch;
 			batch = null;
 			foreach (var c in made) Wake(c);
 		}
 
+		// A parent path whose first part names an object already made in this scene is a path inside that object
+		// (as a window's grid holds its slots); any other is a new placeholder parent.
+		static Transform SceneParent(string path)
+		{
+			int s = path.IndexOf('/');
+			var root = batch.Select(c => c.gameObject).FirstOrDefault(g => g.name == (s < 0 ? path : path.Substring(0, s)) && g.transform.parentT == null);
+			if (root == null) return NewObject(path, false).transform;
+			return s < 0 ? root.transform : root.transform.Find(path.Substring(s + 1));
+		}
 		internal static GameObject NewObject(string name, bool asset) => new GameObject(name) { placeholder = true, asset = asset };
 		internal static Transform NewChild(Transform parent, string name)
 		{
@@ -392,9 +413,14 @@ namespace UnityEngine
 
 		// ---- commands ----
 		// The active instance of the class: the one its static `ins` holds when that one is active, else the newest.
+		// "Parent/Type": the one whose object sits under that parent (one of several same buttons, as a tap picks it).
 		static MonoBehaviour Active(string typeName)
 		{
-			var found = behaviours.Where(b => !b.destroyed && b.go.activeInHierarchy && Named(b.GetType(), typeName)).OrderByDescending(b => b.id).ToList();
+			int s = typeName.LastIndexOf('/');
+			string parent = s < 0 ? null : typeName.Substring(0, s);
+			typeName = typeName.Substring(s + 1);
+			var found = behaviours.Where(b => !b.destroyed && b.go.activeInHierarchy && Named(b.GetType(), typeName)
+				&& (parent == null || b.transform.parentT != null && b.transform.parentT.name == parent)).OrderByDescending(b => b.id).ToList();
 			foreach (var b in found)
 				foreach (var n in new[] { "ins", "Ins", "<ins>k__BackingField", "<Ins>k__BackingField" })
 				{
@@ -471,7 +497,7 @@ namespace UnityEngine
 			{
 				if (!(c is MonoBehaviour) || c.destroyed || c.GetType().Assembly == typeof(Player).Assembly) continue;
 				var n = c.GetType().Name;
-				if (n.StartsWith("Ui") || n.StartsWith("UI")) return true;
+				if (n.StartsWith("Ui") || n.StartsWith("UI") || n.EndsWith("Panel")) return true;
 			}
 			return false;
 		}

@@ -74,7 +74,14 @@ namespace UnityEngine
 			return o;
 		}
 
-		// A placeholder prefab file: one line an object, "<path>: <Class> <Class> ...", path "." the root, "a/b" a child path.
+		// A prefab that a scene object's serialized GameObject field holds: Resources/Fields/<Class>.<field>.prefab, where written.
+		internal static GameObject FieldPrefab(string key)
+		{
+			var file = Path.Combine(Root, "Fields", key + ".prefab");
+			return File.Exists(file) ? LoadPrefab(file, key.Substring(key.IndexOf('.') + 1)) : null;
+		}
+
+		// A placeholder prefab file: one line an object, "<path>: [position=x,y,z] <Class> [field=value] <Class> ...", path "." the root, "a/b" a child path.
 		static GameObject LoadPrefab(string file, string name)
 		{
 			var rootGo = Player.NewObject(name, true);
@@ -89,12 +96,17 @@ namespace UnityEngine
 				if (path != "." && path != "")
 					foreach (var part in path.Split('/'))
 						t = t.children.FirstOrDefault(c => c.gameObject.name == part) ?? Player.NewChild(t, part);
+				Component last = null;
 				foreach (var cls in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
 				{
+					if (cls.StartsWith("position=")) { var v = cls.Substring(9).Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); t.localPosition = new Vector3(v[0], v[1], v[2]); continue; }
+					int eq = cls.IndexOf('='); // "field=value": an inspector value of the component before it
+					var f = eq > 0 && last != null ? last.GetType().GetField(cls.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+					if (f != null) { f.SetValue(last, Convert.ChangeType(cls.Substring(eq + 1), f.FieldType, System.Globalization.CultureInfo.InvariantCulture)); continue; }
 					var ct = Player.FindType(cls);
 					if (ct == null) continue;
 					var c = Player.Add(t.gameObject, ct, false);
-					if (c != null) added.Add(c);
+					if (c != null) { added.Add(c); last = c; }
 				}
 			}
 			foreach (var c in added) Object.Fill(c);

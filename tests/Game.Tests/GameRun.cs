@@ -3,6 +3,8 @@ using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -23,15 +25,28 @@ public static class GameRun
         l.Start();
         int port = ((IPEndPoint)l.LocalEndpoint).Port;
         l.Stop();
-        proxy = "http://127.0.0.1:" + port;
+        var url = proxy = "http://127.0.0.1:" + port;
         var server = System.Reflection.Assembly.Load("GameServer");
-        new Thread(() => server.EntryPoint.Invoke(null, new object[] { new[] { "--urls", proxy } })) { IsBackground = true }.Start();
-        for (int i = 0; i < 200; i++)
+        new Thread(() => server.EntryPoint.Invoke(null, new object[] { new[] { "--urls", url } })) { IsBackground = true }.Start();
+        for (int i = 0; ; i++)
         {
-            try { using (var c = new TcpClient("127.0.0.1", port)) break; } catch (SocketException) { Thread.Sleep(50); }
+            try { using (var c = new TcpClient("127.0.0.1", port)) break; }
+            catch (SocketException) { if (i == 600) throw; Thread.Sleep(50); }
         }
         Environment.SetEnvironmentVariable("http_proxy", proxy);
+        foreach (var type in typeof(GameScene).Assembly.GetTypes())
+        {
+            if (type.ContainsGenericParameters) continue;
+            RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                var v = f.IsLiteral || f.IsInitOnly ? null : f.GetValue(null);
+                if (!f.IsLiteral && !f.IsInitOnly && (v == null || v is string || f.FieldType.IsValueType)) firstStatics.Add(f, v);
+            }
+        }
     }
+
+    static readonly System.Collections.Generic.Dictionary<FieldInfo, object> firstStatics = new System.Collections.Generic.Dictionary<FieldInfo, object>();
 
     // A new phone: an empty data folder, then the scene loaded as the start loads it.
     public static string NewPhone(string scene = "Title")
@@ -48,6 +63,8 @@ public static class GameRun
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Player.Reset();
+        // A new start is a new process: the game's static flags, counters and singletons begin again.
+        foreach (var f in firstStatics) f.Key.SetValue(null, f.Value);
         Player.Load(Program.Scenes(), scene);
     }
 

@@ -1,0 +1,236 @@
+using System.Collections.Generic;
+using System.Net.Http;
+using Xunit;
+
+// The idle stage battle in the Game scene: GameManager's states, waves, kill drops, stage win/lose, duel, skills, speed.
+public class BattleTests
+{
+    // A new player's first minutes after the title: the login reward and its popup, then tutorial 1's taps.
+    const string Tutorial1 = @"wait 5
+        click UiLoginReward.BtnClose
+        wait 2
+        click UiItemsGet.BtnClose
+        wait 2
+        click UiTutorial.BtnNext
+        wait 1
+        click UiTutorial.BtnNext
+        wait 8
+        click UiTutorial.BtnNext
+        wait 2
+        click UiTutorial.BtnTouchedPoint
+        wait 2
+        click UiTutorial.BtnTouchedPoint
+        wait 2
+        click UiTutorial.BtnNext
+        wait 2
+        click UiHeroPieces.BtnCancel
+        wait 5
+        click UiTutorial.BtnNext
+        wait 1
+        click UiTutorial.BtnNext
+        wait 2
+        click UiTutorial.BtnTouchedPoint
+        wait 3
+        click UiTutorial.BtnNext
+        wait 6
+        click UiTutorial.BtnTouchedPoint
+        wait 5";
+
+    // Tutorial 2's taps on stage 2, up to its duel's tap prompt.
+    const string Tutorial2 = @"click UiTutorial.BtnNext
+        wait 1
+        click UiTutorial.BtnNext
+        wait 2
+        click UiTutorial.BtnTouchedPoint
+        wait 4
+        click UiTutorial.BtnTouchedPoint
+        wait 5
+        click UiTutorial.BtnNext
+        wait 1
+        click UiTutorial.BtnNext
+        wait 1
+        click UiTutorial.BtnNext
+        wait 1
+        click UiTutorial.BtnNext
+        wait 5";
+
+    static HeroUnit Hero(EUnitSide side) { return UnitManager.ins.GetHeroUnitsOnField(side).Find(u => u != null); }
+
+    static string Server(string endpoint, string json)
+    {
+        using (var http = new HttpClient())
+            return http.PostAsync("http://game-api.example/projectb/" + endpoint,
+                new FormUrlEncodedContent(new Dictionary<string, string> { { "request_json", json } })).Result.Content.ReadAsStringAsync().Result;
+    }
+
+    // A guest who has done every tutorial, starting on the given stage.
+    static void PastTutorialsAt(string userName, int stage)
+    {
+        GameRun.NewPhone();
+        GameRun.ToGame(userName);
+        for (int step = 1; step <= 16; step++) GameTutorial.ins.CompleteTutorialStep(step);
+        DataManager.ins.SetStage(stage);
+        SaveManager.ins.Save();
+        GameRun.Restart();
+        GameRun.ToGameAgain();
+    }
+
+    [Fact]
+    public void NewPlayerWinsTheFirstStageAndTheKillsGoldFliesToTheCounter()
+    {
+        GameRun.NewPhone();
+        GameRun.ToGame("Bat1");
+        GaeBal.ins.Stop(); // the castle's own payouts off: what comes now is the login reward and the kills
+        var console = System.Console.Out;
+        var log = new System.IO.StringWriter();
+        System.Console.SetOut(log); // what the game logs (Debug.Log*, exceptions)
+        try { GameRun.Do(Tutorial1); } finally { System.Console.SetOut(console); }
+        Assert.True(GameTutorial.ins.IsComplete(1));
+        Assert.Equal(EState.GM_BATTLE, GameManager.ins.curState);
+        Assert.Equal(EState.HERO_FIGHT, Hero(EUnitSide.Player).mainFSM.curState);
+        BigInt gold = DataManager.ins.gold;
+        System.Console.SetOut(log);
+        try { GameRun.Do("wait 300"); } finally { System.Console.SetOut(console); }
+        var screen = GameRun.Do("screen");
+        Assert.Contains("lbStage: STAGE 2", screen);
+        Assert.True(DataManager.ins.gold >= gold + IxvedexGold.CalKillGold(DicHero.dicData[20]));
+        Assert.Contains("lbGold: " + DataManager.ins.gold.ToGameDisplay(), screen);
+        Assert.DoesNotContain("Exception", log.ToString());
+
+        // The win saved the new stage and sent the new best to the ranking.
+        var kit = new PSaveKit();
+        Assert.True(kit.LoadFromPlayerPrefs(DataManager.gameId));
+        Assert.Equal(2, kit.GetInt(DataManager.KEY_PLAY_STAGE, 0));
+        Assert.Equal(2, DataManager.ins.bestStage);
+        Assert.Contains("\"userName\":\"Bat1\"", Server("RankingBest2", "{\"gameId\":\"" + DataManager.gameId + "\"}"));
+        Assert.Contains("\"bestStage\":2", Server("RankingBest2", "{\"gameId\":\"" + DataManager.gameId + "\"}"));
+
+        // Tutorial 2 on stage 2: the level-up taps, then the duel with the tutorial boss (taps hit it); the boss's death gives hero 43.
+        System.Console.SetOut(log);
+        try
+        {
+            GameRun.Do(Tutorial2);
+            Assert.Equal(EState.GM_SINGLE_BATTLE, GameManager.ins.curState);
+            var boss = UnitManager.ins.enemyForSingleBattle;
+            var hp = boss.hp;
+            GameRun.Do("tap\nwait 0.3\ntap");
+            Assert.True(boss.hp < hp);
+            Assert.True(WaitFor(() => DataManager.ins.HasHero(43), 120));
+        }
+        finally { System.Console.SetOut(console); }
+        Assert.Equal(73, UnitManager.ins.enemyForSingleBattle.unitCode);
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    // Runs the game in steps of 0.1 s until the condition holds (at most the given seconds).
+    static bool WaitFor(System.Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.1f) { if (done()) return true; GameRun.Do("wait 0.1"); }
+        return done();
+    }
+
+    [Fact]
+    public void ALostStageGoesBackOneAndTheNextIsReadied()
+    {
+        PastTutorialsAt("Bat2", 3);
+        Assert.Contains("lbStage: STAGE 3", GameRun.Do("screen"));
+        var states = new List<EState>();
+        Assert.True(WaitFor(() => { if (states.Count == 0 || states[states.Count - 1] != GameManager.ins.curState) states.Add(GameManager.ins.curState); return DataManager.ins.stage == 2 && GameManager.ins.curState == EState.GM_BATTLE; }, 300));
+        Assert.Contains(EState.GM_BATTLE_LOSE, states);
+        Assert.Contains("lbStage: STAGE 2", GameRun.Do("screen"));
+        var kit = new PSaveKit();
+        kit.LoadFromPlayerPrefs(DataManager.gameId);
+        Assert.Equal(2, kit.GetInt(DataManager.KEY_PLAY_STAGE, 0));
+
+        // On the first stage a loss keeps the stage.
+        DataManager.ins.SetStage(1);
+        Assert.True(WaitFor(() => GameManager.ins.curState == EState.GM_BATTLE_LOSE, 300));
+        Assert.True(WaitFor(() => GameManager.ins.curState == EState.GM_BATTLE, 30));
+        Assert.Equal(1, DataManager.ins.stage);
+    }
+
+    [Fact]
+    public void ADuelWithoutTapsEndsInADrawAndComesOnceAStage()
+    {
+        PastTutorialsAt("Bat3", 2);
+        Assert.True(WaitFor(() => GameManager.ins.curState == EState.GM_SINGLE_BATTLE, 60));
+        var enemy = UnitManager.ins.enemyForSingleBattle;
+        Assert.True(WaitFor(() => enemy.mainFSM.curState == EState.HERO_SINGLE_BATTLE, 30));
+        var hp = enemy.hp;
+        Assert.Equal(0f, UnityEngine.Time.timeScale);
+        Assert.True(WaitFor(() => GameManager.ins.curState == EState.GM_BATTLE, 30));
+        Assert.Equal(hp, enemy.hp);
+        Assert.True(enemy.isLive1);
+        Assert.Equal(1f, UnityEngine.Time.timeScale);
+        Assert.True(DataManager.ins.IsOccurredSingleBattleStage(2));
+        Assert.False(WaitFor(() => GameManager.ins.curState == EState.GM_SINGLE_BATTLE, 20));
+    }
+
+    [Fact]
+    public void WithAutoSkillOnTheHeroCastsItsSkillAndItHits()
+    {
+        PastTutorialsAt("Bat5", 1);
+        Assert.False(DataManager.ins.isAutoSkillOn);
+        var hero = Hero(EUnitSide.Player);
+        Assert.False(WaitFor(() => hero.mainFSM.curState == EState.HERO_SKILL, 20));
+        GameRun.Do("click UiHeroAutoSkillToggle.BtnAutoSkill_ValueChanged");
+        Assert.True(DataManager.ins.isAutoSkillOn);
+        Assert.True(WaitFor(() => hero.mainFSM.curState == EState.HERO_SKILL, 30));
+        var enemy = hero.targetToHuman;
+        var hp = enemy.hp;
+        Assert.True(WaitFor(() => hero.mainFSM.curState != EState.HERO_SKILL, 10));
+        Assert.True(enemy.hp < hp);
+    }
+
+    [Fact]
+    public void TheSpeedButtonOpensTheShopUntilSpeedTimeIsBoughtThenTogglesIt()
+    {
+        GameRun.ToGamePastTutorials("Bat6");
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        var button = System.Array.Find(UnityEngine.Object.FindObjectsOfType<UiBtn>(), b => b.action == EUiBtn.ChangeGameSpeed);
+        button.OnClick();
+        Assert.Equal(UiShopMenuType.AbilityUp, UiShop.currentMenuType);
+        Assert.Equal(1f, UnityEngine.Time.timeScale);
+        GameRun.Do("back\nwait 1");
+
+        GameSpeed.ins.AddItem(ItemType.GameSpeed, 5); // 5 minutes of x2, as the shop gives them
+        Assert.Equal(2f, UnityEngine.Time.timeScale);
+        Assert.Equal("x2", button.lbText.text);
+        button.OnClick();
+        Assert.Equal(1f, UnityEngine.Time.timeScale);
+        Assert.Equal("x1", button.lbText.text);
+        button.OnClick();
+        Assert.Equal(2f, UnityEngine.Time.timeScale);
+    }
+
+    [Fact]
+    public void AStageFoughtPastThreeMinutesGivesTheAttackBonus()
+    {
+        GameRun.ToGamePastTutorials("Bat7");
+        GameLock.ins.lock_playerDie.LockBy(GameManager.ins); // a stage that neither side can end
+        GameLock.ins.lock_enemyDie.LockBy(GameManager.ins);
+        var hero = Hero(EUnitSide.Player);
+        var plain = hero.CalDamage().damage;
+        GameRun.Do("wait 150");
+        Assert.Equal(0, AtkUpByStagePlayTime.ins.atkUp);
+        Assert.DoesNotContain("[UiAtkUpByStageTime]", GameRun.Do("screen"));
+        GameRun.Do("wait 50");
+        int up = AtkUpByStagePlayTime.ins.atkUp;
+        Assert.InRange(up, 20, 40);
+        Assert.Equal(plain + plain * up / 100, hero.CalDamage().damage);
+        Assert.Contains("lbDesc: " + string.Format(DicMsg.ToMsg(Msg.ATK_PLUS_X), up), GameRun.Do("screen"));
+    }
+
+    [Fact]
+    public void ABossStageTellsItsStoryThenFightsTheBoss()
+    {
+        PastTutorialsAt("Bat8", 10);
+        Assert.True(WaitFor(() => UiBossScenario.ins.gameObject.activeSelf, 10));
+        Assert.Contains("[UiBossScenario]", GameRun.Do("screen"));
+        Assert.Equal(EState.GM_BATTLE_READY, GameManager.ins.curState);
+        Assert.True(WaitFor(() => GameManager.ins.curState == EState.GM_BATTLE, 8)); // the story closes by itself after 6 s
+        Assert.DoesNotContain("[UiBossScenario]", GameRun.Do("screen"));
+        var boss = (EnemyUnit)UnitManager.ins.GetHeroUnitsOnField(EUnitSide.Enemy).Find(u => ((EnemyUnit)u).isBoss);
+        Assert.Equal(DicBoss.dicData[10].bossId, boss.unitCode);
+    }
+}

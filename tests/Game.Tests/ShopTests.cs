@@ -1,0 +1,430 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class ShopTests
+{
+    // A player past the tutorials who quit two hours ago starts the game again (a new process: the static turn-off flag is clear).
+    static void BackAfterTwoHours(string user)
+    {
+        GameRun.NewPhone();
+        GameRun.ToGame(user);
+        for (int step = 1; step <= 16; step++) GameTutorial.ins.CompleteTutorialStep(step);
+        SaveManager.ins.Save();
+        var id = DataManager.gameId;
+        GameRun.Restart();
+        var kit = new PSaveKit();
+        kit.LoadFromPlayerPrefs(id);
+        kit.SetString("OFFLINETIME_OFFTIME", DateTime.Now.AddHours(-2).ToString());
+        kit.SaveToPlayerPrefs(id);
+        GameRun.ToGameAgain();
+    }
+
+    // Past the tutorials, the day's login reward claimed and its popup closed, the shop open.
+    static void InShop(string user)
+    {
+        GameRun.ToGamePastTutorials(user);
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        UiShop.In_BringIn();
+        GameRun.Do("wait 1");
+        OpenPanelEffects();
+    }
+
+    // The box-opening panel's three rating effects, as the scene sets them.
+    static void OpenPanelEffects()
+    {
+        UiShop_Open_Panel.ins.ratingEffects = new[] { new GameObject("normal"), new GameObject("rare"), new GameObject("myth") };
+    }
+
+    static int Jewel { get { return (int)DataManager.ins.jewel; } }
+
+    [Fact]
+    public void OfflineRewardGivesGoldInTheItemsPopup()
+    {
+        BackAfterTwoHours("Shop1");
+        var gold = OfflineManager.ins.offlineGold_catched;
+        Assert.True(gold > 0);
+        Assert.Contains("lbRewardGold: +" + gold.ToGameDisplay(), GameRun.Do("screen"));
+        var before = DataManager.ins.gold;
+        var screen = GameRun.Do("click UiOfflineReward.BtnGainNormal\nwait 1\nscreen");
+        Assert.Equal(before + gold, DataManager.ins.gold);
+        Assert.DoesNotContain("[UiOfflineReward]", screen);
+        Assert.Contains("[UiItemsGet]\n  grid/resItem(Clone)/lbCount: " + gold.ToGameDisplay(), screen.Replace("\r", ""));
+    }
+
+    [Fact]
+    public void OfflineRewardByAdDoublesAndByJewelTriplesForFifteen()
+    {
+        BackAfterTwoHours("Shop2");
+        var gold = OfflineManager.ins.offlineGold_catched;
+        var before = DataManager.ins.gold;
+        GameRun.Do("click UiOfflineReward.BtnGainByAds\nwait 1");
+        Assert.Equal(before + gold * 2, DataManager.ins.gold);
+
+        BackAfterTwoHours("Shop3");
+        gold = OfflineManager.ins.offlineGold_catched;
+        before = DataManager.ins.gold;
+        var screen = GameRun.Do("click UiOfflineReward.BtnGainJewel\nwait 1\nclick UiAsk.BtnYes\nwait 1\nscreen");
+        Assert.Equal(before, DataManager.ins.gold);
+        Assert.Contains("[UiOfflineReward]", screen);
+        GameRun.Do("click UiAsk.BtnNo\nwait 1");
+        DataManager.ins.PlusJewel(20);
+        GameRun.Do("click UiOfflineReward.BtnGainJewel\nwait 1\nclick UiAsk.BtnYes\nwait 1");
+        Assert.Equal(before + gold * 3, DataManager.ins.gold);
+        Assert.Equal(5, Jewel);
+    }
+
+    [Fact]
+    public void ShopOpensItsTabsAndCloses()
+    {
+        InShop("Shop4");
+        // The Jem tab button, as the prefab holds it.
+        var jemTab = UiShop.ins.transform.Find("MenuJem").GetComponent<UiShopMenu>();
+        jemTab.menuType_ = UiShopMenuType.Jem;
+        UiShop.ins.mListMenus.Add(jemTab);
+        GameRun.Do("click UiShopMenu.BtnHit");
+        Assert.True(UiShopJem.ins.gameObject.activeInHierarchy);
+        Assert.Equal(DicShopJem.dicData.Count, UiShopJem.ins.grid.GetComponentsInChildren<UiShopJemItem>().Length);
+        UiShop.ins.SetMenu(UiShopMenuType.Resource);
+        Assert.False(UiShopJem.ins.gameObject.activeInHierarchy);
+        Assert.True(UiShopResource.ins.gameObject.activeInHierarchy);
+        GameRun.Do("click UiShop.BtnPlusJewel");
+        Assert.Equal(100, Jewel);
+        GameRun.Do("click UiShop.BtnClose\nwait 1");
+        Assert.True(UiShop.ins == null);
+    }
+
+    [Fact]
+    public void JewelPurchaseFailsUnpaidAndAPaidOneGivesJewels()
+    {
+        InShop("Shop5");
+        UiShop.ins.SetMenu(UiShopMenuType.Jem);
+        var screen = GameRun.Do("wait 1\nclick UiShopJemItem.BtnBuy\nwait 1\nscreen");
+        Assert.Contains("PaymentDeclined", screen);
+        Assert.Equal(0, Jewel);
+        GameRun.Do("click UiAsk.BtnYes\nwait 1");
+        var paid = new Product(new ProductDefinition("jem_1200", "jem_1200", ProductType.Consumable), null, "receipt", "GPA.1234-5678");
+        PUnityInApp.ins.ProcessPurchase(new PurchaseEventArgs(paid));
+        screen = GameRun.Do("wait 1\nscreen");
+        Assert.Equal(1440, Jewel); // the table's "0" dates leave the event window open: reward_event_count
+        Assert.True(DataManager.ins.dataFirstPurchase.paidAnythingUser);
+        // The paid purchase earns a free normal pack (#5).
+        GameRun.Do("click UiItemsGet.BtnClose");
+        PackRow(5).BtnHit();
+        screen = GameRun.Do("wait 1\nclick UiAsk.BtnYes\nwait 5\nscreen");
+        Assert.Equal(1440, Jewel);
+        Assert.False(DataManager.ins.dataFirstPurchase.hasFreeNormalPack);
+        Assert.Contains("[UiItemsGet]", screen);
+    }
+
+    [Fact]
+    public void GoldForAnAdGivesTwoMillionThenWaitsThreeHours()
+    {
+        InShop("Shop6");
+        UiShop.ins.SetMenu(UiShopMenuType.Resource);
+        var before = DataManager.ins.gold;
+        var screen = GameRun.Do("click UiShopResourceAdsGold.HitItem\nscreen");
+        Assert.Equal(before + new BigInt(2000000), DataManager.ins.gold);
+        Assert.Contains("lbCount: 2.00M", screen);
+        Assert.InRange(DataManager.ins.remainAds_gold, 3 * 3600 - 60, 3 * 3600);
+        screen = GameRun.Do("click UiItemsGet.BtnClose\nclick UiShopResourceAdsGold.HitItem\nscreen");
+        Assert.Equal(before + new BigInt(2000000), DataManager.ins.gold);
+        Assert.Contains(DicMsg.ToMsg(20235), screen);
+    }
+
+    [Fact]
+    public void JewelsForAnAdGiveFiftyThenWaitFiveHours()
+    {
+        InShop("Shop7");
+        UiShop.ins.SetMenu(UiShopMenuType.Jem);
+        // The ad row, as the prefab holds it beside the table's rows.
+        var ad = UiShopJem.ins.grid.transform.Find("AdsRow").GetComponent<UiShopJemItem>();
+        ad.itemType = ItemType.Ads;
+        ad.BtnBuy();
+        Assert.Equal(50, Jewel);
+        Assert.InRange((DataManager.ins.Get_Ads_Jem_Gain_Time() - PRealDate.Time).TotalHours, 4.99, 5);
+        Assert.Contains("lbCount: 50", GameRun.Do("screen"));
+        ad.BtnBuy();
+        Assert.Equal(50, Jewel);
+    }
+
+    // A pack row, as the prefab lists it in the Package tab.
+    static UiShopPackItem PackRow(int index)
+    {
+        UiShop.ins.SetMenu(UiShopMenuType.Jem);
+        UiShop.ins.SetMenu(UiShopMenuType.Package);
+        var row = UiShopPack.ins.grid.transform.Find("Pack" + index).GetComponent<UiShopPackItem>();
+        row.index = index;
+        UiShopPack.ins.items.Add(row);
+        return row;
+    }
+
+    [Fact]
+    public void PackForJewelsAsksThenGivesItsItemsAndRefusesWithoutJewels()
+    {
+        InShop("Shop8");
+        var row = PackRow(3);
+        var sp = DataManager.ins.skillPoint;
+        var stones = DataManager.ins.gradeStone;
+        row.BtnHit();
+        var screen = GameRun.Do("wait 1\nscreen");
+        Assert.Contains("[UiShopAsk", screen);
+        screen = GameRun.Do("click UiShopAsk.BtnBuy\nwait 1\nscreen");
+        Assert.Equal(sp, DataManager.ins.skillPoint);
+        Assert.Contains("[UiAsk]", screen);
+        GameRun.Do("click UiAsk.BtnYes\nwait 1");
+        DataManager.ins.PlusJewel(250);
+        row.BtnHit();
+        screen = GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nwait 5\nscreen");
+        Assert.Equal(50, Jewel);
+        Assert.Equal(sp + 30, DataManager.ins.skillPoint);
+        Assert.Equal(stones + 50, DataManager.ins.gradeStone);
+        Assert.Contains("[UiItemsGet]", screen);
+    }
+
+    [Fact]
+    public void ThirdStoryPresentGivesAFreeHeroPack()
+    {
+        GameRun.ToGamePastTutorials("Shop10");
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        BossManager.AddKillBossScenarioStage(30);
+        DataManager.ins.SetStage(1);
+        SaveManager.ins.Save();
+        GameRun.Restart();
+        GameRun.ToGameAgain();
+        var screen = GameRun.Do("wait 3\nscreen");
+        Assert.Contains("[UiPresent_StoryRebirth3", screen);
+        Assert.True(DataManager.ins.HasFree_Package_HeroGet());
+        GameRun.Do("click UiPresent_StoryRebirth3.BtnClose\nwait 1");
+        UiShop.In_BringIn();
+        OpenPanelEffects();
+        var row = PackRow(4);
+        row.BtnHit();
+        screen = GameRun.Do("wait 1\nclick UiAsk.BtnYes\nwait 5\nscreen");
+        Assert.False(DataManager.ins.HasFree_Package_HeroGet());
+        Assert.Equal(0, Jewel);
+        Assert.Contains("[UiItemsGet]", screen);
+    }
+
+    [Fact]
+    public void ResumeFromTheBackgroundOffersATenthOfTheOfflineRate()
+    {
+        GameRun.ToGamePastTutorials("Shop11");
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        var pause = typeof(FocusOffReward).GetMethod("OnApplicationPause", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        pause.Invoke(FocusOffReward.ins, new object[] { true });
+        PRealDate.DebugAddDay(1);
+        pause.Invoke(FocusOffReward.ins, new object[] { false });
+        var screen = GameRun.Do("wait 1\nscreen");
+        Assert.Contains("[UiOfflineReward]", screen);
+        var gold = OfflineManager.CalOfflineRewardGold1(86400, 1) / (BigInt)10;
+        var before = DataManager.ins.gold;
+        GameRun.Do("click UiOfflineReward.BtnGainNormal");
+        var given = DataManager.ins.gold - before;
+        Assert.True(given >= gold && given <= gold + 2, given + " for " + gold);
+    }
+
+    [Fact]
+    public void DailyLoginRewardClaimsTheDayOnClose()
+    {
+        GameRun.ToGamePastTutorials("Shop12");
+        var before = DataManager.ins.gold;
+        var screen = GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nscreen");
+        Assert.Equal(before + 1000, DataManager.ins.gold);
+        Assert.Contains("lbCount: 1.00K", screen);
+        screen = GameRun.Do("click UiItemsGet.BtnClose\nclick UiLoginReward.BtnClose\nwait 1\nscreen");
+        Assert.DoesNotContain("[UiLoginReward]", screen);
+        Assert.False(LoginRewardManager.ins.HasReward());
+    }
+
+    [Fact]
+    public void CouponGivesItsRewardsOnceAndRefusesBadCodes()
+    {
+        GameRun.ToGamePastTutorials("Shop13");
+        var input = new GameObject("coupon").AddComponent<UIInput>();
+        Func<string, string> submit = code =>
+        {
+            input.value = code;
+            UiOption.ins.OnChangeValue(input);
+            UiOption.ins.OnSubmitValue(input);
+            return GameRun.Do("wait 1\nscreen\nclick UiAsk.BtnYes\nclick UiItemsGet.BtnClose\nwait 1");
+        };
+        var stones = DataManager.ins.gradeStone;
+        var screen = submit("welcome2026a");
+        Assert.Equal(100, Jewel);
+        Assert.Equal(stones + 50, DataManager.ins.gradeStone);
+        Assert.Contains("[UiItemsGet]", screen);
+        Assert.Contains(DicMsg.ToMsg(20537), submit("WELCOME2026A"));
+        Assert.Equal(100, Jewel);
+        Assert.Contains(DicMsg.ToMsg(20535), submit("WELCOME"));
+        Assert.Contains(DicMsg.ToMsg(20535), submit("NOSUCHCOUPON1"));
+        Assert.Contains(DicMsg.ToMsg(20536), submit(""));
+        PRealDate.DebugAddDay(365 * 80);
+        Assert.Contains(DicMsg.ToMsg(20538), submit("HEROGIFT0043"));
+    }
+
+    [Fact]
+    public void ResourcesForJewelsAskThenGiveGold()
+    {
+        InShop("Shop14");
+        UiShop.ins.SetMenu(UiShopMenuType.Resource);
+        var row = UiShopResource.ins.GetComponentsInChildren<UiShopResourcesPackItem>()[0];
+        Assert.Equal(ItemType.Gold, row.mInfo.item_type);
+        DataManager.ins.PlusJewel(row.mInfo.cost);
+        var reward = new BigInt(row.mInfo.reward_count);
+        var before = DataManager.ins.gold;
+        row.BtnHitItem();
+        var screen = GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nscreen");
+        Assert.Equal(0, Jewel);
+        Assert.True(DataManager.ins.gold - before >= reward && DataManager.ins.gold - before < reward + 100);
+        Assert.Contains("lbCount: " + reward.ToGameDisplay(), screen);
+        before = DataManager.ins.gold;
+        row.BtnHitItem();
+        screen = GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nscreen");
+        Assert.True(DataManager.ins.gold - before < reward);
+        Assert.Contains("[UiAsk]", screen);
+    }
+
+    [Fact]
+    public void AutoLevelUpBoughtForJewelsCyclesItsModes()
+    {
+        InShop("Shop15");
+        UiShop.ins.SetMenu(UiShopMenuType.Auto);
+        var row = UiShopAuto.ins.GetComponentsInChildren<UiShopAutoPackItem>()[0];
+        Assert.Equal(ItemType.Auto_LevelUp, row.mInfo.item_type);
+        DataManager.ins.PlusJewel(row.mInfo.cost_value);
+        row.BtnHitItem();
+        GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nwait 1\nclick UiItemsGet.BtnClose\nclick UiShop.BtnClose\nwait 1");
+        Assert.Equal(0, Jewel);
+        Assert.True(ShopItem_Auto_LevelUp.ins.isPlaying);
+        var modes = "";
+        for (int i = 0; i < 4; i++) { GameRun.Do("click UiAuto_Levelup.BtnHit"); modes += UiAuto_Levelup.ins.lbOnOffToggle.text + " "; }
+        Assert.Equal("CASTLE HERO ALL OFF ", modes);
+    }
+
+    [Fact]
+    public void AbilityUpBoostsForAnAdOrForJewels()
+    {
+        InShop("Shop16");
+        var tab = UiShopAbilityUp.ins;
+        // The tab's rows by item type, as the prefab lists them.
+        tab.listPack = new[] { ItemType.GameSpeed, ItemType.BuffAtkUp10 }.Select(t =>
+        {
+            var pack = tab.transform.Find("Pack" + t).GetComponent<UiShopAbilityUpPack>();
+            pack.itemType = t;
+            return pack;
+        }).ToArray();
+        UiShop.ins.SetMenu(UiShopMenuType.AbilityUp);
+        var speedAd = tab.listPack[0].grid.GetComponentsInChildren<UiShopAbilityUpPackItem>()[0];
+        var atkJewel = tab.listPack[1].grid.GetComponentsInChildren<UiShopAbilityUpPackItem>()[0];
+        speedAd.BtnHit();
+        Assert.InRange(GameSpeed.ins.remainTime, 29 * 60, 30 * 60);
+        Assert.False(DataManager.ins.isReadyAds_gameSpeed2);
+        speedAd.BtnHit();
+        Assert.InRange(GameSpeed.ins.remainTime, 29 * 60, 30 * 60);
+        Assert.Contains(DicMsg.ToMsg(20235), GameRun.Do("screen"));
+        GameRun.Do("click UiAsk.BtnYes\nclick UiItemsGet.BtnClose");
+        DataManager.ins.PlusJewel(50);
+        atkJewel.BtnHit();
+        GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nwait 1");
+        Assert.Equal(0, Jewel);
+        Assert.InRange(ShopItem_BuffAtkUp10.ins.remainTime, 59 * 60, 60 * 60);
+    }
+
+    [Fact]
+    public void StarterPackOpensItsOfferAndItsPurchaseFailsUnpaid()
+    {
+        InShop("Shop17");
+        PackRow(1).BtnHit();
+        var screen = GameRun.Do("wait 1\nscreen");
+        Assert.Contains("[UiStarterPack", screen);
+        screen = GameRun.Do("click UiStarterPack.BtnBuyStarterPack\nwait 1\nscreen");
+        Assert.Contains("[UiAsk]", screen);
+        Assert.Contains("PaymentDeclined", screen);
+        Assert.False(StarterPackManager.IsPurchased());
+        Assert.Equal(0, Jewel);
+    }
+
+    [Fact]
+    public void StoryBossPresentGivesHeroPiecesOnceItsGoalsAreMet()
+    {
+        GameRun.ToGamePastTutorials("Shop18");
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        GameRun.Do("click UiStoryBossPresent.Btn_GainReward");
+        Assert.Equal(0, DataManager.ins.GetHeroCount(43));
+        BossManager.AddKillBossScenarioStage(10);
+        RebirthScenarioManager.ins.AddWatchedScenario(0);
+        RebirthScenarioManager.ins.AddWatchedScenario(10);
+        SaveManager.ins.Save();
+        GameRun.Restart();
+        GameRun.ToGameAgain();
+        var pieces = DataManager.ins.GetHeroCount(43);
+        var screen = GameRun.Do("click UiStoryBossPresent.Btn_GainReward\nwait 1\nscreen");
+        Assert.Equal(pieces + 5, DataManager.ins.GetHeroCount(43));
+        Assert.Contains("[UiItemsGet]", screen);
+        GameRun.Do("click UiStoryBossPresent.Btn_GainReward");
+        Assert.Equal(pieces + 5, DataManager.ins.GetHeroCount(43));
+    }
+
+    [Fact]
+    public void HotTimeShowsItsEventsAndRaisesTheGradeUpChance()
+    {
+        GameRun.ToGamePastTutorials("Shop19");
+        var chance = IxvedexHero.GetRatingUpPersent_Float(43);
+        PRealDate.DebugAddDay((int)(new DateTime(2020, 1, 3) - PRealDate.Time).TotalDays);
+        UiHotTimeEvent.ins.HotTime_Check();
+        Assert.True(UiHotTimeEvent.ins.icon.activeSelf);
+        Assert.Equal("hero drop x2\nexpedition x2", UiHotTimeEvent.ins.getResource.lbstr);
+        Assert.Equal(chance + 2, IxvedexHero.GetRatingUpPersent_Float(43));
+    }
+
+    [Fact]
+    public void AutoButtonsOpenTheAutoTabAndBoughtAdSkipsReplaceAds()
+    {
+        GameRun.ToGamePastTutorials("Shop20");
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        foreach (var button in new[] { "UiAuto_Levelup", "UiAuto_RndItem", "UiAuto_SingleBattle", "UiAuto_SkipAds" })
+        {
+            GameRun.Do("click " + button + ".BtnHit\nwait 1");
+            Assert.True(UiShopAuto.ins.gameObject.activeInHierarchy, button);
+            GameRun.Do("click UiShop.BtnClose\nwait 1");
+        }
+        GameRun.Do("click UiAuto_SkipAds.BtnHit\nwait 1");
+        OpenPanelEffects();
+        var row = UiShopAuto.ins.GetComponentsInChildren<UiShopAutoPackItem>().First(r => r.mInfo.item_type == ItemType.Auto_SkipAds);
+        DataManager.ins.PlusJewel(row.mInfo.cost_value);
+        row.BtnHitItem();
+        GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nwait 1\nclick UiItemsGet.BtnClose");
+        Assert.Equal(row.mInfo.time, ShopItem_Auto_SkipAds.ins.skipCount);
+        UiShop.ins.SetMenu(UiShopMenuType.Resource);
+        GameRun.Do("click UiShopResourceAdsGold.HitItem");
+        Assert.Equal(row.mInfo.time - 1, ShopItem_Auto_SkipAds.ins.skipCount);
+    }
+
+    [Fact]
+    public void ThanksgivingCheckInGivesStonesOncePerEventDay()
+    {
+        GameRun.ToGamePastTutorials("Shop21");
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        // The window's five check marks, as the scene sets them.
+        UIEventList.ins.CompleteChecks = Enumerable.Range(1, 5).Select(i => UIEventList.ins.transform.Find("check" + i).gameObject).ToArray();
+        PRealDate.DebugAddDay((int)(new DateTime(2018, 9, 23, 12, 0, 0) - PRealDate.Time).TotalDays);
+        var stones = DataManager.ins.gradeStone;
+        UiLoginReward.ins.In_BringIn(true);
+        var screen = GameRun.Do("wait 1\nclick UiLoginReward.BtnClose\nwait 1\nscreen");
+        Assert.Contains("[UIEventList]", screen);
+        Assert.Equal(stones + 300, DataManager.ins.gradeStone);
+        Assert.Contains("lbCount: 300", screen);
+        GameRun.Do("click UiItemsGet.BtnClose\nclick UIEventList.BtnClose");
+        UiLoginReward.ins.In_BringIn(true);
+        GameRun.Do("wait 1\nclick UiLoginReward.BtnClose\nwait 1\nclick UIEventList.BtnClose");
+        Assert.Equal(stones + 300, DataManager.ins.gradeStone);
+        // The next day pays 300 for each day checked in so far.
+        PRealDate.DebugAddDay(1);
+        UiLoginReward.ins.In_BringIn(true);
+        GameRun.Do("wait 1\nclick UiLoginReward.BtnClose\nwait 1");
+        Assert.Equal(stones + 300 + 600, DataManager.ins.gradeStone);
+    }
+}

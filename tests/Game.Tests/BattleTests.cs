@@ -6,53 +6,16 @@ using Xunit;
 public class BattleTests
 {
     // A new player's first minutes after the title: the login reward and its popup, then tutorial 1's taps.
-    const string Tutorial1 = @"wait 5
-        click UiLoginReward.BtnClose
-        wait 2
-        click UiItemsGet.BtnClose
-        wait 2
-        click UiTutorial.BtnNext
-        wait 1
-        click UiTutorial.BtnNext
-        wait 8
-        click UiTutorial.BtnNext
-        wait 2
-        click UiTutorial.BtnTouchedPoint
-        wait 2
-        click UiTutorial.BtnTouchedPoint
-        wait 2
-        click UiTutorial.BtnNext
-        wait 2
-        click UiHeroPieces.BtnCancel
-        wait 5
-        click UiTutorial.BtnNext
-        wait 1
-        click UiTutorial.BtnNext
-        wait 2
-        click UiTutorial.BtnTouchedPoint
-        wait 3
-        click UiTutorial.BtnNext
-        wait 6
-        click UiTutorial.BtnTouchedPoint
-        wait 5";
+    const string Tutorial1 = "wait 5\nclick UiLoginReward.BtnClose\nwait 2\nclick UiItemsGet.BtnClose\nwait 2\nclick UiTutorial.BtnNext\n"
+        + "wait 1\nclick UiTutorial.BtnNext\nwait 8\nclick UiTutorial.BtnNext\nwait 2\nclick UiTutorial.BtnTouchedPoint\n"
+        + "wait 2\nclick UiTutorial.BtnTouchedPoint\nwait 2\nclick UiTutorial.BtnNext\nwait 2\nclick UiHeroPieces.BtnCancel\n"
+        + "wait 5\nclick UiTutorial.BtnNext\nwait 1\nclick UiTutorial.BtnNext\nwait 2\nclick UiTutorial.BtnTouchedPoint\n"
+        + "wait 3\nclick UiTutorial.BtnNext\nwait 6\nclick UiTutorial.BtnTouchedPoint\nwait 5\n";
 
     // Tutorial 2's taps on stage 2, up to its duel's tap prompt.
-    const string Tutorial2 = @"click UiTutorial.BtnNext
-        wait 1
-        click UiTutorial.BtnNext
-        wait 2
-        click UiTutorial.BtnTouchedPoint
-        wait 4
-        click UiTutorial.BtnTouchedPoint
-        wait 5
-        click UiTutorial.BtnNext
-        wait 1
-        click UiTutorial.BtnNext
-        wait 1
-        click UiTutorial.BtnNext
-        wait 1
-        click UiTutorial.BtnNext
-        wait 5";
+    const string Tutorial2 = "click UiTutorial.BtnNext\nwait 1\nclick UiTutorial.BtnNext\nwait 2\nclick UiTutorial.BtnTouchedPoint\nwait 4\n"
+        + "click UiTutorial.BtnTouchedPoint\nwait 5\nclick UiTutorial.BtnNext\nwait 1\nclick UiTutorial.BtnNext\nwait 1\n"
+        + "click UiTutorial.BtnNext\nwait 1\nclick UiTutorial.BtnNext\nwait 5\n";
 
     static HeroUnit Hero(EUnitSide side) { return UnitManager.ins.GetHeroUnitsOnField(side).Find(u => u != null); }
 
@@ -63,8 +26,8 @@ public class BattleTests
                 new FormUrlEncodedContent(new Dictionary<string, string> { { "request_json", json } })).Result.Content.ReadAsStringAsync().Result;
     }
 
-    // A guest who has done every tutorial, starting on the given stage.
-    static void PastTutorialsAt(string userName, int stage)
+    // A guest who has done every tutorial, back in the game on the given stage (where the player's heroes can't die, if asked).
+    static void PastTutorialsAt(string userName, int stage, bool heroesCantDie = false)
     {
         GameRun.NewPhone();
         GameRun.ToGame(userName);
@@ -72,7 +35,10 @@ public class BattleTests
         DataManager.ins.SetStage(stage);
         SaveManager.ins.Save();
         GameRun.Restart();
-        GameRun.ToGameAgain();
+        GameRun.Do("wait 10\nclick UiTouchToStart.BtnHit\nwait 3\nclick UiHello.DissMiss");
+        Assert.True(WaitFor(() => GameManager.ins != null && GameLock.ins != null, 10));
+        if (heroesCantDie) GameLock.ins.lock_playerDie.LockBy(GameManager.ins);
+        GameRun.Do("wait 5");
     }
 
     [Fact]
@@ -206,9 +172,8 @@ public class BattleTests
     [Fact]
     public void AStageFoughtPastThreeMinutesGivesTheAttackBonus()
     {
-        GameRun.ToGamePastTutorials("Bat7");
-        GameLock.ins.lock_playerDie.LockBy(GameManager.ins); // a stage that neither side can end
-        GameLock.ins.lock_enemyDie.LockBy(GameManager.ins);
+        PastTutorialsAt("Bat7", 1, true);
+        GameLock.ins.lock_enemyDie.LockBy(GameManager.ins); // a stage that neither side can end
         var hero = Hero(EUnitSide.Player);
         var plain = hero.CalDamage().damage;
         GameRun.Do("wait 150");
@@ -232,5 +197,20 @@ public class BattleTests
         Assert.DoesNotContain("[UiBossScenario]", GameRun.Do("screen"));
         var boss = (EnemyUnit)UnitManager.ins.GetHeroUnitsOnField(EUnitSide.Enemy).Find(u => ((EnemyUnit)u).isBoss);
         Assert.Equal(DicBoss.dicData[10].bossId, boss.unitCode);
+    }
+
+    [Fact]
+    public void EnemiesComeInWavesOfFive()
+    {
+        PastTutorialsAt("Bat9", 9, true); // seven enemies
+        var enemies = UnitManager.ins.GetHeroUnitsOnField(EUnitSide.Enemy);
+        Assert.Equal(7, enemies.Count);
+        var sent = enemies.FindAll(e => e.mainFSM.curState != EState.READY_FOR_STAGE_START);
+        Assert.Equal(5, sent.Count);
+        Assert.Contains("lbText: " + string.Format(DicMsg.ToMsg(20261), 1, 2), GameRun.Do("screen"));
+        foreach (var e in sent) e.mainFSM.In(EState.HERO_DEAD); // the first wave falls
+        GameRun.Do("wait 2");
+        Assert.True(enemies.TrueForAll(e => e.mainFSM.curState != EState.READY_FOR_STAGE_START));
+        Assert.Contains("lbText: " + string.Format(DicMsg.ToMsg(20261), 2, 2), GameRun.Do("screen"));
     }
 }

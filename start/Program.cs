@@ -1,5 +1,5 @@
 // The start: does the Unity player's part (DESIGN, The start). It holds what each scene holds, one object a class
-// ("Parent/Class": under a placeholder parent, as UiBtnRebirth sits in its scene, or under a path in an object listed before; "Class.field=Value": a field the scene sets),
+// ("Parent/Class": under a placeholder parent, as UiBtnRebirth sits in its scene, or under a path in an object listed before; "Class.field=Value": a field the scene sets; "Class+Other": two components on one object),
 // and hands the lists to the stand-in player, which runs the frames and the commands read from standard input.
 // UNITY_DATA, when set, is Application.persistentDataPath (where PlayerPrefs and saves go).
 using System;
@@ -26,15 +26,15 @@ public static class Program
                 "AchievementManager QuestManager LoginRewardManager RebirthManager RebirthScenarioManager RankingRewardManager " +
                 "RankingPointUpdaterManager RankingManager LastStageGoldSystem LevelUpGoldCatchSystem ExpeditionManager TrainingManager " +
                 "HotTimeEventManager StoryBossPresent PvpRewardChecker PvpTicketRefillBot FocusOffReward PopupManager UserBanManager NoticeGuide " +
-                "IxvedexShop UiShop_Open_Panel ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_LevelUp ShopItem_Auto_SingleBattle ShopItem_Auto_SkipAds ShopItem_Auto_RndItem " +
+                "IxvedexShop UiShop_Open_Panel.duration=3 ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_LevelUp ShopItem_Auto_SingleBattle ShopItem_Auto_SkipAds ShopItem_Auto_RndItem " +
                 "UiOption UiLanguageSelect UiCreator UiHelp UiSleepMode UiDebug MessageManager UpgradeGoldCatched UserBanPanel UiGetResource " +
                 "UiHeroPieces UiDogamFilter UiHeroDetail UiHeroDetail_Ask UiHeroDetail_Grade_Ask UiHeroDetail_GradeUp_Panel UiHeroDetail_Place UiHeroDetail/LeafSkillLevelUp " +
                 "UiEffectSkip UiHeroSelectedBox UiLevelUpPack UiHeroAutoSkillToggle UiLeaderBuffGuide UiTooltip UiTutorial " +
                 "UiInnerTopInfo UiDungeon UiDungeonResult DungeonManager UiExpedition UiExpeditionInfo " +
                 "UiExpedition/grid/Leaf_Expedition_Item UiExpedition/grid/Leaf_Expedition_Item UiExpedition/grid/Leaf_Expedition_Item UiQuest UiRelic UiRanking UiRebirthTry UiRebirthComplete " +
                 "UiPvpBtn UiPvpReady UiPvpTicketRefill UiRankingPvpReward UIEventList " +
-                "UiBtnAchieve UiBtnDungeon UiBtnQuest UiBtnRanking UiBtnRelic BtnRebirth/UiBtnRebirth UiBtn_MenuSort " +
-                "UiBtnDungeon/UiBtn.action=Dungeon UiBtnExpedition/UiBtn.action=Expedition " +
+                "UiBtnAchieve UiBtnDungeon+UiBtn.action=Dungeon UiBtnQuest UiBtnRanking+UiBtn.action=Ranking UiBtnRelic BtnRebirth/UiBtnRebirth+UiBtn.action=ReBirth UiBtn_MenuSort " +
+                "UiBtnDungeon/UiBtn.action=Dungeon UiBtnExpedition/UiBtn.action=Expedition UiBtnShop/UiBtn.action=Shop " +
                 "UiPosition UiPosition.uiPosition=HERO_PIECE " +
                 "TutorialTarget.pointName=BtnDogam TutorialTarget.pointName=dogam_tuto_hero TutorialTarget.pointName=gradeup-group TutorialTarget.pointName=skillup-group UiBtn.action=ChangeGameSpeed") },
             { "Dungeon", L("DungeonScene GameManager PUiRoot PGameCam SkillResourcesHolder UnitManager ScreenManager HeroPlayManager ScrollCamera " +

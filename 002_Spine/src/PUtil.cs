@@ -337,7 +337,10 @@ public class PUtil
     {
         return v.ToString("#,##0");
     }
-    public static string ToMoney(float v) { return v.ToString("#,##0.##"); }
+    public static string ToMoney(float v)
+    {
+        return v.ToString("#,##0.##");
+    }
 
     /// <summary>
     /// Ex) 154,474

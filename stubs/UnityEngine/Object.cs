@@ -171,6 +171,7 @@ namespace UnityEngine
 				foreach (var f in SerializedFields(type))
 				{
 					var v = f.GetValue(c);
+					if ((v == null || v is IList e && e.Count == 0) && Rows(c, f.FieldType) is IList rows) { f.SetValue(c, rows); continue; }
 					if (v != null) { FillInner(v, 0); continue; }
 					var ft = f.FieldType;
 					if (ft == typeof(GameObject)) f.SetValue(c, Resources.FieldPrefab(type.Name + "." + f.Name) ?? Child(c, f.Name).gameObject);
@@ -192,6 +193,21 @@ namespace UnityEngine
 			}
 			finally { filling.Remove(type); }
 		}
+
+		// An array or list of the game's own components, on a prefab file's object: the ones the file puts below it, in order (a window's rows or tabs).
+		static IList Rows(Component c, Type ft)
+		{
+			var et = ft.IsArray ? ft.GetElementType() : IsList(ft) ? ft.GetGenericArguments()[0] : null;
+			var r = c.transform;
+			while (r.parentT != null) r = r.parentT;
+			if (et == null || !Creatable(et) || et.Assembly == typeof(Object).Assembly || !r.go.asset) return null;
+			var found = Below(c.transform).Where(et.IsInstanceOfType).ToArray();
+			if (found.Length == 0) return null;
+			var rows = ft.IsArray ? Array.CreateInstance(et, found.Length) : (IList)Activator.CreateInstance(ft);
+			for (int i = 0; i < found.Length; i++) if (ft.IsArray) rows[i] = found[i]; else rows.Add(found[i]);
+			return rows;
+		}
+		static IEnumerable<Component> Below(Transform t) => t.children.SelectMany(ch => ch.go.comps.Concat(Below(ch)));
 
 		// An array of Transforms, sprites or labels that the scene lays out as slots (a field's lines, a row's hero faces, a number's digits): five blanks, "field/0".."field/4".
 		static Array Slots(Component c, string name, Type et)

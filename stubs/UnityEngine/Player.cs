@@ -346,16 +346,19 @@ namespace UnityEngine
 			{
 				// "Parent/Class": the class's object sits under a placeholder parent, as in the scene.
 				// "Class.field=Value": a serialized field the scene sets (an enum by name, or a plain value).
+				// "Class+Other": one object holding both (the field, if any, is the last one's).
 				int eq = line.IndexOf('=');
 				var entry = eq < 0 ? line : line.Substring(0, line.LastIndexOf('.', eq));
 				int slash = entry.LastIndexOf('/');
-				var cls = entry.Substring(slash + 1);
-				var t = FindType(cls);
-				if (t == null) continue;
-				if (!Object.Creatable(t)) { Debug.LogWarning("Scene " + name + ": " + cls + " is not a component class; skipped"); continue; }
-				var go = NewObject(cls, false);
+				var classes = entry.Substring(slash + 1).Split('+');
+				var ts = classes.Select(FindType).ToArray();
+				if (ts.Contains(null)) continue;
+				var t = ts[ts.Length - 1];
+				if (!ts.All(Object.Creatable)) { Debug.LogWarning("Scene " + name + ": " + entry + " is not a component class; skipped"); continue; }
+				var go = NewObject(classes[0], false);
 				if (slash > 0) go.transform.SetParent(SceneParent(entry.Substring(0, slash)), false);
-				var c = Add(go, t, true);
+				Component c = null;
+				foreach (var ct in ts) c = Add(go, ct, true);
 				if (eq < 0) continue;
 				var f = t.GetField(line.Substring(entry.Length + 1, eq - entry.Length - 1));
 				var v = line.Substring(eq + 1);

@@ -81,7 +81,7 @@ namespace UnityEngine
 			return File.Exists(file) ? LoadPrefab(file, key.Substring(key.IndexOf('.') + 1)) : null;
 		}
 
-		// A placeholder prefab file: one line an object, "<path>: [position=x,y,z] <Class> [field=value] <Class> ...", path "." the root, "a/b" a child path.
+		// A placeholder prefab file: one line an object, "<path>: [position=x,y,z] <Class> [field=value (an enum by name)] <Class> ...", path "." the root, "a/b" a child path.
 		static GameObject LoadPrefab(string file, string name)
 		{
 			var rootGo = Player.NewObject(name, true);
@@ -102,7 +102,7 @@ namespace UnityEngine
 					if (cls.StartsWith("position=")) { var v = cls.Substring(9).Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); t.localPosition = new Vector3(v[0], v[1], v[2]); continue; }
 					int eq = cls.IndexOf('='); // "field=value": an inspector value of the component before it
 					var f = eq > 0 && last != null ? last.GetType().GetField(cls.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
-					if (f != null) { f.SetValue(last, Convert.ChangeType(cls.Substring(eq + 1), f.FieldType, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+					if (f != null) { var v = cls.Substring(eq + 1); f.SetValue(last, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v) : Convert.ChangeType(v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture)); continue; }
 					var ct = Player.FindType(cls);
 					if (ct == null) continue;
 					var c = Player.Add(t.gameObject, ct, false);

@@ -29,13 +29,6 @@ public class ShopTests
         GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
         UiShop.In_BringIn();
         GameRun.Do("wait 1");
-        OpenPanelEffects();
-    }
-
-    // The box-opening panel's three rating effects, as the scene sets them.
-    static void OpenPanelEffects()
-    {
-        UiShop_Open_Panel.ins.ratingEffects = new[] { new GameObject("normal"), new GameObject("rare"), new GameObject("myth") };
     }
 
     static int Jewel { get { return (int)DataManager.ins.jewel; } }
@@ -80,13 +73,12 @@ public class ShopTests
     public void ShopOpensItsTabsAndCloses()
     {
         InShop("Shop4");
-        // The Jem tab button, as the prefab holds it.
-        var jemTab = UiShop.ins.transform.Find("MenuJem").GetComponent<UiShopMenu>();
-        jemTab.menuType_ = UiShopMenuType.Jem;
-        UiShop.ins.mListMenus.Add(jemTab);
-        GameRun.Do("click UiShopMenu.BtnHit");
+        GameRun.Do("click MenuJem/UiShopMenu.BtnHit");
         Assert.True(UiShopJem.ins.gameObject.activeInHierarchy);
-        Assert.Equal(DicShopJem.dicData.Count, UiShopJem.ins.grid.GetComponentsInChildren<UiShopJemItem>().Length);
+        Assert.Equal(DicShopJem.dicData.Count + 1, UiShopJem.ins.grid.GetComponentsInChildren<UiShopJemItem>().Length); // and the ad row
+        var screen = GameRun.Do("click MenuPackage/UiShopMenu.BtnHit\nscreen");
+        Assert.Contains("[row3]\n  lbDungeonTicket: 0\n  lbSkillPoint: 30\n  lbGradeUpStone: 50\n  lbJem: 0\n  lbCost2: 200", screen);
+        Assert.Contains("[row10]", screen);
         UiShop.ins.SetMenu(UiShopMenuType.Resource);
         Assert.False(UiShopJem.ins.gameObject.activeInHierarchy);
         Assert.True(UiShopResource.ins.gameObject.activeInHierarchy);
@@ -112,8 +104,8 @@ public class ShopTests
         Assert.True(DataManager.ins.dataFirstPurchase.paidAnythingUser);
         // The paid purchase earns a free normal pack (#5).
         GameRun.Do("click UiItemsGet.BtnClose");
-        PackRow(5).BtnHit();
-        screen = GameRun.Do("wait 1\nclick UiAsk.BtnYes\nwait 5\nscreen");
+        TapPack(5);
+        screen = GameRun.Do("click UiAsk.BtnYes\nwait 5\nscreen");
         Assert.Equal(1440, Jewel);
         Assert.False(DataManager.ins.dataFirstPurchase.hasFreeNormalPack);
         Assert.Contains("[UiItemsGet]", screen);
@@ -139,9 +131,7 @@ public class ShopTests
     {
         InShop("Shop7");
         UiShop.ins.SetMenu(UiShopMenuType.Jem);
-        // The ad row, as the prefab holds it beside the table's rows.
-        var ad = UiShopJem.ins.grid.transform.Find("AdsRow").GetComponent<UiShopJemItem>();
-        ad.itemType = ItemType.Ads;
+        var ad = UiShopJem.ins.grid.GetComponentsInChildren<UiShopJemItem>().First(r => r.itemType == ItemType.Ads);
         ad.BtnBuy();
         Assert.Equal(50, Jewel);
         Assert.InRange((DataManager.ins.Get_Ads_Jem_Gain_Time() - PRealDate.Time).TotalHours, 4.99, 5);
@@ -150,34 +140,30 @@ public class ShopTests
         Assert.Equal(50, Jewel);
     }
 
-    // A pack row, as the prefab lists it in the Package tab.
-    static UiShopPackItem PackRow(int index)
+    // A tap on a pack row of the Package tab (a fresh shop skips its first Package tab, so by way of the Jem tab).
+    static string TapPack(int index)
     {
-        UiShop.ins.SetMenu(UiShopMenuType.Jem);
-        UiShop.ins.SetMenu(UiShopMenuType.Package);
-        var row = UiShopPack.ins.grid.transform.Find("Pack" + index).GetComponent<UiShopPackItem>();
-        row.index = index;
-        UiShopPack.ins.items.Add(row);
-        return row;
+        return GameRun.Do("click MenuJem/UiShopMenu.BtnHit\nclick MenuPackage/UiShopMenu.BtnHit\nclick Pack" + index + "/UiShopPackItem.BtnHit\nwait 1\nscreen");
     }
 
     [Fact]
     public void PackForJewelsAsksThenGivesItsItemsAndRefusesWithoutJewels()
     {
         InShop("Shop8");
-        var row = PackRow(3);
         var sp = DataManager.ins.skillPoint;
         var stones = DataManager.ins.gradeStone;
-        row.BtnHit();
-        var screen = GameRun.Do("wait 1\nscreen");
+        var screen = TapPack(3);
         Assert.Contains("[UiShopAsk", screen);
         screen = GameRun.Do("click UiShopAsk.BtnBuy\nwait 1\nscreen");
         Assert.Equal(sp, DataManager.ins.skillPoint);
         Assert.Contains("[UiAsk]", screen);
         GameRun.Do("click UiAsk.BtnYes\nwait 1");
         DataManager.ins.PlusJewel(250);
-        row.BtnHit();
-        screen = GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nwait 5\nscreen");
+        TapPack(3);
+        screen = GameRun.Do("click UiShopAsk.BtnBuy\nwait 1\nscreen");
+        Assert.Contains("[UiShop_Open_Panel]", screen);
+        Assert.True(UiShop_Open_Panel.ins.ratingEffects[2].activeSelf); // the myth box
+        screen = GameRun.Do("wait 4\nscreen");
         Assert.Equal(50, Jewel);
         Assert.Equal(sp + 30, DataManager.ins.skillPoint);
         Assert.Equal(stones + 50, DataManager.ins.gradeStone);
@@ -199,10 +185,8 @@ public class ShopTests
         Assert.True(DataManager.ins.HasFree_Package_HeroGet());
         GameRun.Do("click UiPresent_StoryRebirth3.BtnClose\nwait 1");
         UiShop.In_BringIn();
-        OpenPanelEffects();
-        var row = PackRow(4);
-        row.BtnHit();
-        screen = GameRun.Do("wait 1\nclick UiAsk.BtnYes\nwait 5\nscreen");
+        TapPack(4);
+        screen = GameRun.Do("click UiAsk.BtnYes\nwait 5\nscreen");
         Assert.False(DataManager.ins.HasFree_Package_HeroGet());
         Assert.Equal(0, Jewel);
         Assert.Contains("[UiItemsGet]", screen);
@@ -308,17 +292,11 @@ public class ShopTests
     public void AbilityUpBoostsForAnAdOrForJewels()
     {
         InShop("Shop16");
-        var tab = UiShopAbilityUp.ins;
-        // The tab's rows by item type, as the prefab lists them.
-        tab.listPack = new[] { ItemType.GameSpeed, ItemType.BuffAtkUp10 }.Select(t =>
-        {
-            var pack = tab.transform.Find("Pack" + t).GetComponent<UiShopAbilityUpPack>();
-            pack.itemType = t;
-            return pack;
-        }).ToArray();
-        UiShop.ins.SetMenu(UiShopMenuType.AbilityUp);
-        var speedAd = tab.listPack[0].grid.GetComponentsInChildren<UiShopAbilityUpPackItem>()[0];
-        var atkJewel = tab.listPack[1].grid.GetComponentsInChildren<UiShopAbilityUpPackItem>()[0];
+        GameRun.Do("click MenuAbilityUp/UiShopMenu.BtnHit");
+        var packs = UiShopAbilityUp.ins.listPack;
+        Assert.Equal(DicShopAbilityUp.dicData.Count, packs.Sum(p => p.grid.GetComponentsInChildren<UiShopAbilityUpPackItem>().Length));
+        var speedAd = packs.First(p => p.itemType == ItemType.GameSpeed).grid.GetComponentsInChildren<UiShopAbilityUpPackItem>()[0];
+        var atkJewel = packs.First(p => p.itemType == ItemType.BuffAtkUp10).grid.GetComponentsInChildren<UiShopAbilityUpPackItem>()[0];
         speedAd.BtnHit();
         Assert.InRange(GameSpeed.ins.remainTime, 29 * 60, 30 * 60);
         Assert.False(DataManager.ins.isReadyAds_gameSpeed2);
@@ -337,8 +315,7 @@ public class ShopTests
     public void StarterPackOpensItsOfferAndItsPurchaseFailsUnpaid()
     {
         InShop("Shop17");
-        PackRow(1).BtnHit();
-        var screen = GameRun.Do("wait 1\nscreen");
+        var screen = TapPack(1);
         Assert.Contains("[UiStarterPack", screen);
         screen = GameRun.Do("click UiStarterPack.BtnBuyStarterPack\nwait 1\nscreen");
         Assert.Contains("[UiAsk]", screen);
@@ -392,7 +369,6 @@ public class ShopTests
             GameRun.Do("click UiShop.BtnClose\nwait 1");
         }
         GameRun.Do("click UiAuto_SkipAds.BtnHit\nwait 1");
-        OpenPanelEffects();
         var row = UiShopAuto.ins.GetComponentsInChildren<UiShopAutoPackItem>().First(r => r.mInfo.item_type == ItemType.Auto_SkipAds);
         DataManager.ins.PlusJewel(row.mInfo.cost_value);
         row.BtnHitItem();
@@ -408,8 +384,6 @@ public class ShopTests
     {
         GameRun.ToGamePastTutorials("Shop21");
         GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
-        // The window's five check marks, as the scene sets them.
-        UIEventList.ins.CompleteChecks = Enumerable.Range(1, 5).Select(i => UIEventList.ins.transform.Find("check" + i).gameObject).ToArray();
         PRealDate.DebugAddDay((int)(new DateTime(2018, 9, 23, 12, 0, 0) - PRealDate.Time).TotalDays);
         var stones = DataManager.ins.gradeStone;
         UiLoginReward.ins.In_BringIn(true);

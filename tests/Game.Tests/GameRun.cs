@@ -65,6 +65,7 @@ public static class GameRun
         Player.Reset();
         // A new start is a new process: the game's static flags, counters and singletons begin again.
         foreach (var f in firstStatics) f.Key.SetValue(null, f.Value);
+        UnityEngine.Random.InitState(1); // the same rolls each run, so a battle plays out the same
         Player.Load(Program.Scenes(), scene);
     }
 

@@ -3,10 +3,10 @@ using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames.BasicApi
 {
-	public enum ResponseStatus { Success = 1, SuccessWithStale = 2, LicenseCheckFailed = -1, InternalError = -2, NotAuthorized = -3, VersionUpdateRequired = -4, Timeout = -5 }
-	public enum LeaderboardStart { TopScores = 1, PlayerCentered = 2 }
-	public enum LeaderboardCollection { Public = 1, Social = 2 }
-	public enum LeaderboardTimeSpan { Daily = 1, Weekly = 2, AllTime = 3 }
+	public enum ResponseStatus { Success = 1, SuccessWithStale = 2, NotAuthorized = -3 }
+	public enum LeaderboardStart { PlayerCentered = 2 }
+	public enum LeaderboardCollection { Public = 1 }
+	public enum LeaderboardTimeSpan { Daily = 1, Weekly = 2 }
 
 	public class LeaderboardScoreData
 	{

@@ -5,9 +5,9 @@ using UnityEngine;
 
 namespace GooglePlayGames.BasicApi.SavedGame
 {
-	public enum DataSource { ReadCacheOrNetwork = 1, ReadNetworkOnly = 2 }
-	public enum ConflictResolutionStrategy { UseLongestPlaytime, UseOriginal, UseUnmerged, UseManual, UseLastKnownGood, UseMostRecentlySaved }
-	public enum SavedGameRequestStatus { Success = 1, TimeoutError = -1, InternalError = -2, AuthenticationError = -3, BadInputError = -4 }
+	public enum DataSource { ReadNetworkOnly = 2 }
+	public enum ConflictResolutionStrategy { UseLongestPlaytime, UseOriginal, UseUnmerged }
+	public enum SavedGameRequestStatus { Success = 1, BadInputError = -4 }
 
 	public interface ISavedGameMetadata
 	{

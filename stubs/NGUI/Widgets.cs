@@ -11,7 +11,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft }
 
     [SerializeField] protected Color mColor = Color.white;
     [SerializeField] protected Pivot mPivot = Pivot.Center;
@@ -70,7 +70,7 @@ public class UITexture : UIWidget
 
 public class UIPanel : UIRect
 {
-    public enum RenderQueue { Automatic, StartAt, Explicit }
+    public enum RenderQueue { Automatic, StartAt }
 
     public RenderQueue renderQueue = RenderQueue.Automatic;
     public int startingRenderQueue = 3000;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum WrapMode { Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public class AnimationClip : Object
@@ -21,7 +21,6 @@ namespace UnityEngine
 	{
 		internal string name; internal float time;
 		public bool IsName(string name) => this.name == name;
-		public float normalizedTime => time;
 	}
 
 	// Holds the state that Play names and the triggers set (no state machine runs here); a state lasts 1 s.
@@ -32,7 +31,6 @@ namespace UnityEngine
 		[field: SerializeField] public float speed { get; set; } = 1f;
 		[field: SerializeField] public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
 		public void SetTrigger(string name) { triggers.Add(name); }
-		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; stateStart = Time.time - normalizedTime; triggers.Clear(); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state, time = (Time.time - stateStart) * speed };
 	}
 
@@ -80,7 +78,6 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		public float time, value;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	[Serializable]

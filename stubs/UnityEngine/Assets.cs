@@ -3,7 +3,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, DontSave = 52, HideAndDontSave = 61 }
+	public enum HideFlags { None = 0, DontSave = 52 }
 
 	public struct Rect
 	{
@@ -13,14 +13,12 @@ namespace UnityEngine
 
 	public class AudioClip : Object { }
 	public class Shader : Object { }
-	public class Sprite : Object { }
 
 	public class Material : Object
 	{
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; color = source.color; renderQueue = source.renderQueue; name = source.name; }
 		public Shader shader { get; set; }
-		public HideFlags hideFlags { get; set; }
 		public Color color { get; set; } = Color.white;
 		public int renderQueue { get; set; } = 2000;
 	}
@@ -35,7 +33,6 @@ namespace UnityEngine
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public void ReadPixels(Rect source, int destX, int destY) { }
-		public void Apply() { }
 		// A PNG of the texture: blank (transparent) pixels, as nothing is rendered here.
 		public byte[] EncodeToPNG()
 		{
@@ -61,7 +58,6 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
 	}
 
 	public class Mesh : Object

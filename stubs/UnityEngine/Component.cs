@@ -10,9 +10,7 @@ namespace UnityEngine
 		public Transform transform => go?.transform;
 		public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
 
-		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
@@ -28,6 +26,5 @@ namespace UnityEngine
 			get => enabledFlag;
 			set { if (enabledFlag == value) return; enabledFlag = value; if (this is MonoBehaviour b) Player.EnabledChanged(b); }
 		}
-		public bool isActiveAndEnabled => enabledFlag && go != null && go.activeInHierarchy;
 	}
 }

@@ -43,14 +43,12 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer
 	{
-		[field: SerializeField] public Color color { get; set; } = Color.white;
 		[field: SerializeField] public bool flipX { get; set; }
 	}
 
 	public class ParticleSystem : Component
 	{
 		bool playing, emitting = true;
-		public bool isPlaying => playing;
 		public float time { get; set; }
 		public struct EmissionModule
 		{
@@ -66,7 +64,7 @@ namespace UnityEngine
 
 	public struct Particle
 	{
-		public Vector3 position, velocity;
+		public Vector3 position;
 		public Color color;
 		public float size, energy;
 	}
@@ -75,7 +73,6 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		Particle[] store = new Particle[0];
-		public int particleCount => store.Length;
 		public Particle[] particles { get => (Particle[])store.Clone(); set => store = value == null ? new Particle[0] : (Particle[])value.Clone(); }
 		public void Emit(int count)
 		{

@@ -7,12 +7,8 @@ namespace UnityEngine
 	{
 		static string S(object m) => m == null ? "Null" : m.ToString();
 		public static void Log(object message) => Console.Out.WriteLine(S(message));
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + S(message));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.Out.WriteLine("Error: " + S(message));
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => Console.Out.WriteLine("Exception: " + exception);
-		public static void LogException(Exception exception, Object context) => LogException(exception);
 	}
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
 			comps.Add(new Transform { go = this });
 			Player.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
 
 		public Transform transform => (Transform)comps[0];
 		public GameObject gameObject => this;
@@ -53,7 +52,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) => GetOrMake(type);
 		public T GetComponent<T>() => (T)(object)GetOrMake(typeof(T));
-		public T[] GetComponents<T>() => comps.OfType<T>().Where(c => !((Component)(object)c).destroyed).ToArray();
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Input and KeyCode: the start's `back` (Escape) and `tap` (mouse button 0) commands, one frame each.
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public static class Input
 	{

@@ -26,7 +26,6 @@ namespace UnityEngine
 				return store;
 			}
 		}
-		internal static void Reload() { lock (gate) store = null; }
 		static void Write()
 		{
 			string tmp = loadedFrom + ".tmp";
@@ -40,9 +39,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { lock (gate) return S.i.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { lock (gate) return S.f.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { lock (gate) return S.s.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static bool HasKey(string key) { lock (gate) { var s = S; return s.i.ContainsKey(key) || s.f.ContainsKey(key) || s.s.ContainsKey(key); } }
-		public static void DeleteKey(string key) { lock (gate) { var s = S; if (s.i.Remove(key) | s.f.Remove(key) | s.s.Remove(key)) Write(); } }
-		public static void DeleteAll() { lock (gate) { S.i.Clear(); store.f.Clear(); store.s.Clear(); Write(); } }
 		public static void Save() { lock (gate) { _ = S; Write(); } }
 	}
 }

@@ -17,8 +17,6 @@ namespace UnityEngine
 		public Vector3 localScale { get => ls; set => ls = value; }
 		public Vector3 position { get => parentT == null ? lp : parentT.TransformPoint(lp); set => lp = parentT == null ? value : parentT.InverseTransformPoint(value); }
 		public Quaternion rotation { get => parentT == null ? lr : parentT.rotation * lr; set => lr = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -52,14 +50,6 @@ namespace UnityEngine
 		}
 		public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 		public void SetAsFirstSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Insert(0, this); } }
-		public void SetAsLastSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Add(this); } }
-		public void SetSiblingIndex(int index)
-		{
-			if (parentT == null) return;
-			parentT.children.Remove(this);
-			parentT.children.Insert(Math.Max(0, Math.Min(index, parentT.children.Count)), this);
-		}
-		public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
 		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
 		public void SetParent(Transform p) => SetParent(p, true);

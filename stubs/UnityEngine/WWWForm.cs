@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		readonly List<KeyValuePair<string, string>> fields = new();
 		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
 		internal HttpContent Content() => new FormUrlEncodedContent(fields);
 	}
 }

@@ -50,31 +50,28 @@ public class BattleTests
         var console = System.Console.Out;
         var log = new System.IO.StringWriter();
         System.Console.SetOut(log); // what the game logs (Debug.Log*, exceptions)
-        try { GameRun.Do(Tutorial1); } finally { System.Console.SetOut(console); }
-        Assert.True(GameTutorial.ins.IsComplete(1));
-        Assert.Equal(EState.GM_BATTLE, GameManager.ins.curState);
-        Assert.Equal(EState.HERO_FIGHT, Hero(EUnitSide.Player).mainFSM.curState);
-        BigInt gold = DataManager.ins.gold;
-        System.Console.SetOut(log);
-        try { GameRun.Do("wait 300"); } finally { System.Console.SetOut(console); }
-        var screen = GameRun.Do("screen");
-        Assert.Contains("lbStage: STAGE 2", screen);
-        Assert.True(DataManager.ins.gold >= gold + IxvedexGold.CalKillGold(DicHero.dicData[20]));
-        Assert.Contains("lbGold: " + DataManager.ins.gold.ToGameDisplay(), screen);
-        Assert.DoesNotContain("Exception", log.ToString());
-
-        // The win saved the new stage and sent the new best to the ranking.
-        var kit = new PSaveKit();
-        Assert.True(kit.LoadFromPlayerPrefs(DataManager.gameId));
-        Assert.Equal(2, kit.GetInt(DataManager.KEY_PLAY_STAGE, 0));
-        Assert.Equal(2, DataManager.ins.bestStage);
-        Assert.Contains("\"userName\":\"Bat1\"", Server("RankingBest2", "{\"gameId\":\"" + DataManager.gameId + "\"}"));
-        Assert.Contains("\"bestStage\":2", Server("RankingBest2", "{\"gameId\":\"" + DataManager.gameId + "\"}"));
-
-        // Tutorial 2 on stage 2: the level-up taps, then the duel with the tutorial boss (taps hit it); the boss's death gives hero 43.
-        System.Console.SetOut(log);
         try
         {
+            GameRun.Do(Tutorial1);
+            Assert.True(GameTutorial.ins.IsComplete(1));
+            Assert.Equal(EState.GM_BATTLE, GameManager.ins.curState);
+            Assert.Equal(EState.HERO_FIGHT, Hero(EUnitSide.Player).mainFSM.curState);
+            BigInt gold = DataManager.ins.gold;
+            var screen = GameRun.Do("wait 300\nscreen");
+            Assert.Contains("lbStage: STAGE 2", screen);
+            Assert.True(DataManager.ins.gold >= gold + IxvedexGold.CalKillGold(DicHero.dicData[20]));
+            Assert.Contains("lbGold: " + DataManager.ins.gold.ToGameDisplay(), screen);
+
+            // The win saved the new stage and sent the new best to the ranking.
+            var kit = new PSaveKit();
+            Assert.True(kit.LoadFromPlayerPrefs(DataManager.gameId));
+            Assert.Equal(2, kit.GetInt(DataManager.KEY_PLAY_STAGE, 0));
+            Assert.Equal(2, DataManager.ins.bestStage);
+            var best = Server("RankingBest2", "{\"gameId\":\"" + DataManager.gameId + "\"}");
+            Assert.Contains("\"userName\":\"Bat1\"", best);
+            Assert.Contains("\"bestStage\":2", best);
+
+            // Tutorial 2 on stage 2: the level-up taps, then the duel with the tutorial boss (taps hit it); the boss's death gives hero 43.
             GameRun.Do(Tutorial2);
             Assert.Equal(EState.GM_SINGLE_BATTLE, GameManager.ins.curState);
             var boss = UnitManager.ins.enemyForSingleBattle;
@@ -82,9 +79,9 @@ public class BattleTests
             GameRun.Do("tap\nwait 0.3\ntap");
             Assert.True(boss.hp < hp);
             Assert.True(WaitFor(() => DataManager.ins.HasHero(43), 120));
+            Assert.Equal(73, boss.unitCode);
         }
         finally { System.Console.SetOut(console); }
-        Assert.Equal(73, UnitManager.ins.enemyForSingleBattle.unitCode);
         Assert.DoesNotContain("Exception", log.ToString());
     }
 

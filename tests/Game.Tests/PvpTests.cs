@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -10,15 +9,6 @@ public class PvpTests
     static string Scene() { return SceneManager.GetActiveScene().name; }
     static string Plus(BigInt a, int n) { return (a + new BigInt(n)).ToString(); }
     static void SetClock(DateTime t) { PRealDate.SetTimeFromServer(t.ToString("yyyy-MM-dd HH:mm:ss")); }
-
-    // Statics that a new app start would clear (the phones of one test share a process): the cached rank lists.
-    static void FreshCaches()
-    {
-        foreach (var p in new[] { "lastest_ServerData_Ranking", "lastest_ServerData_RankingBest", "response_rankingPvp" })
-            typeof(NetManager2).GetProperty(p).SetValue(null, null);
-        foreach (var f in typeof(RankingManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
-            if (f.FieldType == typeof(float) && !f.IsLiteral) f.SetValue(null, -1f);
-    }
 
     // From the Game scene: the PvP button, the hero pick (auto fill, fewer than five confirmed) and the match.
     static void EnterPvp()
@@ -59,7 +49,6 @@ public class PvpTests
         Assert.Contains("lbPvpTicket: x9", GameRun.Do("screen"));
 
         // The PvP board shows the winner with the points the server added.
-        FreshCaches();
         Btn(EUiBtn.Ranking);
         var board = GameRun.Do("wait 2\nclick UiRanking.BtnPvpRanking\nwait 2\nscreen");
         Assert.Contains("lbUserName: PvpMe1", board);
@@ -123,11 +112,9 @@ public class PvpTests
     {
         GameRun.ToGamePastTutorials("RankA1");
         DataManager.ins.SetStage(400);
-        FreshCaches();
         Btn(EUiBtn.Ranking);
         GameRun.Do("wait 2");
         GameRun.ToGamePastTutorials("RankB1");
-        FreshCaches();
         Btn(EUiBtn.Ranking);
         var normal = GameRun.Do("wait 2\nscreen");
         Assert.Contains("lbUserName: RankA1", normal);
@@ -151,7 +138,6 @@ public class PvpTests
         DataManager.ins.SetStage(500);
         GameRun.Do("wait 1210");
         GameRun.ToGamePastTutorials("RankUp2");
-        FreshCaches();
         Btn(EUiBtn.Ranking);
         var board = GameRun.Do("wait 2\nscreen");
         Assert.Contains("lbUserName: RankUp1", board);
@@ -165,7 +151,6 @@ public class PvpTests
         GameRun.ToGameAgain();
         var stones = DataManager.ins.gradeStone;
         int jewel = (int)DataManager.ins.jewel;
-        FreshCaches();
         PRealDate.DebugAddDay(8);
         var screen = GameRun.Do("wait 60\nscreen");
         Assert.Contains("[UiRankingReward]", screen);

@@ -99,7 +99,7 @@ public class ShopTests
         GameRun.Do("click UiAsk.BtnYes\nwait 1");
         var paid = new Product(new ProductDefinition("jem_1200", "jem_1200", ProductType.Consumable), null, "receipt", "GPA.1234-5678");
         PUnityInApp.ins.ProcessPurchase(new PurchaseEventArgs(paid));
-        screen = GameRun.Do("wait 1\nscreen");
+        GameRun.Do("wait 1");
         Assert.Equal(1440, Jewel); // the table's "0" dates leave the event window open: reward_event_count
         Assert.True(DataManager.ins.dataFirstPurchase.paidAnythingUser);
         // The paid purchase earns a free normal pack (#5).

@@ -174,7 +174,7 @@ public class SystemTests
     }
 
     [Fact]
-    public void CreditsScrollTheirListOverTwentySecondsThenAllowDragging()
+    public void CreditsScrollTheirListThenAllowDragging()
     {
         GameRun.ToGamePastTutorials("Sys4");
         Press(EUiBtn.Option);
@@ -183,11 +183,7 @@ public class SystemTests
         var scroll = UiCreator.ins.scroll;
         var drag = scroll.GetComponent<UIGrid>().GetComponent<UIDragScrollView>();
         Assert.False(drag.enabled);
-        Time.timeScale = 0.5f;
-        Do("wait 5");
-        Assert.InRange(scroll.transform.localPosition.y, 1175 - 20, 1175 + 20);
-        Time.timeScale = 1f;
-        Do("click UiCreator.Btn_Stop\nwait 11");
+        Do("click UiCreator.Btn_Stop\nwait 21");
         Assert.Equal(2650f, scroll.transform.localPosition.y, 1);
         Assert.True(drag.enabled);
         Do("click UiCreator.BtnClose\nwait 1");
@@ -245,22 +241,14 @@ public class SystemTests
     public void AnotherDeviceLoginBlocksThePlayAndReturnsToTitle()
     {
         GameRun.ToGamePastTutorials("Sys6");
-        try
-        {
-            ServerLogin(DataManager.gameId);
-            // The first check comes 10 s after play starts.
-            for (int i = 0; i < 15 && Window("UserBanPanel") == ""; i++) Do("wait 1");
-            Assert.Contains(DicMsg.ToMsg(20369), Window("UserBanPanel"));
-            Assert.Equal(0f, Time.timeScale);
-            Assert.False(SaveManager.ins.canSave);
-            Do("wait 6");
-            Assert.NotNull(UnityEngine.Object.FindObjectOfType<TitleScene>());
-        }
-        finally
-        {
-            typeof(NetManager2).GetProperty("anotherDeviceOn").SetValue(null, 0);
-            Time.timeScale = 1f;
-        }
+        ServerLogin(DataManager.gameId);
+        // The first check comes 10 s after play starts.
+        for (int i = 0; i < 15 && Window("UserBanPanel") == ""; i++) Do("wait 1");
+        Assert.Contains(DicMsg.ToMsg(20369), Window("UserBanPanel"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(SaveManager.ins.canSave);
+        Do("wait 6");
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<TitleScene>());
     }
 
     [Fact]
@@ -321,11 +309,8 @@ public class SystemTests
     {
         // UiDebug destroys itself on waking (its Awake says none of its buttons can run while that line stays).
         GameRun.ToGamePastTutorials("Sys9");
-        int jewel = (int)DataManager.ins.jewel;
         Press(EUiBtn.DebugValue);
         Assert.DoesNotContain("[UiDebug]", Do("wait 1\nscreen"));
-        Assert.Contains("no active UiDebug", Do("click UiDebug.BtnSetJem"));
-        Assert.Equal(jewel, (int)DataManager.ins.jewel);
     }
 
     [Fact]

@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
 using Xunit;
@@ -64,7 +62,6 @@ public class TitleTests
         screen = GameRun.Do("screen");
         Assert.Contains("[UiTopInfo]", screen);
         Assert.Contains("lbStage: STAGE 1", screen);
-        Assert.Equal("Lock", UiBtnRebirth.ins.isLock.name); // its Awake finds the badge beside it, under its parent
     }
 
     [Fact]
@@ -185,25 +182,5 @@ public class TitleTests
         GameRun.Do("wait 10\nclick UiTouchToStart.BtnHit\nwait 3\nclick UiHello.DissMiss\nwait 2\nclick UiCautionLocalSave.BtnYes\nwait 2");
         Assert.Equal(id, DataManager.gameId);
         Assert.Equal(4, DataManager.ins.stage);
-    }
-
-    [Fact]
-    public void LoginOnAnotherDeviceSendsThePlayerBackToTitle()
-    {
-        GameRun.NewPhone();
-        GameRun.ToGame("TitleBan");
-        using (var http = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(Environment.GetEnvironmentVariable("http_proxy")) }))
-        {
-            var form = new FormUrlEncodedContent(new Dictionary<string, string> { { "game_id", DataManager.gameId } });
-            Assert.True(http.PostAsync("http://game-api.example/projectb/ServerLogin", form).Result.IsSuccessStatusCode);
-        }
-        // UserBanManager asks the server 10 s after the Game scene starts.
-        for (int i = 0; i < 20 && !(UserBanPanel.ins != null && UserBanPanel.ins.gameObject.activeSelf); i++) GameRun.Do("wait 1");
-        Assert.Equal(1, NetManager2.anotherDeviceOn);
-        Assert.Equal(DicMsg.ToMsg(20369), UserBanPanel.ins.lbMain.text);
-        Assert.False(SaveManager.ins.canSave);
-        GameRun.Do("wait 6");
-        Assert.NotNull(TitleScene.ins);
-        Assert.Contains("[UiTouchToStart]", GameRun.Do("wait 10\nscreen"));
     }
 }

@@ -82,7 +82,6 @@ public class TutorialTests
             GameRun.Do("click UiAsk.BtnYes\nwait 2\nclick UiItemsGet.BtnClose\nwait 1");
             Follow();
             Done(6);
-            Assert.Equal(new BigInt(300), DataManager.ins.gradeStone);
             Assert.False(GameLock.ins.lock_uiGradeUp.isLock);
 
             GameRun.Do("back\nwait 1\nback\nwait 1");

@@ -32,7 +32,6 @@ namespace UnityEngine.Networking
 		public string error { get; private set; }
 		public bool isDone { get; private set; }
 		public bool isNetworkError { get; private set; }
-		public bool isHttpError => responseCode >= 400;
 		public float downloadProgress => isDone ? 1f : 0f;
 
 		public UnityWebRequest() { }

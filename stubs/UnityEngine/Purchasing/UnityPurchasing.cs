@@ -6,10 +6,10 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum ProductType { Consumable }
+	public enum PurchaseProcessingResult { Complete }
 	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined }
 
 	public class IDs : IEnumerable<KeyValuePair<string, string>>
 	{
@@ -53,7 +53,6 @@ namespace UnityEngine.Purchasing
 		public bool availableToPurchase { get; internal set; } = true;
 		public string transactionID { get; internal set; }
 		public string receipt { get; internal set; }
-		public bool hasReceipt => !string.IsNullOrEmpty(receipt);
 	}
 
 	public class ProductCollection

@@ -46,7 +46,6 @@ namespace UnityEngine
 		public static ISocialPlatform Active { get; set; }
 		public static ILocalUser localUser => Active.localUser;
 		public static void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback) => Active.LoadUsers(userIDs, callback);
-		public static void ReportScore(long score, string board, Action<bool> callback) => Active.ReportScore(score, board, callback);
 		public static void ShowLeaderboardUI() => Active.ShowLeaderboardUI();
 	}
 }

@@ -72,7 +72,9 @@ public class ShopTests
     [Fact]
     public void ShopOpensItsTabsAndCloses()
     {
-        InShop("Shop4");
+        GameRun.ToGamePastTutorials("Shop4");
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        Assert.Contains("[row3]", GameRun.Do("click UiBtnShop/UiBtn.OnClick\nwait 1\nscreen")); // the first open shows the packages
         GameRun.Do("click MenuJem/UiShopMenu.BtnHit");
         Assert.True(UiShopJem.ins.gameObject.activeInHierarchy);
         Assert.Equal(DicShopJem.dicData.Count + 1, UiShopJem.ins.grid.GetComponentsInChildren<UiShopJemItem>().Length); // and the ad row
@@ -180,7 +182,9 @@ public class ShopTests
         SaveManager.ins.Save();
         GameRun.Restart();
         GameRun.ToGameAgain();
-        var screen = GameRun.Do("wait 3\nscreen");
+        // The stage-30 story (boss.txt, rebirth_scenario.txt) is told first, then the present comes.
+        Assert.Contains("[UiRebirthScenario]\n  lbScenario: " + DicMsg.ToMsg(37030), GameRun.Do("wait 3\nscreen"));
+        var screen = GameRun.Do("click UiRebirthScenario.BtnOk\nwait 3\nscreen");
         Assert.Contains("[UiPresent_StoryRebirth3", screen);
         Assert.True(DataManager.ins.HasFree_Package_HeroGet());
         GameRun.Do("click UiPresent_StoryRebirth3.BtnClose\nwait 1");
@@ -349,6 +353,8 @@ public class ShopTests
     public void HotTimeShowsItsEventsAndRaisesTheGradeUpChance()
     {
         GameRun.ToGamePastTutorials("Shop19");
+        Assert.True(UiHotTimeEvent.ins.icon.activeSelf); // today's row of hottime.txt
+        Assert.Equal("expedition x2", UiHotTimeEvent.ins.getResource.lbstr);
         var chance = IxvedexHero.GetRatingUpPersent_Float(43);
         PRealDate.DebugAddDay((int)(new DateTime(2020, 1, 3) - PRealDate.Time).TotalDays);
         UiHotTimeEvent.ins.HotTime_Check();

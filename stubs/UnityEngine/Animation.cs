@@ -1,6 +1,8 @@
-// Stand-in for UnityEngine's Animator, legacy Animation and AnimationCurve: they hold their state and report it (no clip data here: a blank clip lasts 1 s).
+// Stand-in for UnityEngine's Animator, legacy Animation and AnimationCurve: they hold their state and report it (no clip data here: a blank clip lasts 1 s;
+// an Animator's controller holds the blank clips listed in Resources/animator/clips.txt).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -14,7 +16,22 @@ namespace UnityEngine
 
 	public class RuntimeAnimatorController : Object
 	{
-		public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+		static AnimationClip[] placeholder;
+		public AnimationClip[] animationClips { get; set; } = Placeholder();
+
+		// The clips that the scripts look up by name, one "<name> <length s>" a line (blank art, nominal lengths).
+		static AnimationClip[] Placeholder()
+		{
+			if (placeholder != null) return placeholder;
+			var clips = new List<AnimationClip>();
+			var asset = Resources.Load<TextAsset>("animator/clips");
+			foreach (var raw in asset == null ? new string[0] : asset.text.Split('\n'))
+			{
+				var p = raw.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				if (p.Length == 2 && p[0][0] != '#') clips.Add(new AnimationClip { name = p[0], length = float.Parse(p[1], CultureInfo.InvariantCulture) });
+			}
+			return placeholder = clips.ToArray();
+		}
 	}
 
 	public struct AnimatorStateInfo

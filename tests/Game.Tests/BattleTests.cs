@@ -194,6 +194,11 @@ public class BattleTests
         Assert.DoesNotContain("[UiBossScenario]", GameRun.Do("screen"));
         var boss = (EnemyUnit)UnitManager.ins.GetHeroUnitsOnField(EUnitSide.Enemy).Find(u => ((EnemyUnit)u).isBoss);
         Assert.Equal(DicBoss.dicData[10].bossId, boss.unitCode);
+
+        // Its fall gives a hero piece: the hero-get popup stays for its clip's length (animator/clips.txt), then closes.
+        boss.mainFSM.In(EState.HERO_DEAD);
+        Assert.Contains("[UiEffectHeroGet]", GameRun.Do("wait 0.5\nscreen"));
+        Assert.DoesNotContain("[UiEffectHeroGet]", GameRun.Do("wait 3\nscreen"));
     }
 
     [Fact]

@@ -54,7 +54,7 @@ public class ProgressTests
         GameRun.Do("click UiLevelUpPack.HitItem 100");
         Assert.InRange(GaeBal.ins.level, 15, 112);
         Assert.True(DataManager.ins.gold < GaeBal.ins.upgradeGold);
-        GameRun.Do("wait 3.5");
+        GameRun.Do("wait 4.5"); // 3 s, then the close clip
         Assert.DoesNotContain("[UiLevelUpPack]", GameRun.Do("screen"));
 
         // Holding the button buys a level every 0.2 s until it is released.
@@ -257,7 +257,7 @@ public class ProgressTests
         DataManager.ins.PlusGold(new BigInt(1000000), false);
         IxvedexHero.LevelUpgrade(hero, 10);
         Assert.True(AchievementManager.IsComplete(4));
-        Assert.Equal(EState.BRING_IN, UiAchievementCompleteNotice.ins.preState);
+        Assert.Contains("[UiAchievementCompleteNotice]", GameRun.Do("wait 0.5\nscreen"));
 
         Press(EUiBtn.ACHIEVEMENT);
         Assert.Contains("[UiAchievements(Clone)]", GameRun.Do("screen"));

@@ -76,7 +76,7 @@ public class TutorialTests
             Assert.Equal(2, DataManager.ins.GetHeroStar(14));
             Assert.False(GameLock.ins.lock_uiHeroStarUp.isLock);
 
-            GameRun.Do("back\nwait 1\nback");
+            GameRun.Do("wait 3\nback\nwait 1\nback"); // the star-up effect plays out first
             Assert.True(WaitFor(() => UiAsk.ins.gameObject.activeSelf, 900)); // stage 5's gift: 300 grade stones
             Assert.False(GameTutorial.ins.IsComplete(6));
             GameRun.Do("click UiAsk.BtnYes\nwait 2\nclick UiItemsGet.BtnClose\nwait 1");

@@ -1,15 +1,16 @@
 /// <summary>
-/// The mode the game is in; NormalGame and SingleBattle (the stage campaign, as IxvedexCal names it) are the same as Normal.
+/// The mode the game is in; NormalGame, SingleBattle (as IxvedexCal names it) and TimeAttack (as IxvedexHero.GiveHero
+/// names it) are the stage campaign, the same as Normal. The names of their own come first, so that none shares a value.
 /// </summary>
 public enum GameMode
 {
 	None,
 	Normal,
-	NormalGame = Normal,
 	Dungeon,
 	PvP,
-	SingleBattle = Normal,
-	TimeAttack,
 	LOBBY,
 	CATCHED,
+	NormalGame = Normal,
+	SingleBattle = Normal,
+	TimeAttack = Normal,
 }

@@ -85,6 +85,13 @@ public class BattleTests
         Assert.DoesNotContain("Exception", log.ToString());
     }
 
+    // Taps in the duel until its enemy falls (the duel's ten seconds at most).
+    static void TapDown(HeroUnit enemy)
+    {
+        for (int i = 0; i < 90 && enemy.isLive1; i++) GameRun.Do("tap\nwait 0.1");
+        Assert.True(enemy.isDead);
+    }
+
     // Runs the game in steps of 0.1 s until the condition holds (at most the given seconds).
     static bool WaitFor(System.Func<bool> done, float seconds)
     {
@@ -209,5 +216,29 @@ public class BattleTests
         GameRun.Do("wait 2");
         Assert.True(enemies.TrueForAll(e => e.mainFSM.curState != EState.READY_FOR_STAGE_START));
         Assert.Contains("lbText: " + string.Format(DicMsg.ToMsg(20261), 2, 2), GameRun.Do("screen"));
+    }
+
+    // A new guest through tutorials 1 and 2 as the start takes them, the tutorial boss beaten in its duel by taps.
+    static void PastTutorialTwo(string userName)
+    {
+        GameRun.NewPhone();
+        GameRun.ToGame(userName);
+        GameRun.Do(Tutorial1 + "wait 300\n" + Tutorial2);
+        TapDown(UnitManager.ins.enemyForSingleBattle);
+        Assert.True(WaitFor(() => GameTutorial.ins.IsComplete(2) && !GameLock.ins.lockStartTutorial.isLock, 10));
+    }
+
+    [Fact]
+    public void TheTutorialBossHeroJoinsAnEmptyFieldSlotAndFightsBesideTheFirst()
+    {
+        PastTutorialTwo("Bat10");
+        Assert.True(WaitFor(() => DataManager.ins.HasHero(43), 5));
+        var field = UnitManager.ins.GetPlayerHeroOnField();
+        Assert.Equal(14, field[0].unitCode);
+        Assert.Equal(43, field[1].unitCode);
+        Assert.True(WaitFor(() => field[1].mainFSM.curState == EState.HERO_FIGHT, 30));
+        Assert.True(field[0].isLive1);
+        var screen = GameRun.Do("screen");
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(screen, "mLbLevel: Lv").Count); // two slots of the left list
     }
 }

@@ -23,11 +23,13 @@ public class DungeonTests
         for (int i = 0; i < seconds && !done(); i++) Do("wait 1");
     }
 
-    // A player past the tutorials with seven more heroes (positions 1 to 4) at the given level, and the dungeon window
-    // open on a dungeon open today.
+    // A player past the tutorials with seven more heroes (positions 1 to 4) at the given level, free for the dungeon (four
+    // given before them take the field's empty slots, as new heroes do in the campaign), and the dungeon window open on a
+    // dungeon open today.
     static UiDungeonItem ToDungeonList(string user, int level = 1)
     {
         GameRun.ToGamePastTutorials(user);
+        foreach (var h in new[] { 20, 22, 23, 30 }) IxvedexHero.ins.GiveHero(h, 1);
         foreach (var h in new[] { 1, 43, 2, 6, 10, 18, 5 })
         {
             IxvedexHero.ins.GiveHero(h, 1);

@@ -203,6 +203,7 @@ public class GameTutoStep2 : MonoBehaviour
         yield return new WaitUntil(() => UiTutorial.ins.blindClosed);
         UiTutorial.ins.DissMiss();
         GameLock.ins.lockHpDown.UnLockBy(this);
+        GameLock.ins.lock_playerDie.UnLockBy(this);
         UiHeroTalk.ins.lockAutoNext.UnLockBy(this);
         // This lock is not taken in Play, so it must be held by this component from elsewhere.
         GameLock.ins.lock_stageEndCheck.UnLockBy(this);

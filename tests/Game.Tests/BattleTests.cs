@@ -71,14 +71,16 @@ public class BattleTests
             Assert.Contains("\"userName\":\"Bat1\"", best);
             Assert.Contains("\"bestStage\":2", best);
 
-            // Tutorial 2 on stage 2: the level-up taps, then the duel with the tutorial boss (taps hit it); the boss's death gives hero 43.
+            // Tutorial 2 on stage 2: the level-up taps, then the duel with the tutorial boss (taps hit it until it falls); the boss's
+            // death gives hero 43.
             GameRun.Do(Tutorial2);
             Assert.Equal(EState.GM_SINGLE_BATTLE, GameManager.ins.curState);
             var boss = UnitManager.ins.enemyForSingleBattle;
             var hp = boss.hp;
             GameRun.Do("tap\nwait 0.3\ntap");
             Assert.True(boss.hp < hp);
-            Assert.True(WaitFor(() => DataManager.ins.HasHero(43), 120));
+            TapDown(boss);
+            Assert.True(WaitFor(() => DataManager.ins.HasHero(43), 5));
             Assert.Equal(73, boss.unitCode);
         }
         finally { System.Console.SetOut(console); }
@@ -240,5 +242,18 @@ public class BattleTests
         Assert.True(field[0].isLive1);
         var screen = GameRun.Do("screen");
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(screen, "mLbLevel: Lv").Count); // two slots of the left list
+    }
+
+    [Fact]
+    public void AfterTutorialTwoAStageTooHardIsLostInTheSameRun()
+    {
+        PastTutorialTwo("Bat11");
+        int stage = 0;
+        Assert.True(WaitFor(() => { if (GameManager.ins.curState == EState.GM_BATTLE) stage = DataManager.ins.stage; return GameManager.ins.curState == EState.GM_BATTLE_LOSE; }, 300));
+        Assert.True(stage > 1);
+        Assert.Contains("[UiGuideLose]", GameRun.Do("screen"));
+        Assert.True(WaitFor(() => GameManager.ins.curState == EState.GM_BATTLE, 30));
+        Assert.Equal(stage - 1, DataManager.ins.stage);
+        Assert.Contains("lbStage: STAGE " + (stage - 1), GameRun.Do("screen"));
     }
 }

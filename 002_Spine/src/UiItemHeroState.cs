@@ -13,6 +13,20 @@ public class UiItemHeroState : UiItemChangeSlot
     }
 
     /// <summary>
+    /// A tap on the slot (where tutorial 1 points) uses its hero's skill, unless the skill taps are
+    /// locked; a refusal shows as a system message. In the place picker the same tap places a hero.
+    /// </summary>
+    public new void HitItem()
+    {
+        if (GameLock.ins.lock_ui_skillUse.isLock || playerUnit == null)
+            return;
+
+        eGameMessage _msg = playerUnit.UseSkill();
+        if (_msg != eGameMessage.Success)
+            UiSystemMessage.ins.ShowMessage(_msg);
+    }
+
+    /// <summary>
     /// The level-up button carries the upgrade cost label.
     /// </summary>
     public Vector3 GetTutorialPoint_LevelUp()

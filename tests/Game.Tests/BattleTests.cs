@@ -256,4 +256,24 @@ public class BattleTests
         Assert.Equal(stage - 1, DataManager.ins.stage);
         Assert.Contains("lbStage: STAGE " + (stage - 1), GameRun.Do("screen"));
     }
+
+    [Fact]
+    public void TheSlotTapCastsTheHerosSkillButNotInADuel()
+    {
+        PastTutorialsAt("Bat12", 2); // stage 2 opens with a duel; the auto skill is off
+        var hero = Hero(EUnitSide.Player);
+        var slot = UiHeroState.ins.GetItem(hero.unitCode); // the slot's tap, as the left list's button calls it
+        Assert.Equal(0, UiHeroState.ins.GetSlotField(slot));
+        var enemy = UnitManager.ins.enemyForSingleBattle;
+        Assert.True(WaitFor(() => enemy.mainFSM.curState == EState.HERO_SINGLE_BATTLE, 30));
+        Assert.True(hero.unitInfo.skillCooldown.isReady);
+        slot.HitItem();
+        Assert.Equal(EState.HERO_SINGLE_BATTLE, hero.mainFSM.curState);
+        Assert.Contains("lbText: " + DicMsg.ToMsg(20142), GameRun.Do("screen")); // the refusal
+
+        Assert.True(WaitFor(() => GameManager.ins.curState == EState.GM_BATTLE && hero.mainFSM.curState == EState.HERO_FIGHT, 30));
+        slot.HitItem();
+        Assert.Equal(EState.HERO_SKILL, hero.mainFSM.curState);
+        Assert.True(WaitFor(() => GameRun.Do("screen").Contains("lbDamageBySkill:"), 5));
+    }
 }

@@ -68,13 +68,13 @@ public class UiLevelUpPack : MonoBehaviour
 
                 UpdateItems();
 
-                // When the popup was already open, its update and auto-close coroutines are still
-                // running, so starting them again would double them.
+                // The open animation plays only on a first open; the update and auto-close coroutines
+                // restart either way, since ChangeState ran Out_BringIn, which stopped them.
                 if(fsm.preState != EState.BRING_IN){
                     StartCoroutine(BringInRoutine());
-                    StartCoroutine(AutoUpdate());
-                    StartCoroutine(AutoClose());
                 }
+                StartCoroutine(AutoUpdate());
+                StartCoroutine(AutoClose());
                 break;
         }
     }

@@ -270,4 +270,17 @@ public class ProgressTests
         Assert.Equal(10, (int)DataManager.ins.jewel);
         Assert.Contains(IxvedexGameMessage.ToMessage(eGameMessage.QUEST_GAIN_NOTHING), GameRun.Do("screen"));
     }
+
+    [Fact]
+    public void TheQuickPackClosesByItselfThreeSecondsAfterTheLastOfFourFastTaps()
+    {
+        GameRun.ToGamePastTutorials("Prog11");
+        DataManager.ins.SetGold(new BigInt(100000));
+        GameRun.Do("click UiGaeBal.BtnUpgrade\nwait 0.1\nclick UiGaeBal.BtnUpgrade\nwait 0.1\nclick UiGaeBal.BtnUpgrade\nwait 0.2");
+        Assert.Contains("[UiLevelUpPack]", GameRun.Do("screen")); // the third fast tap opens it
+        GameRun.Do("click UiGaeBal.BtnUpgrade\nwait 2.7"); // the fourth opens it again where it is
+        Assert.Contains("[UiLevelUpPack]", GameRun.Do("screen"));
+        GameRun.Do("wait 0.6");
+        Assert.DoesNotContain("[UiLevelUpPack]", GameRun.Do("screen"));
+    }
 }

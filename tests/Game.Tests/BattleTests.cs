@@ -71,18 +71,27 @@ public class BattleTests
             Assert.Contains("\"userName\":\"Bat1\"", best);
             Assert.Contains("\"bestStage\":2", best);
 
-            // Tutorial 2 on stage 2: the level-up taps, then the duel with the tutorial boss (taps hit it); the boss's death gives hero 43.
+            // Tutorial 2 on stage 2: the level-up taps, then the duel with the tutorial boss (taps hit it until it falls); the boss's
+            // death gives hero 43.
             GameRun.Do(Tutorial2);
             Assert.Equal(EState.GM_SINGLE_BATTLE, GameManager.ins.curState);
             var boss = UnitManager.ins.enemyForSingleBattle;
             var hp = boss.hp;
             GameRun.Do("tap\nwait 0.3\ntap");
             Assert.True(boss.hp < hp);
-            Assert.True(WaitFor(() => DataManager.ins.HasHero(43), 120));
+            TapDown(boss);
+            Assert.True(WaitFor(() => DataManager.ins.HasHero(43), 5));
             Assert.Equal(73, boss.unitCode);
         }
         finally { System.Console.SetOut(console); }
         Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    // Taps in the duel until its enemy falls (the duel's ten seconds at most).
+    static void TapDown(HeroUnit enemy)
+    {
+        for (int i = 0; i < 90 && enemy.isLive1; i++) GameRun.Do("tap\nwait 0.1");
+        Assert.True(enemy.isDead);
     }
 
     // Runs the game in steps of 0.1 s until the condition holds (at most the given seconds).
@@ -214,5 +223,62 @@ public class BattleTests
         GameRun.Do("wait 2");
         Assert.True(enemies.TrueForAll(e => e.mainFSM.curState != EState.READY_FOR_STAGE_START));
         Assert.Contains("lbText: " + string.Format(DicMsg.ToMsg(20261), 2, 2), GameRun.Do("screen"));
+    }
+
+    // A new guest through tutorials 1 and 2 as the start takes them, the tutorial boss beaten in its duel by taps.
+    static void PastTutorialTwo(string userName)
+    {
+        GameRun.NewPhone();
+        GameRun.ToGame(userName);
+        GameRun.Do(Tutorial1 + "wait 300\n" + Tutorial2);
+        TapDown(UnitManager.ins.enemyForSingleBattle);
+        Assert.True(WaitFor(() => GameTutorial.ins.IsComplete(2) && !GameLock.ins.lockStartTutorial.isLock, 10));
+    }
+
+    [Fact]
+    public void TheTutorialBossHeroJoinsAnEmptyFieldSlotAndFightsBesideTheFirst()
+    {
+        PastTutorialTwo("Bat10");
+        Assert.True(WaitFor(() => DataManager.ins.HasHero(43), 5));
+        var field = UnitManager.ins.GetPlayerHeroOnField();
+        Assert.Equal(14, field[0].unitCode);
+        Assert.Equal(43, field[1].unitCode);
+        Assert.True(WaitFor(() => field[1].mainFSM.curState == EState.HERO_FIGHT, 30));
+        Assert.True(field[0].isLive1);
+        var screen = GameRun.Do("screen");
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(screen, "mLbLevel: Lv").Count); // two slots of the left list
+    }
+
+    [Fact]
+    public void AfterTutorialTwoAStageTooHardIsLostInTheSameRun()
+    {
+        PastTutorialTwo("Bat11");
+        int stage = 0;
+        Assert.True(WaitFor(() => { if (GameManager.ins.curState == EState.GM_BATTLE) stage = DataManager.ins.stage; return GameManager.ins.curState == EState.GM_BATTLE_LOSE; }, 300));
+        Assert.True(stage > 1);
+        Assert.Contains("[UiGuideLose]", GameRun.Do("screen"));
+        Assert.True(WaitFor(() => GameManager.ins.curState == EState.GM_BATTLE, 30));
+        Assert.Equal(stage - 1, DataManager.ins.stage);
+        Assert.Contains("lbStage: STAGE " + (stage - 1), GameRun.Do("screen"));
+    }
+
+    [Fact]
+    public void TheSlotTapCastsTheHerosSkillButNotInADuel()
+    {
+        PastTutorialsAt("Bat12", 2); // stage 2 opens with a duel; the auto skill is off
+        var hero = Hero(EUnitSide.Player);
+        var slot = UiHeroState.ins.GetItem(hero.unitCode); // the slot's tap, as the left list's button calls it
+        Assert.Equal(0, UiHeroState.ins.GetSlotField(slot));
+        var enemy = UnitManager.ins.enemyForSingleBattle;
+        Assert.True(WaitFor(() => enemy.mainFSM.curState == EState.HERO_SINGLE_BATTLE, 30));
+        Assert.True(hero.unitInfo.skillCooldown.isReady);
+        slot.HitItem();
+        Assert.Equal(EState.HERO_SINGLE_BATTLE, hero.mainFSM.curState);
+        Assert.Contains("lbText: " + DicMsg.ToMsg(20142), GameRun.Do("screen")); // the refusal
+
+        Assert.True(WaitFor(() => GameManager.ins.curState == EState.GM_BATTLE && hero.mainFSM.curState == EState.HERO_FIGHT, 30));
+        slot.HitItem();
+        Assert.Equal(EState.HERO_SKILL, hero.mainFSM.curState);
+        Assert.True(WaitFor(() => GameRun.Do("screen").Contains("lbDamageBySkill:"), 5));
     }
 }

@@ -280,7 +280,7 @@ public class ProgressTests
         Assert.Contains("[UiLevelUpPack]", GameRun.Do("screen")); // the third fast tap opens it
         GameRun.Do("click UiGaeBal.BtnUpgrade\nwait 2.7"); // the fourth opens it again where it is
         Assert.Contains("[UiLevelUpPack]", GameRun.Do("screen"));
-        GameRun.Do("wait 0.6");
+        GameRun.Do("wait 1.5"); // closing at 3 s, then its close clip
         Assert.DoesNotContain("[UiLevelUpPack]", GameRun.Do("screen"));
     }
 }

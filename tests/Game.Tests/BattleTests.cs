@@ -210,4 +210,13 @@ public class BattleTests
         Assert.True(enemies.TrueForAll(e => e.mainFSM.curState != EState.READY_FOR_STAGE_START));
         Assert.Contains("lbText: " + string.Format(DicMsg.ToMsg(20261), 2, 2), GameRun.Do("screen"));
     }
+
+    [Fact]
+    public void AttackEffectsRemoveThemselves()
+    {
+        PastTutorialsAt("Bat10", 1, true);
+        GameRun.Do("wait 120");
+        int effects = System.Array.FindAll(UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>(), t => t.name == "resFireEffect(Clone)").Length;
+        Assert.InRange(effects, 1, 20); // those of the last few seconds' attacks
+    }
 }

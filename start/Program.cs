@@ -33,8 +33,14 @@ public static class Program
                 "UiInnerTopInfo UiDungeon UiDungeonResult DungeonManager UiExpedition UiExpeditionInfo " +
                 "UiExpedition/grid/Leaf_Expedition_Item UiExpedition/grid/Leaf_Expedition_Item UiExpedition/grid/Leaf_Expedition_Item UiQuest UiRelic UiRanking UiRebirthTry UiRebirthComplete " +
                 "UiPvpBtn UiPvpReady UiPvpTicketRefill UiRankingPvpReward UIEventList " +
-                "UiBtnAchieve UiBtnDungeon+UiBtn.action=Dungeon UiBtnQuest UiBtnRanking+UiBtn.action=Ranking UiBtnRelic BtnRebirth/UiBtnRebirth+UiBtn.action=ReBirth UiBtn_MenuSort " +
-                "UiBtnDungeon/UiBtn.action=Dungeon UiBtnExpedition/UiBtn.action=Expedition UiBtnShop/UiBtn.action=Shop " +
+                "UiBtnAchieve UiBtnDungeon+UiBtn.action=Dungeon UiBtnQuest UiBtnRanking+UiBtn.action=Ranking UiBtnRelic " +
+                "BtnRebirth/UiBtnRebirth+UiBtn.action=ReBirth UiBtn_MenuSort " +
+                "UiBtnDungeon/UiBtn.action=Dungeon UiBtnExpedition/UiBtn.action=Expedition UiBtnShop/UiBtn.action=Shop UiBtnRanking/UiBtn.action=Ranking " +
+                "UiBtnPiece/UiBtn.action=BringIn_UiHeroPieces UiBtnQuest/UiBtn.action=QuestShow UiBtnAchieve/UiBtn.action=ACHIEVEMENT UiBtnRelic/UiBtn.action=RELIC_SHOW " +
+                "BtnOption/UiBtn.action=Option BtnAttendCheck/UiBtn.action=ATTEND_CHECK BtnShopJem/UiBtn.action=ShopJem BtnShopResource/UiBtn.action=ShopResource " +
+                "UiOption/items/UiOption_Language UiOption/items/UiOption_Language/selectbox/KR/UiOption_Language_Item.E_Language_type=KR " +
+                "UiOption/items/UiOption_Language/selectbox/EN/UiOption_Language_Item.E_Language_type=EN " +
+                "UiGaeBal/LeafGaeBal.updateType=LEVEL UiGaeBal/btnUpgrade/LeafGaeBal.updateType=UPGRADE_GOLD " +
                 "UiPosition UiPosition.uiPosition=HERO_PIECE " +
                 "TutorialTarget.pointName=BtnDogam TutorialTarget.pointName=dogam_tuto_hero TutorialTarget.pointName=gradeup-group TutorialTarget.pointName=skillup-group UiBtn.action=ChangeGameSpeed") },
             { "Dungeon", L("DungeonScene GameManager PUiRoot PGameCam SkillResourcesHolder UnitManager ScreenManager HeroPlayManager ScrollCamera " +
@@ -44,7 +50,7 @@ public static class Program
             { "PvP", L("PvPScene GameManager PUiRoot PGameCam SkillResourcesHolder UnitManager ScreenManager HeroPlayManager ScrollCamera " +
                 "StageTimeManager CommonParticle WorldPosition GameBackground CharacterLine UiLoading UiField UiSystemMessage UiGameSpeedRemain " +
                 "UiHeroState UiPvpIntro UiVsName UiDungeonTopInfo UiPvPResult UiItemsGet UiNetworkIcon UiAsk UiSuperBlind MessageManager AchievementManager " +
-                "LevelUpGoldCatchSystem") },
+                "LevelUpGoldCatchSystem BtnPvpExit/UiBtn.action=Pvp_Exit") },
         };
     }
 

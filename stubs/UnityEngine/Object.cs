@@ -165,7 +165,7 @@ namespace UnityEngine
 				foreach (var f in SerializedFields(type))
 				{
 					var v = f.GetValue(c);
-					if ((v == null || v is IList e && e.Count == 0) && Rows(c, f.FieldType) is IList rows) { f.SetValue(c, rows); continue; }
+					if ((v == null || v is IList e && e.Count == 0) && Rows(c, f) is IList rows) { f.SetValue(c, rows); continue; }
 					if (v != null) { FillInner(v, 0); continue; }
 					var ft = f.FieldType;
 					if (ft == typeof(GameObject)) f.SetValue(c, Resources.FieldPrefab(type.Name + "." + f.Name) ?? Child(c, f.Name).gameObject);
@@ -188,14 +188,24 @@ namespace UnityEngine
 			finally { filling.Remove(type); }
 		}
 
-		// An array or list of the game's own components, on a prefab file's object: the ones the file puts below it, in order (a window's rows or tabs).
-		static IList Rows(Component c, Type ft)
+		// An array or list of the game's own components, on a prefab file's object: the ones the file puts below it, in order (a window's rows or tabs);
+		// on a scene object: the ones below its Fields/<Class>.<field>.prefab, instantiated under it (a list's rows that the scene holds).
+		static IList Rows(Component c, FieldInfo f)
 		{
+			var ft = f.FieldType;
 			var et = ft.IsArray ? ft.GetElementType() : IsList(ft) ? ft.GetGenericArguments()[0] : null;
 			var r = c.transform;
 			while (r.parentT != null) r = r.parentT;
-			if (et == null || !Creatable(et) || et.Assembly == typeof(Object).Assembly || !r.go.asset) return null;
-			var found = Below(c.transform).Where(et.IsInstanceOfType).ToArray();
+			if (et == null || !Creatable(et) || et.Assembly == typeof(Object).Assembly) return null;
+			var from = c.transform;
+			if (!r.go.asset)
+			{
+				var fp = Resources.FieldPrefab(c.GetType().Name + "." + f.Name);
+				if (fp == null) return null;
+				from = Instantiate(fp, c.transform).transform;
+				from.name = f.Name;
+			}
+			var found = Below(from).Where(et.IsInstanceOfType).ToArray();
 			if (found.Length == 0) return null;
 			var rows = ft.IsArray ? Array.CreateInstance(et, found.Length) : (IList)Activator.CreateInstance(ft);
 			for (int i = 0; i < found.Length; i++) if (ft.IsArray) rows[i] = found[i]; else rows.Add(found[i]);

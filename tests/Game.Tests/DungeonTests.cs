@@ -277,4 +277,18 @@ public class DungeonTests
         Assert.NotEqual(before, Rewards());
         Assert.Null(DataManager.ins.GetExpedition(1));
     }
+
+    [Fact]
+    public void DungeonRowsShowTheBarredPositionTheTicketsAndTheClosedDays()
+    {
+        ToDungeonList("Dun7");
+        var rows = Screen();
+        foreach (var item in UnityEngine.Object.FindObjectsOfType<UiDungeonItem>())
+        {
+            var pos = IxvedexDesc.PositionName(DicDungeon.dicData[item.dungeonId][0].ban_position);
+            Assert.Contains("banPosition/lbTarget: " + string.Format(DicMsg.ToMsg(20331), pos), rows);
+            Assert.Equal(!DungeonManager.ins.IsOpenDayByID(item.dungeonId), item.transform.Find("closedDay/goBlind2").gameObject.activeSelf);
+        }
+        Assert.Contains("tickets/lbTarget: 5/5", rows);
+    }
 }

@@ -41,8 +41,6 @@ public class HeroTests
 
         // The filter's class check boxes, one a class, named by class number as the popup's prefab holds them.
         Do("click UiHeroPieces.BtnCallFilter");
-        foreach (var c in new[] { "1", "2" })
-            new GameObject(c).AddComponent<UIToggle>().transform.SetParent(UiDogamFilter.ins.checkBoxGroup_class.transform);
         UiDogamFilter.ins.checkBoxGroup_class.Select(new System.Collections.Generic.List<string> { "2" });
         Do("click UiDogamFilter.BtnOk");
         var classTwo = DicHero.dicData.Values.Where(h => h.forUser && h.unit_class == 2).Select(h => h.id).OrderBy(x => x).ToArray();
@@ -325,5 +323,16 @@ public class HeroTests
         Assert.True(bonus.mDamagePlus > 0);
         Assert.True(info.finalAtk >= info.atkBase + bonus.mDamagePlus);
         Assert.Contains("[UiLeaderBuffGuide]", Do("click UiLeaderFace.BtnOpenLeaderBonusGuide\nwait 0.5\nscreen"));
+    }
+
+    [Fact]
+    public void PieceButtonOpensTheHeroBookAndClearsItsMark()
+    {
+        Start("Hero11");
+        UiBtnPiece.ins.ShowNewMark();
+        var screen = Do("click UiBtnPiece/UiBtn.OnClick\nwait 0.5\nscreen");
+        Assert.Contains("[UiHeroPieces]", screen);
+        Assert.Contains("mLbStar: 1", screen);
+        Assert.False(UiBtnPiece.ins.mGoNotice.activeSelf);
     }
 }

@@ -270,4 +270,28 @@ public class ProgressTests
         Assert.Equal(10, (int)DataManager.ins.jewel);
         Assert.Contains(IxvedexGameMessage.ToMessage(eGameMessage.QUEST_GAIN_NOTHING), GameRun.Do("screen"));
     }
+
+    [Fact]
+    public void SideButtonsOpenQuestsAchievementsAndRelicsAndTheCastleShowsItsLevelAndCost()
+    {
+        GameRun.ToGamePastTutorials("Prog11");
+        var castle = GameRun.Do("screen");
+        Assert.Contains("  LeafGaeBal/lbText: Lv.1", castle);
+        Assert.Contains("  btnUpgrade/LeafGaeBal/lbText: 50", castle);
+        DataManager.ins.PlusGold(new BigInt(1000), false);
+        castle = GameRun.Do("click UiGaeBal.BtnUpgrade\nscreen");
+        Assert.Contains("  LeafGaeBal/lbText: Lv.2", castle);
+        Assert.Contains("  btnUpgrade/LeafGaeBal/lbText: 55", castle);
+
+        Assert.Contains("[UiQuest]", GameRun.Do("click UiBtnQuest/UiBtn.OnClick\nwait 1\nscreen"));
+        GameRun.Do("click UiQuest.BtnClose\nwait 1");
+        Assert.Contains("[UiAchievements", GameRun.Do("click UiBtnAchieve/UiBtn.OnClick\nwait 1\nscreen"));
+        GameRun.Do("click UiAchievements.BtnClose\nwait 1");
+
+        IxvedexReward.GiveItem(ItemType.Relic, 4, new BigInt(3));
+        var relics = GameRun.Do("click UiBtnRelic/UiBtn.OnClick\nwait 1\nclick UiRelic.BtnPositionWi\nscreen");
+        Assert.Contains("[UiRelic]", relics);
+        Assert.Contains("name/lbTarget: " + DicRelic.GetName(4), relics);
+        Assert.Contains("level/lbTarget: Lv.0\n  pieces/lbTarget: (3 / 5)", relics);
+    }
 }

@@ -77,8 +77,7 @@ public class PvpTests
         var stones = DataManager.ins.gradeStone;
         EnterPvp();
         GameRun.Do("wait 10");
-        Btn(EUiBtn.Pvp_Exit);
-        Assert.Contains(DicMsg.ToMsg(20384), GameRun.Do("wait 1\nscreen"));
+        Assert.Contains(DicMsg.ToMsg(20384), GameRun.Do("click BtnPvpExit/UiBtn.OnClick\nwait 1\nscreen"));
         Assert.DoesNotContain("lbWinMent", GameRun.Do("click UiAsk.BtnYes\nwait 5\nscreen"));
         GameRun.Do("click UiPvPResult.BtnNext\nwait 3\nclick UiItemsGet.BtnClose\nwait 10");
         Assert.Equal("Game", Scene());
@@ -162,5 +161,17 @@ public class PvpTests
         // Each is given once: the day is marked, the next week starts over.
         Assert.False(RankingRewardManager.ins.RewardGainAbleDay());
         Assert.False(PvpRewardChecker.ins.IsNewWeek());
+    }
+
+    [Fact]
+    public void RankingButtonOpensTheBoardAgainOnceClosed()
+    {
+        GameRun.ToGamePastTutorials("RankBtn1");
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.Contains("lbUserName: RankBtn1", GameRun.Do("click UiBtnRanking/UiBtn.OnClick\nwait 2\nscreen"));
+            GameRun.Do("click UiRanking.BtnClose\nwait 1");
+            Assert.False(UiRanking.ins.gameObject.activeSelf);
+        }
     }
 }

@@ -401,4 +401,24 @@ public class ShopTests
         GameRun.Do("wait 1\nclick UiLoginReward.BtnClose\nwait 1");
         Assert.Equal(stones + 300 + 600, DataManager.ins.gradeStone);
     }
+
+    [Fact]
+    public void ShortcutsOpenTheLoginRewardsAndTheJemAndResourceTabsAndABoughtCooldownCountsDown()
+    {
+        GameRun.ToGamePastTutorials("Shop22");
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        var rewards = GameRun.Do("click BtnAttendCheck/UiBtn.OnClick\nwait 1\nscreen");
+        Assert.Contains("[UiLoginReward]", rewards);
+        Assert.Contains("lbDay: 7", rewards);
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1");
+        Assert.Contains("[UiShopJem]", GameRun.Do("click BtnShopJem/UiBtn.OnClick\nwait 1\nscreen"));
+        GameRun.Do("click UiShop.BtnClose\nwait 1");
+        Assert.Contains("[UiShopResource]", GameRun.Do("click BtnShopResource/UiBtn.OnClick\nwait 1\nscreen"));
+
+        GameRun.Do("click MenuAbilityUp/UiShopMenu.BtnHit");
+        DataManager.ins.PlusJewel(50);
+        UiShopAbilityUp.ins.listPack.First(p => p.itemType == ItemType.SkillCoolDown2).grid.GetComponentsInChildren<UiShopAbilityUpPackItem>()[0].BtnHit();
+        GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nwait 1\nclick UiItemsGet.BtnClose\nclick UiShop.BtnClose\nwait 1");
+        Assert.Contains("[SkillCoolDown2]\n  lbTime: 00:59:5", GameRun.Do("screen"));
+    }
 }

@@ -106,15 +106,12 @@ public class SystemTests
 
         // The options' dropdown: its Korean entry switches back.
         Press(EUiBtn.Option);
-        var dropdown = UiOption.ins.transform.Find("Body/Language").GetComponent<UiOption_Language>();
-        dropdown.BtnClick();
-        Assert.True(dropdown.selectbox.activeSelf);
-        var item = dropdown.selectbox.transform.Find("KOR").GetComponent<UiOption_Language_Item>();
-        item.E_Language_type = E_LANGUAGE_TYPE.KR;
-        item.BtnClick();
-        Assert.False(dropdown.selectbox.activeSelf);
+        Do("click UiOption_Language.BtnClick");
+        Assert.True(UiOption_Language.ins.selectbox.activeSelf);
+        Do("click KR/UiOption_Language_Item.BtnClick");
+        Assert.False(UiOption_Language.ins.selectbox.activeSelf);
         Assert.Equal(SystemLanguage.Korean, LocalLanguage.currentLanguage);
-        Assert.Equal("한국어", dropdown.lbContent.text);
+        Assert.Contains("lbContent: 한국어", Window("UiOption_Language"));
     }
 
     [Fact]
@@ -327,5 +324,17 @@ public class SystemTests
             Assert.Equal(Color.red, p.color);
             Assert.NotEqual(Vector3.zero, p.position);
         }
+    }
+
+    [Fact]
+    public void OptionsButtonOpensTheOptionsWhoseDropdownSwitchesToEnglish()
+    {
+        GameRun.ToGamePastTutorials("Sys14");
+        Assert.Contains("[UiOption]", Do("click BtnOption/UiBtn.OnClick\nwait 1\nscreen"));
+        Assert.Contains("lbContent: 한국어", Window("UiOption_Language"));
+        Do("click UiOption_Language.BtnClick\nclick EN/UiOption_Language_Item.BtnClick\nwait 1");
+        Assert.Equal(E_LANGUAGE_TYPE.EN, GameBase.e_LANGUAGE_TYPE);
+        Assert.Contains("lbContent: ENGLISH", Window("UiOption_Language"));
+        Assert.Contains("Wave", Window("UiWave"));
     }
 }

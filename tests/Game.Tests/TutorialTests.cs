@@ -158,6 +158,8 @@ public class TutorialTests
             Follow(); // rebirth 3: the ranking window, opened and closed by the tutorial
             Done(10);
             Assert.False(GameLock.ins.lock_ranking.isLock);
+            Assert.Contains("[UiRanking]", GameRun.Do("click UiBtnRanking/UiBtn.OnClick\nwait 2\nscreen")); // and its button opens it again
+            GameRun.Do("click UiRanking.BtnClose\nwait 1");
             Assert.False(GameTutorial.ins.IsComplete(11));
 
             for (int i = 1; i < 40; i++) DataManager.ins.PlusStage();

@@ -1,5 +1,5 @@
 // The start: does the Unity player's part (DESIGN, The start). It holds what each scene holds, one object a class
-// ("Parent/Class": under a placeholder parent, as UiBtnRebirth sits in its scene, or under a path in an object listed before; "Class.field=Value": a field the scene sets; "Class+Other": two components on one object),
+// ("Parent/Class": under a placeholder parent, as UiBtnRebirth sits in its scene, or under a path in an object listed before; "Class.field=Value": a field the scene sets, a list of objects by the paths of objects listed before, comma-separated; "Class+Other": two components on one object),
 // and hands the lists to the stand-in player, which runs the frames and the commands read from standard input.
 // UNITY_DATA, when set, is Application.persistentDataPath (where PlayerPrefs and saves go).
 using System;
@@ -20,7 +20,7 @@ public static class Program
                 "StageTimeManager AtkUpByStagePlayTime WorldPosition CommonParticle GameBackground GaeBal CharacterLine " +
                 "UiLoading UiField UiFieldItem UiTopInfo UiHeroState UiWave UiSystemMessage UiGameSpeedRemain UiAtkUpByStageTime " +
                 "UiAchievementCompleteNotice UiShopItemRemain UiGaeBal UiStoryBossPresent UiHotTimeEvent UiAuto_Levelup UiAuto_SingleBattle " +
-                "UiAuto_SkipAds UiAuto_RndItem UiBtnExpedition UiBtnShop UiBtnPiece UiLeaderFace UiItemsGet " +
+                "UiAuto_SkipAds UiAuto_RndItem UiBtnExpedition+UiGameNotice.noticeType=ExpeditionBtn UiBtnShop UiBtnPiece UiLeaderFace UiItemsGet " +
                 "UiOfflineReward UiLoginReward UiGameBlind UiGuideLose UiGuideStage UiGuideStart UiBossScenario UiRebirthScenario " +
                 "UiRankingReward UiToastMessage UiEffectHeroGet UiHeroTalk SingleBattleBlind UiTouchFightSingleBattle UiAsk UiSuperBlind UiNetworkIcon " +
                 "AchievementManager QuestManager LoginRewardManager RebirthManager RebirthScenarioManager RankingRewardManager " +
@@ -33,8 +33,8 @@ public static class Program
                 "UiInnerTopInfo UiDungeon UiDungeonResult DungeonManager UiExpedition UiExpeditionInfo " +
                 "UiExpedition/grid/Leaf_Expedition_Item UiExpedition/grid/Leaf_Expedition_Item UiExpedition/grid/Leaf_Expedition_Item UiQuest UiRelic UiRanking UiRebirthTry UiRebirthComplete " +
                 "UiPvpBtn UiPvpReady UiPvpTicketRefill UiRankingPvpReward UIEventList " +
-                "UiBtnAchieve UiBtnDungeon+UiBtn.action=Dungeon UiBtnQuest UiBtnRanking+UiBtn.action=Ranking UiBtnRelic " +
-                "BtnRebirth/UiBtnRebirth+UiBtn.action=ReBirth UiBtn_MenuSort " +
+                "UiBtnAchieve UiBtnDungeon+UiBtn.action=Dungeon UiBtnQuest+UiGameNotice.noticeType=QuestBtn UiBtnRanking+UiBtn.action=Ranking UiBtnRelic+UiGameNotice.noticeType=RelicBtn " +
+                "BtnRebirth/UiBtnRebirth+UiBtn.action=ReBirth UiBtn_MenuSort.NoticeLists=UiBtnQuest/noticeTarget,UiBtnRelic/noticeTarget,UiBtnExpedition/noticeTarget " +
                 "UiBtnDungeon/UiBtn.action=Dungeon UiBtnExpedition/UiBtn.action=Expedition UiBtnShop/UiBtn.action=Shop UiBtnRanking/UiBtn.action=Ranking " +
                 "UiBtnPiece/UiBtn.action=BringIn_UiHeroPieces UiBtnQuest/UiBtn.action=QuestShow UiBtnAchieve/UiBtn.action=ACHIEVEMENT UiBtnRelic/UiBtn.action=RELIC_SHOW " +
                 "BtnOption/UiBtn.action=Option BtnAttendCheck/UiBtn.action=ATTEND_CHECK BtnShopJem/UiBtn.action=ShopJem BtnShopResource/UiBtn.action=ShopResource " +

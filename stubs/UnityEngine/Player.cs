@@ -345,7 +345,7 @@ namespace UnityEngine
 			foreach (var line in scenes[name])
 			{
 				// "Parent/Class": the class's object sits under a placeholder parent, as in the scene.
-				// "Class.field=Value": a serialized field the scene sets (an enum by name, or a plain value).
+				// "Class.field=Value": a serialized field the scene sets (an enum by name, a plain value, or a list of objects listed before, by path, comma-separated).
 				// "Class+Other": one object holding both (the field, if any, is the last one's).
 				int eq = line.IndexOf('=');
 				var entry = eq < 0 ? line : line.Substring(0, line.LastIndexOf('.', eq));
@@ -362,7 +362,8 @@ namespace UnityEngine
 				if (eq < 0) continue;
 				var f = t.GetField(line.Substring(entry.Length + 1, eq - entry.Length - 1));
 				var v = line.Substring(eq + 1);
-				f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v) : System.Convert.ChangeType(v, f.FieldType, CultureInfo.InvariantCulture));
+				f.SetValue(c, f.FieldType == typeof(List<GameObject>) ? v.Split(',').Select(p => SceneParent(p).gameObject).ToList()
+					: f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v) : System.Convert.ChangeType(v, f.FieldType, CultureInfo.InvariantCulture));
 			}
 			var made = batch;
 			batch = null;

@@ -278,11 +278,15 @@ public class SystemTests
         Do("click UiBtn_MenuSort.BtnOnClick\nwait 1");
         Assert.Equal(1 - hide, GameSetting.isHide);
         Assert.Equal(hide == 1 ? menu.HidePos.x : menu.ViewPos.x, menu.BtnArrow.transform.localPosition.x, 1);
-        menu.NoticeLists.Add(new GameObject("notice"));
+        // The menu's badge follows the badges of the quest, relic and expedition buttons: a quest reward to gain lights it.
+        Assert.False(menu.Notice.activeSelf);
+        DataManager.ins.PlusGold(new BigInt(1000000), false);
+        for (int i = 0; i < 10; i++) IxvedexHero.LevelUpgrade(DataManager.ins.equipHero1[0]);
         Do("wait 2");
+        Assert.True(UiBtnQuest.ins.GetComponent<UiGameNotice>().noticeTarget.activeSelf);
         Assert.True(menu.Notice.activeSelf);
-        menu.NoticeLists[0].SetActive(false);
-        Do("wait 2");
+        Do("click UiBtnQuest/UiBtn.OnClick\nwait 1\nclick UiQuest.TryGainAll\nwait 2");
+        Assert.False(UiBtnQuest.ins.GetComponent<UiGameNotice>().noticeTarget.activeSelf);
         Assert.False(menu.Notice.activeSelf);
     }
 

@@ -339,6 +339,6 @@ public class SystemTests
         Do("click UiOption_Language.BtnClick\nclick EN/UiOption_Language_Item.BtnClick\nwait 1");
         Assert.Equal(E_LANGUAGE_TYPE.EN, GameBase.e_LANGUAGE_TYPE);
         Assert.Contains("lbContent: ENGLISH", Window("UiOption_Language"));
-        Assert.Contains("Wave", Window("UiWave"));
+        Assert.Contains("community.example/board/1026", Printed(() => Do("click UiOption.BtnUserInfoUse")));
     }
 }

@@ -281,4 +281,13 @@ public class BattleTests
         Assert.Equal(EState.HERO_SKILL, hero.mainFSM.curState);
         Assert.True(WaitFor(() => GameRun.Do("screen").Contains("lbDamageBySkill:"), 5));
     }
+
+    [Fact]
+    public void AttackEffectsRemoveThemselves()
+    {
+        PastTutorialsAt("Bat13", 1, true);
+        GameRun.Do("wait 120");
+        int effects = System.Array.FindAll(UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>(), t => t.name == "resFireEffect(Clone)").Length;
+        Assert.InRange(effects, 1, 20); // those of the last few seconds' attacks
+    }
 }

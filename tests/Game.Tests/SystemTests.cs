@@ -106,15 +106,12 @@ public class SystemTests
 
         // The options' dropdown: its Korean entry switches back.
         Press(EUiBtn.Option);
-        var dropdown = UiOption.ins.transform.Find("Body/Language").GetComponent<UiOption_Language>();
-        dropdown.BtnClick();
-        Assert.True(dropdown.selectbox.activeSelf);
-        var item = dropdown.selectbox.transform.Find("KOR").GetComponent<UiOption_Language_Item>();
-        item.E_Language_type = E_LANGUAGE_TYPE.KR;
-        item.BtnClick();
-        Assert.False(dropdown.selectbox.activeSelf);
+        Do("click UiOption_Language.BtnClick");
+        Assert.True(UiOption_Language.ins.selectbox.activeSelf);
+        Do("click KR/UiOption_Language_Item.BtnClick");
+        Assert.False(UiOption_Language.ins.selectbox.activeSelf);
         Assert.Equal(SystemLanguage.Korean, LocalLanguage.currentLanguage);
-        Assert.Equal("한국어", dropdown.lbContent.text);
+        Assert.Contains("lbContent: 한국어", Window("UiOption_Language"));
     }
 
     [Fact]
@@ -281,11 +278,15 @@ public class SystemTests
         Do("click UiBtn_MenuSort.BtnOnClick\nwait 1");
         Assert.Equal(1 - hide, GameSetting.isHide);
         Assert.Equal(hide == 1 ? menu.HidePos.x : menu.ViewPos.x, menu.BtnArrow.transform.localPosition.x, 1);
-        menu.NoticeLists.Add(new GameObject("notice"));
+        // The menu's badge follows the badges of the quest, relic and expedition buttons: a quest reward to gain lights it.
+        Assert.False(menu.Notice.activeSelf);
+        DataManager.ins.PlusGold(new BigInt(1000000), false);
+        for (int i = 0; i < 10; i++) IxvedexHero.LevelUpgrade(DataManager.ins.equipHero1[0]);
         Do("wait 2");
+        Assert.True(UiBtnQuest.ins.GetComponent<UiGameNotice>().noticeTarget.activeSelf);
         Assert.True(menu.Notice.activeSelf);
-        menu.NoticeLists[0].SetActive(false);
-        Do("wait 2");
+        Do("click UiBtnQuest/UiBtn.OnClick\nwait 1\nclick UiQuest.TryGainAll\nwait 2");
+        Assert.False(UiBtnQuest.ins.GetComponent<UiGameNotice>().noticeTarget.activeSelf);
         Assert.False(menu.Notice.activeSelf);
     }
 
@@ -327,5 +328,17 @@ public class SystemTests
             Assert.Equal(Color.red, p.color);
             Assert.NotEqual(Vector3.zero, p.position);
         }
+    }
+
+    [Fact]
+    public void OptionsButtonOpensTheOptionsWhoseDropdownSwitchesToEnglish()
+    {
+        GameRun.ToGamePastTutorials("Sys14");
+        Assert.Contains("[UiOption]", Do("click BtnOption/UiBtn.OnClick\nwait 1\nscreen"));
+        Assert.Contains("lbContent: 한국어", Window("UiOption_Language"));
+        Do("click UiOption_Language.BtnClick\nclick EN/UiOption_Language_Item.BtnClick\nwait 1");
+        Assert.Equal(E_LANGUAGE_TYPE.EN, GameBase.e_LANGUAGE_TYPE);
+        Assert.Contains("lbContent: ENGLISH", Window("UiOption_Language"));
+        Assert.Contains("community.example/board/1026", Printed(() => Do("click UiOption.BtnUserInfoUse")));
     }
 }

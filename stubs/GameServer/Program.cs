@@ -21,7 +21,11 @@ app.MapPost("/projectb/{name}", async (HttpContext c, string name) =>
     try
     {
         string json;
-        lock (srv) json = JsonSerializer.Serialize(srv.Handle(name, form));
+        lock (srv)
+        {
+            srv.clock = c.Request.GetTypedHeaders().Date?.LocalDateTime ?? DateTime.Now;
+            json = JsonSerializer.Serialize(srv.Handle(name, form));
+        }
         return Results.Text(json, "application/json");
     }
     catch (Refuse r) { return Results.Text(r.Message, statusCode: r.Status); }
@@ -210,7 +214,10 @@ class Server(int versionCode, string link, string purchaseCode, string notice)
     // The --notice text, once for each language the game shows (UiNotice skips the other).
     object[] Notices() => notice == null ? [] : new[] { "KR", "EN" }.Select((language, i) => (object)new { index = i + 1, desc = notice, image = "", language, link = "", type = 0 }).ToArray();
 
-    static string Now() => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+    // The time it tells follows the phone's clock (its request's Date: the wall clock plus the lead that the game's frames,
+    // faster than the wall clock, have kept on it), as the game's world runs on its frames; without a Date, the wall clock.
+    public DateTime clock;
+    string Now() => clock.ToString("yyyy-MM-dd HH:mm:ss");
 
     static string Field(IFormCollection f, string k) => f.TryGetValue(k, out var v) ? v.ToString() : throw new Refuse(400, "missing field " + k);
 

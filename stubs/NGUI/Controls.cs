@@ -99,6 +99,9 @@ public class UIToggle : MonoBehaviour
     [SerializeField] bool mIsActive;
 
     public bool value { get { return mIsActive; } set { mIsActive = value; } }
+
+    // NGUI's tap on a check box (UICamera's OnClick): flips the value.
+    public void OnClick() { if (enabled) value = !value; }
 }
 
 public class UIInput : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player: the frame loop and life cycle, scene building, and the start's commands (wait, click, type, back, tap, screen, quit).
+// Stand-in for the Unity player: the frame loop and life cycle, scene building, the phone's clock, and the start's commands (wait, click, type, back, tap, pause, screen, quit).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,6 +28,7 @@ namespace UnityEngine
 		public static void Load(Dictionary<string, string[]> sceneLists, string firstScene)
 		{
 			scenes = sceneLists ?? new Dictionary<string, string[]>();
+			StartClock();
 			if (scenes.ContainsKey(firstScene)) LoadNow(firstScene);
 			else Debug.LogError("Scene '" + firstScene + "' is not in the scene lists");
 		}
@@ -82,6 +83,10 @@ namespace UnityEngine
 				case "type": TypeText(rest, output); break;
 				case "back": Input.backPending = true; Frame(); break;
 				case "tap": Input.tapPending = true; Frame(); break;
+				case "pause":
+					if (float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out var away)) Pause(away);
+					else output.WriteLine("pause: not a number: " + rest);
+					break;
 				case "screen": output.Write(Screen()); break;
 				case "quit": Quit(); return false;
 				default: output.WriteLine("unknown command: " + cmd); break;
@@ -127,14 +132,14 @@ namespace UnityEngine
 		}
 
 		// ---- life cycle ----
-		internal sealed class Messages { public MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, OnDestroy, OnApplicationQuit; }
+		internal sealed class Messages { public MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, OnDestroy, OnApplicationQuit, OnApplicationPause; }
 		static readonly Dictionary<Type, Messages> msgCache = new Dictionary<Type, Messages>();
 
-		static MethodInfo Msg(Type type, string name)
+		static MethodInfo Msg(Type type, string name, params Type[] args)
 		{
 			for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
-				var m = t.GetMethod(name, Any | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+				var m = t.GetMethod(name, Any | BindingFlags.DeclaredOnly, null, args, null);
 				if (m != null) return m;
 			}
 			return null;
@@ -158,7 +163,8 @@ namespace UnityEngine
 					msgCache[t] = m = new Messages
 					{
 						Awake = Msg(t, "Awake"), OnEnable = Msg(t, "OnEnable"), OnDisable = Msg(t, "OnDisable"), Start = Msg(t, "Start"), Update = Msg(t, "Update"),
-						LateUpdate = Msg(t, "LateUpdate"), OnDestroy = Msg(t, "OnDestroy"), OnApplicationQuit = Msg(t, "OnApplicationQuit")
+						LateUpdate = Msg(t, "LateUpdate"), OnDestroy = Msg(t, "OnDestroy"), OnApplicationQuit = Msg(t, "OnApplicationQuit"),
+						OnApplicationPause = Msg(t, "OnApplicationPause", typeof(bool))
 					};
 				b.msgs = m;
 				b.update = Bind(b, m.Update);
@@ -217,12 +223,12 @@ namespace UnityEngine
 			foreach (var ch in t.children) if (!activeOnly || ch.go.activeSelfFlag) Subtree(ch, into, activeOnly);
 		}
 
-		static void Call(MonoBehaviour b, MethodInfo m)
+		static void Call(MonoBehaviour b, MethodInfo m, params object[] args)
 		{
 			if (m == null) return;
 			try
 			{
-				var r = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null);
+				var r = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
 				if (r is IEnumerator e && m.Name == "Start") StartCoroutine(b, e, null);
 			}
 			catch (Exception ex) { Debug.LogException(ex); }
@@ -412,18 +418,55 @@ namespace UnityEngine
 			if (quitDone) return;
 			quitDone = true;
 			foreach (var b in behaviours.ToArray()) if (!b.destroyed && b.awoken) Call(b, b.msgs.OnApplicationQuit);
+			SaveClock();
+		}
+
+		// The phone goes to the background: OnApplicationPause(true), S seconds of real time with no frame, OnApplicationPause(false).
+		static void Pause(float seconds)
+		{
+			foreach (var b in behaviours.ToArray()) if (!b.destroyed && b.awoken) Call(b, b.msgs.OnApplicationPause, true);
+			Time.away += seconds;
+			SaveClock();
+			foreach (var b in behaviours.ToArray()) if (!b.destroyed && b.awoken) Call(b, b.msgs.OnApplicationPause, false);
+		}
+
+		// ---- the phone's clock ----
+		// The frames run faster than the wall clock (`wait 600` is ten minutes of game), so the game's time, taken from the
+		// server at login and run on with the frames, gets ahead of it. The phone keeps that lead across starts in a file under
+		// persistentDataPath, written when the game quits or goes to the background (`pause` adds its seconds), and its
+		// requests carry the wall clock plus the lead as their Date, which the server's time follows: so the time between two
+		// starts is what the game sees.
+		static double leadAtStart, rtAtStart;
+		static DateTime wallAtStart = DateTime.Now;
+		static string ClockFile => Path.Combine(Application.persistentDataPath, "clock.txt");
+		internal static DateTime Now => DateTime.Now.AddSeconds(leadAtStart + Time.away);
+		static void StartClock()
+		{
+			leadAtStart = 0;
+			if (File.Exists(ClockFile)) double.TryParse(File.ReadAllText(ClockFile), NumberStyles.Float, CultureInfo.InvariantCulture, out leadAtStart);
+			rtAtStart = Time.ut + Time.away;
+			wallAtStart = DateTime.Now;
+		}
+		static void SaveClock()
+		{
+			double lead = leadAtStart + (Time.ut + Time.away - rtAtStart) - (DateTime.Now - wallAtStart).TotalSeconds;
+			File.WriteAllText(ClockFile, lead.ToString("R", CultureInfo.InvariantCulture));
 		}
 
 		// ---- commands ----
 		// The active instance of the class: the one its static `ins` holds when that one is active, else the newest.
-		// "Parent/Type": the one whose object sits under that parent (one of several same buttons, as a tap picks it).
+		// One of several alike objects, as a tap picks it: "Name/Type", one whose own object or an ancestor bears that name
+		// ("A/B/Type": those names in that order down its line); "Type#N", the Nth of them in the hierarchy's order.
 		static MonoBehaviour Active(string typeName)
 		{
-			int s = typeName.LastIndexOf('/');
-			string parent = s < 0 ? null : typeName.Substring(0, s);
-			typeName = typeName.Substring(s + 1);
-			var found = behaviours.Where(b => !b.destroyed && b.go.activeInHierarchy && Named(b.GetType(), typeName)
-				&& (parent == null || b.transform.parentT != null && b.transform.parentT.name == parent)).OrderByDescending(b => b.id).ToList();
+			var names = typeName.Split('/');
+			typeName = names[names.Length - 1];
+			int place = 0, hash = typeName.IndexOf('#');
+			if (hash > 0 && !int.TryParse(typeName.Substring(hash + 1), out place)) return null;
+			if (hash > 0) typeName = typeName.Substring(0, hash);
+			var found = behaviours.Where(b => !b.destroyed && b.go.activeInHierarchy && Named(b.GetType(), typeName) && Under(b.transform, names))
+				.OrderByDescending(b => b.id).ToList();
+			if (hash > 0) return found.OrderBy(b => b, Comparer<MonoBehaviour>.Create(ByPlace)).ElementAtOrDefault(place - 1);
 			foreach (var b in found)
 				foreach (var n in new[] { "ins", "Ins", "<ins>k__BackingField", "<Ins>k__BackingField" })
 				{
@@ -433,6 +476,43 @@ namespace UnityEngine
 			return found.FirstOrDefault();
 		}
 		static bool Named(Type t, string n) { for (; t != null; t = t.BaseType) if (t.Name == n) return true; return false; }
+		static bool Under(Transform t, string[] names)
+		{
+			int i = names.Length - 2;
+			for (; t != null && i >= 0; t = t.parentT) if (t.go.name == names[i]) i--;
+			return i < 0;
+		}
+		static int ByPlace(MonoBehaviour a, MonoBehaviour b)
+		{
+			List<int> x = Place(a.transform), y = Place(b.transform);
+			for (int i = 0; i < x.Count && i < y.Count; i++) if (x[i] != y[i]) return x[i].CompareTo(y[i]);
+			return x.Count.CompareTo(y.Count);
+		}
+		static List<int> Place(Transform t)
+		{
+			var key = new List<int>();
+			for (; t.parentT != null; t = t.parentT) key.Insert(0, t.parentT.children.IndexOf(t));
+			key.Insert(0, objects.IndexOf(t.go));
+			return key;
+		}
+
+		// An argument of a component type: that component on the instance's child of that name (the control the prefab hands to
+		// the handler); on a placeholder, rule 4 makes a missing one.
+		static Component Holding(MonoBehaviour inst, string name, Type t)
+		{
+			var ch = Descendant(inst.transform, name) ?? inst.transform.Find(name);
+			return ch == null ? null : ch.gameObject.GetComponent(t);
+		}
+		static Transform Descendant(Transform t, string name)
+		{
+			foreach (var ch in t.children)
+			{
+				if (ch.go.name == name && !ch.go.destroyed) return ch;
+				var d = Descendant(ch, name);
+				if (d != null) return d;
+			}
+			return null;
+		}
 
 		static void Click(string rest, TextWriter output)
 		{
@@ -448,7 +528,9 @@ namespace UnityEngine
 				var ps = m.GetParameters();
 				var vals = new object[args.Length];
 				bool ok = true;
-				for (int i = 0; i < args.Length && ok; i++) ok = Convert(args[i], ps[i].ParameterType, out vals[i]);
+				for (int i = 0; i < args.Length && ok; i++)
+					ok = typeof(Component).IsAssignableFrom(ps[i].ParameterType) ? (vals[i] = Holding(inst, args[i], ps[i].ParameterType)) != null
+						: Convert(args[i], ps[i].ParameterType, out vals[i]);
 				if (!ok) continue;
 				try { m.Invoke(inst, BindingFlags.DoNotWrapExceptions, null, vals, null); } catch (Exception ex) { Debug.LogException(ex); }
 				return;
@@ -482,6 +564,7 @@ namespace UnityEngine
 			object holder = null;
 			for (var t = inst.GetType(); holder == null && t != null; t = t.BaseType)
 				holder = t.GetField(field, Any | BindingFlags.DeclaredOnly)?.GetValue(inst) ?? t.GetProperty(field, Any | BindingFlags.DeclaredOnly)?.GetValue(inst);
+			if (holder == null && FindType("UIInput") is Type input) holder = Holding(inst, field, input); // a child's UIInput
 			if (holder == null) { output.WriteLine("type: " + typeName + " has no " + field); return; }
 			var p = holder.GetType().GetProperty("value");
 			var f = holder.GetType().GetField("value");

@@ -69,6 +69,14 @@ public static class GameRun
         Player.Load(Program.Scenes(), scene);
     }
 
+    // The phone off for some seconds between two starts: its clock (kept in its data folder) moves on as the wall clock would.
+    public static void Later(double seconds)
+    {
+        var file = Path.Combine(Environment.GetEnvironmentVariable("UNITY_DATA"), "clock.txt");
+        var lead = File.Exists(file) ? double.Parse(File.ReadAllText(file), CultureInfo.InvariantCulture) : 0;
+        File.WriteAllText(file, (lead + seconds).ToString("R", CultureInfo.InvariantCulture));
+    }
+
     // Runs the start's commands, one a line, and returns what they printed.
     public static string Do(string commands)
     {

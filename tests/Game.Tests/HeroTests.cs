@@ -127,7 +127,7 @@ public class HeroTests
         Do("click UiHeroState_AllUpgrade.BtnAllUpgradePress\nwait 0.5\nclick UiHeroState_AllUpgrade.BtnAllUpgradeRelease");
         Assert.Contains("[UiLevelUpPack]", Do("screen"));
         int lv = dm.GetHeroLevel(Wall);
-        UiLevelUpPack.ins.item_10.BtnHit();
+        Do("click item_10/UiLevelUpPackItem.BtnHit");
         Assert.Equal(lv + 10, dm.GetHeroLevel(Wall));
         Assert.Equal(lv + 10, dm.GetHeroLevel(Hwang));
     }
@@ -325,5 +325,23 @@ public class HeroTests
         Assert.True(bonus.mDamagePlus > 0);
         Assert.True(info.finalAtk >= info.atkBase + bonus.mDamagePlus);
         Assert.Contains("[UiLeaderBuffGuide]", Do("click UiLeaderFace.BtnOpenLeaderBonusGuide\nwait 0.5\nscreen"));
+    }
+
+    [Fact]
+    public void PlaceAThirdHeroOnTheSecondSlotOfThePicker()
+    {
+        Start("HeroPick");
+        dm.PlusHero(Wall, 1);
+        IxvedexHero.PlaceHero_Field(Wall, 1);
+        int third = DicHero.dicData.Values.First(h => h.forUser && h.id != Hwang && h.id != Wall).id;
+        dm.PlusHero(third, 1);
+        OpenDetail(third);
+        // The picker's five slots, in the field's order: a tap on the empty third one does nothing.
+        Assert.Contains("[UiHeroDetail_Place]", Do("click UiHeroDetail.BtnPlace\nclick UiItemChangeSlot#3.HitItem\nwait 1\nscreen"));
+        Do("click UiItemChangeSlot#2.HitItem\nwait 1");
+        Assert.Equal(new[] { Hwang, third }, dm.equipHero1.Take(2).ToArray());
+        Assert.NotNull(UnitManager.ins.GetPlayerHero(third));
+        Assert.Null(UnitManager.ins.GetPlayerHero(Wall));
+        Assert.DoesNotContain("[UiHeroDetail_Place]", Do("screen"));
     }
 }

@@ -270,4 +270,24 @@ public class ProgressTests
         Assert.Equal(10, (int)DataManager.ins.jewel);
         Assert.Contains(IxvedexGameMessage.ToMessage(eGameMessage.QUEST_GAIN_NOTHING), GameRun.Do("screen"));
     }
+
+    [Fact]
+    public void OneFinishedQuestIsTakenFromItsOwnRow()
+    {
+        GameRun.ToGamePastTutorials("ProgRow");
+        Press(EUiBtn.QuestShow);
+        // Quest 2 finished by play (ten hero levels), quest 9 for its jem; the rows are named by their quest's index.
+        int hero = DataManager.ins.equipHero1[0];
+        DataManager.ins.PlusGold(new BigInt(1000000), false);
+        for (int i = 0; i < 10; i++) IxvedexHero.LevelUpgrade(hero);
+        DataManager.ins.PlusJewel(QuestManager.ins.GetQuestItem(9).final_complete_jam);
+        GameRun.Do("click resItem(Clone)09/UiQuestItem.BtnCompleteJem\nclick UiAsk.BtnYes");
+        Assert.Equal(QuestState.WAIT_GAIN, QuestManager.ins.GetQuestItem(9).questState1);
+        var sp = DataManager.ins.skillPoint;
+        var stone = DataManager.ins.gradeStone;
+        GameRun.Do("click resItem(Clone)02/UiQuestItem.BtnGainReward\nwait 1");
+        Assert.Equal(QuestState.WAIT_RESET, QuestManager.ins.GetQuestItem(2).questState1);
+        Assert.True(DataManager.ins.skillPoint == sp + new BigInt(10) || DataManager.ins.gradeStone == stone + new BigInt(30));
+        Assert.Equal(QuestState.WAIT_GAIN, QuestManager.ins.GetQuestItem(9).questState1);
+    }
 }

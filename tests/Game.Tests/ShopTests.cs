@@ -197,17 +197,16 @@ public class ShopTests
     {
         GameRun.ToGamePastTutorials("Shop11");
         GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
-        var pause = typeof(FocusOffReward).GetMethod("OnApplicationPause", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        pause.Invoke(FocusOffReward.ins, new object[] { true });
-        PRealDate.DebugAddDay(1);
-        pause.Invoke(FocusOffReward.ins, new object[] { false });
-        var screen = GameRun.Do("wait 1\nscreen");
+        var screen = GameRun.Do("pause 3600\nwait 1\nscreen");
         Assert.Contains("[UiOfflineReward]", screen);
-        var gold = OfflineManager.CalOfflineRewardGold1(86400, 1) / (BigInt)10;
+        // A tenth of the offline gold for the hour (the float clock may make it a hair short of it: one castle interval less).
+        var gold = OfflineManager.CalOfflineRewardGold1(3600, 1) / (BigInt)10;
+        var least = OfflineManager.CalOfflineRewardGold1(3599, 1) / (BigInt)10;
         var before = DataManager.ins.gold;
         GameRun.Do("click UiOfflineReward.BtnGainNormal");
         var given = DataManager.ins.gold - before;
-        Assert.True(given >= gold && given <= gold + 2, given + " for " + gold);
+        Assert.True(given >= least && given <= gold, given + " for " + gold);
+        Assert.Contains("lbRewardGold: +" + given.ToGameDisplay(), screen);
     }
 
     [Fact]
@@ -227,14 +226,10 @@ public class ShopTests
     public void CouponGivesItsRewardsOnceAndRefusesBadCodes()
     {
         GameRun.ToGamePastTutorials("Shop13");
-        var input = new GameObject("coupon").AddComponent<UIInput>();
-        Func<string, string> submit = code =>
-        {
-            input.value = code;
-            UiOption.ins.OnChangeValue(input);
-            UiOption.ins.OnSubmitValue(input);
-            return GameRun.Do("wait 1\nscreen\nclick UiAsk.BtnYes\nclick UiItemsGet.BtnClose\nwait 1");
-        };
+        UiOption.ins.BringIn(); // the options button (a UiBtn of action Option)
+        // The coupon box: a UIInput in the options window that hands itself to OnChangeValue and OnSubmitValue.
+        Func<string, string> submit = code => GameRun.Do("type UiOption.coupon " + code +
+            "\nclick UiOption.OnChangeValue coupon\nclick UiOption.OnSubmitValue coupon\nwait 1\nscreen\nclick UiAsk.BtnYes\nclick UiItemsGet.BtnClose\nwait 1");
         var stones = DataManager.ins.gradeStone;
         var screen = submit("welcome2026a");
         Assert.Equal(100, Jewel);
@@ -400,5 +395,20 @@ public class ShopTests
         UiLoginReward.ins.In_BringIn(true);
         GameRun.Do("wait 1\nclick UiLoginReward.BtnClose\nwait 1");
         Assert.Equal(stones + 300 + 600, DataManager.ins.gradeStone);
+    }
+
+    [Fact]
+    public void AStartAMinuteAfterQuittingALongPlayOffersThatMinutesGold()
+    {
+        // Ten minutes of play run the phone's clock ten minutes ahead of the wall clock; the next start keeps that lead.
+        GameRun.ToGamePastTutorials("ShopClk");
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 600\nquit");
+        GameRun.Later(60);
+        GameRun.Restart();
+        GameRun.ToGameAgain();
+        Assert.InRange(OfflineManager.ins.offlineTime_catched, 60, 90);
+        var gold = OfflineManager.ins.offlineGold_catched;
+        Assert.True(gold > 0);
+        Assert.Contains("lbRewardGold: +" + gold.ToGameDisplay(), GameRun.Do("screen"));
     }
 }

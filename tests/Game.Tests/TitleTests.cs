@@ -21,6 +21,11 @@ public class TitleTests
     // since a process's HTTP proxy is fixed at its first request.
     static string RunGameAgainst(string[] serverArgs, string commands)
     {
+        return RunGame(StartServer(serverArgs), Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")), commands);
+    }
+
+    static string StartServer(string[] serverArgs)
+    {
         var l = new TcpListener(IPAddress.Loopback, 0);
         l.Start();
         int port = ((IPEndPoint)l.LocalEndpoint).Port;
@@ -30,9 +35,15 @@ public class TitleTests
         if (serverArgs != null) new Thread(() => server.EntryPoint.Invoke(null, new object[] { new[] { "--urls", url }.Concat(serverArgs).ToArray() })) { IsBackground = true }.Start();
         for (int i = 0; serverArgs != null && i < 400; i++)
             try { using (new TcpClient("127.0.0.1", port)) break; } catch (SocketException) { Thread.Sleep(50); }
+        return url;
+    }
+
+    // The game started as its own process on the phone whose data folder is given.
+    static string RunGame(string url, string phone, string commands)
+    {
         var psi = new ProcessStartInfo("dotnet", "Game.dll") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
         psi.Environment["http_proxy"] = url;
-        psi.Environment["UNITY_DATA"] = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        psi.Environment["UNITY_DATA"] = phone;
         using (var p = Process.Start(psi))
         {
             p.StandardInput.Write(commands + "\nquit\n");
@@ -182,5 +193,20 @@ public class TitleTests
         GameRun.Do("wait 10\nclick UiTouchToStart.BtnHit\nwait 3\nclick UiHello.DissMiss\nwait 2\nclick UiCautionLocalSave.BtnYes\nwait 2");
         Assert.Equal(id, DataManager.gameId);
         Assert.Equal(4, DataManager.ins.stage);
+    }
+
+    [Fact]
+    public void NoticeTickedNotTodayIsSkippedOnTheNextStart()
+    {
+        var url = StartServer(new[] { "--notice", "TitleTick" });
+        var phone = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        var first = RunGame(url, phone,
+            "wait 10\nclick UiTouchToStart.BtnHit\nwait 3\nclick UiTermsOfUse.BtnAgree\nwait 2\nclick UiLoginSelect.BtnSelect_Guest\nwait 3\n" +
+            "type UiAskUserName.inputName TitleTk\nclick UiAskUserName.BtnYes\nwait 3\nclick UiHello.DissMiss\nwait 2\n" +
+            "click UiCautionLocalSave.BtnYes\nwait 2\nscreen\nclick UiNotice/UIToggle.OnClick\nclick UiNotice.BtnOK\nwait 5");
+        Assert.Contains("lbNotice: TitleTick", first);
+        var again = RunGame(url, phone, "wait 10\nclick UiTouchToStart.BtnHit\nwait 3\nclick UiHello.DissMiss\nwait 5\nscreen");
+        Assert.DoesNotContain("[UiNotice]", again);
+        Assert.Contains("[UiTopInfo]", again);
     }
 }

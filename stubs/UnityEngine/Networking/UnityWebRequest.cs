@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Networking.UnityWebRequest: a real HTTP request through one shared HttpClient (honours http_proxy), finished when sent.
+// Stand-in for UnityEngine.Networking.UnityWebRequest: a real HTTP request through one shared HttpClient (honours http_proxy), finished when sent;
+// its Date is the phone's clock.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -45,6 +46,7 @@ namespace UnityEngine.Networking
 			try
 			{
 				using var msg = new HttpRequestMessage(new HttpMethod(method ?? kHttpVerbGET), url) { Content = content };
+				msg.Headers.Date = Player.Now; // the phone's clock (the Player's)
 				using var cts = new CancellationTokenSource(timeout > 0 ? TimeSpan.FromSeconds(timeout) : TimeSpan.FromSeconds(100));
 				using var resp = client.Send(msg, cts.Token);
 				responseCode = (long)resp.StatusCode;

@@ -168,7 +168,7 @@ namespace UnityEngine
 					if ((v == null || v is IList e && e.Count == 0) && Rows(c, f.FieldType) is IList rows) { f.SetValue(c, rows); continue; }
 					if (v != null) { FillInner(v, 0); continue; }
 					var ft = f.FieldType;
-					if (ft == typeof(GameObject)) f.SetValue(c, Resources.FieldPrefab(type.Name + "." + f.Name) ?? Child(c, f.Name).gameObject);
+					if (ft == typeof(GameObject)) f.SetValue(c, Resources.FieldPrefab(type.Name + "." + f.Name) ?? Blank(c, f.Name, Player.IsMark(f)));
 					else if (ft == typeof(Transform)) f.SetValue(c, Child(c, f.Name));
 					else if (ft == typeof(Transform[]) || ft.Name == "UISprite[]" || ft.Name == "UILabel[]") f.SetValue(c, Slots(c, f.Name, ft.GetElementType()));
 					else if (ft == typeof(GameObject[]) && Resources.FieldPrefab(type.Name + "." + f.Name) is GameObject items)
@@ -246,6 +246,15 @@ namespace UnityEngine
 
 		internal static bool Creatable(Type t) => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters
 			&& t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Transform);
+
+		// A blank child for a GameObject field; a mark's (a notice dot, a new mark) starts hidden, as a prefab keeps it until the code shows it.
+		static GameObject Blank(Component c, string name, bool mark)
+		{
+			int had = c.transform.children.Count;
+			var go = Child(c, name).gameObject;
+			if (mark && c.transform.children.Count > had) go.activeSelfFlag = false;
+			return go;
+		}
 
 		static Transform Child(Component c, string name)
 		{

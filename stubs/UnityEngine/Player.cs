@@ -103,7 +103,7 @@ namespace UnityEngine
 			{
 				if (!go.activeInHierarchy || !IsWindow(go)) continue;
 				sb.Append('[').Append(go.name).Append("]\n");
-				Labels(go.transform, go.transform, sb);
+				Labels(go.transform, go.transform, sb, new HashSet<GameObject>());
 			}
 			return sb.ToString();
 		}
@@ -588,19 +588,36 @@ namespace UnityEngine
 			return false;
 		}
 
-		static void Labels(Transform t, Transform win, StringBuilder sb)
+		// Each label's text, and each mark that is on: the object in a script's GameObject field named as one ("notice", "mark": a
+		// notice dot, a new or on-field mark).
+		static void Labels(Transform t, Transform win, StringBuilder sb, HashSet<GameObject> marks)
 		{
 			if (t != win && (!t.go.activeSelfFlag || IsWindow(t.go))) return;
 			foreach (var c in t.go.comps)
 			{
-				if (c.destroyed || !(c is Behaviour lb) || !lb.enabledFlag || !Named(c.GetType(), "UILabel")) continue;
+				if (c.destroyed || !(c is Behaviour lb) || !lb.enabledFlag) continue;
+				foreach (var f in MarkFields(c.GetType()))
+					if (f.GetValue(c) is GameObject m && m.activeInHierarchy && marks.Add(m)) sb.Append("  ").Append(PathIn(m.transform, win)).Append(": (mark)\n");
+				if (!Named(c.GetType(), "UILabel")) continue;
 				var text = (c.GetType().GetProperty("text")?.GetValue(c) ?? c.GetType().GetField("text")?.GetValue(c)) as string;
 				if (string.IsNullOrEmpty(text)) continue;
-				var path = new List<string>();
-				for (var x = t; x != win; x = x.parentT) path.Insert(0, x.go.name);
-				sb.Append("  ").Append(path.Count == 0 ? "." : string.Join("/", path)).Append(": ").Append(text.Replace("\n", "\\n")).Append('\n');
+				sb.Append("  ").Append(PathIn(t, win)).Append(": ").Append(text.Replace("\n", "\\n")).Append('\n');
 			}
-			foreach (var ch in t.children) Labels(ch, win, sb);
+			foreach (var ch in t.children) Labels(ch, win, sb, marks);
 		}
+		static string PathIn(Transform t, Transform win)
+		{
+			var path = new List<string>();
+			for (var x = t; x != win; x = x.parentT) { if (x == null) return t.go.name; path.Insert(0, x.go.name); }
+			return path.Count == 0 ? "." : string.Join("/", path);
+		}
+		static readonly Dictionary<Type, FieldInfo[]> markFields = new Dictionary<Type, FieldInfo[]>();
+		static FieldInfo[] MarkFields(Type t)
+		{
+			if (!markFields.TryGetValue(t, out var r)) markFields[t] = r = Object.SerializedFields(t).Where(IsMark).ToArray();
+			return r;
+		}
+		internal static bool IsMark(FieldInfo f) => f.FieldType == typeof(GameObject)
+			&& (f.Name.IndexOf("notice", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.IndexOf("mark", StringComparison.OrdinalIgnoreCase) >= 0);
 	}
 }

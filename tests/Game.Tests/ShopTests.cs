@@ -411,4 +411,23 @@ public class ShopTests
         Assert.True(gold > 0);
         Assert.Contains("lbRewardGold: +" + gold.ToGameDisplay(), GameRun.Do("screen"));
     }
+
+    [Fact]
+    public void TheShopButtonsMarkShowsWhileAnAdOrAFreePackIsReady()
+    {
+        InShop("ShopMark");
+        // The button checks every 2.5 s of real time (twice the game's at the speed ad's 2x).
+        Func<string> shopButton = () => { var s = GameRun.Do("wait 6\nscreen"); int i = s.IndexOf("[UiBtnShop]\n"); return s.Substring(i, s.IndexOf("\n[", i + 1) - i); };
+        Assert.Contains("notice: (mark)", shopButton());
+        // The jewels, gold and speed ads watched, and no free pack: no mark.
+        GameRun.Do("click MenuJem/UiShopMenu.BtnHit\nclick AdsRow/UiShopJemItem.BtnBuy\nwait 1\nclick UiItemsGet.BtnClose\n" +
+            "click MenuResource/UiShopMenu.BtnHit\nclick UiShopResourceAdsGold.HitItem\nwait 1\nclick UiItemsGet.BtnClose\n" +
+            "click MenuAbilityUp/UiShopMenu.BtnHit\nclick packGameSpeed/UiShopAbilityUpPackItem#1.BtnHit\nwait 1\nclick UiItemsGet.BtnClose\nclick UiShop.BtnClose");
+        Assert.Equal(50, Jewel);
+        Assert.False(DataManager.ins.isReadyAds_gold || DataManager.ins.isReadyAds_gameSpeed2 || DataManager.ins.dataFirstPurchase.hasFreeNormalPack);
+        Assert.DoesNotContain("(mark)", shopButton());
+        // Three hours later the gold ad is ready again.
+        GameRun.Do("pause 10800");
+        Assert.Contains("notice: (mark)", shopButton());
+    }
 }

@@ -201,17 +201,16 @@ public class ShopTests
     {
         GameRun.ToGamePastTutorials("Shop11");
         GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
-        var pause = typeof(FocusOffReward).GetMethod("OnApplicationPause", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        pause.Invoke(FocusOffReward.ins, new object[] { true });
-        PRealDate.DebugAddDay(1);
-        pause.Invoke(FocusOffReward.ins, new object[] { false });
-        var screen = GameRun.Do("wait 1\nscreen");
+        var screen = GameRun.Do("pause 3600\nwait 1\nscreen");
         Assert.Contains("[UiOfflineReward]", screen);
-        var gold = OfflineManager.CalOfflineRewardGold1(86400, 1) / (BigInt)10;
+        // A tenth of the offline gold for the hour (the float clock may make it a hair short of it: one castle interval less).
+        var gold = OfflineManager.CalOfflineRewardGold1(3600, 1) / (BigInt)10;
+        var least = OfflineManager.CalOfflineRewardGold1(3599, 1) / (BigInt)10;
         var before = DataManager.ins.gold;
         GameRun.Do("click UiOfflineReward.BtnGainNormal");
         var given = DataManager.ins.gold - before;
-        Assert.True(given >= gold && given <= gold + 2, given + " for " + gold);
+        Assert.True(given >= least && given <= gold, given + " for " + gold);
+        Assert.Contains("lbRewardGold: +" + given.ToGameDisplay(), screen);
     }
 
     [Fact]
@@ -231,14 +230,10 @@ public class ShopTests
     public void CouponGivesItsRewardsOnceAndRefusesBadCodes()
     {
         GameRun.ToGamePastTutorials("Shop13");
-        var input = new GameObject("coupon").AddComponent<UIInput>();
-        Func<string, string> submit = code =>
-        {
-            input.value = code;
-            UiOption.ins.OnChangeValue(input);
-            UiOption.ins.OnSubmitValue(input);
-            return GameRun.Do("wait 1\nscreen\nclick UiAsk.BtnYes\nclick UiItemsGet.BtnClose\nwait 1");
-        };
+        UiOption.ins.BringIn(); // the options button (a UiBtn of action Option)
+        // The coupon box: a UIInput in the options window that hands itself to OnChangeValue and OnSubmitValue.
+        Func<string, string> submit = code => GameRun.Do("type UiOption.coupon " + code +
+            "\nclick UiOption.OnChangeValue coupon\nclick UiOption.OnSubmitValue coupon\nwait 1\nscreen\nclick UiAsk.BtnYes\nclick UiItemsGet.BtnClose\nwait 1");
         var stones = DataManager.ins.gradeStone;
         var screen = submit("welcome2026a");
         Assert.Equal(100, Jewel);
@@ -426,5 +421,39 @@ public class ShopTests
         UiShopAbilityUp.ins.listPack.First(p => p.itemType == ItemType.SkillCoolDown2).grid.GetComponentsInChildren<UiShopAbilityUpPackItem>()[0].BtnHit();
         GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nwait 1\nclick UiItemsGet.BtnClose\nclick UiShop.BtnClose\nwait 1");
         Assert.Contains("[SkillCoolDown2]\n  lbTime: 00:59:5", GameRun.Do("screen"));
+    }
+
+    [Fact]
+    public void AStartAMinuteAfterQuittingALongPlayOffersThatMinutesGold()
+    {
+        // Ten minutes of play run the phone's clock ten minutes ahead of the wall clock; the next start keeps that lead.
+        GameRun.ToGamePastTutorials("ShopClk");
+        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 600\nquit");
+        GameRun.Later(60);
+        GameRun.Restart();
+        GameRun.ToGameAgain();
+        Assert.InRange(OfflineManager.ins.offlineTime_catched, 60, 90);
+        var gold = OfflineManager.ins.offlineGold_catched;
+        Assert.True(gold > 0);
+        Assert.Contains("lbRewardGold: +" + gold.ToGameDisplay(), GameRun.Do("screen"));
+    }
+
+    [Fact]
+    public void TheShopButtonsMarkShowsWhileAnAdOrAFreePackIsReady()
+    {
+        InShop("ShopMark");
+        // The button checks every 2.5 s of real time (twice the game's at the speed ad's 2x).
+        Func<string> shopButton = () => { var s = GameRun.Do("wait 6\nscreen"); int i = s.IndexOf("[UiBtnShop]\n"); return s.Substring(i, s.IndexOf("\n[", i + 1) - i); };
+        Assert.Contains("notice: (mark)", shopButton());
+        // The jewels, gold and speed ads watched, and no free pack: no mark.
+        GameRun.Do("click MenuJem/UiShopMenu.BtnHit\nclick AdsRow/UiShopJemItem.BtnBuy\nwait 1\nclick UiItemsGet.BtnClose\n" +
+            "click MenuResource/UiShopMenu.BtnHit\nclick UiShopResourceAdsGold.HitItem\nwait 1\nclick UiItemsGet.BtnClose\n" +
+            "click MenuAbilityUp/UiShopMenu.BtnHit\nclick packGameSpeed/UiShopAbilityUpPackItem#1.BtnHit\nwait 1\nclick UiItemsGet.BtnClose\nclick UiShop.BtnClose");
+        Assert.Equal(50, Jewel);
+        Assert.False(DataManager.ins.isReadyAds_gold || DataManager.ins.isReadyAds_gameSpeed2 || DataManager.ins.dataFirstPurchase.hasFreeNormalPack);
+        Assert.DoesNotContain("(mark)", shopButton());
+        // Three hours later the gold ad is ready again.
+        GameRun.Do("pause 10800");
+        Assert.Contains("notice: (mark)", shopButton());
     }
 }

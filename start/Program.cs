@@ -35,7 +35,7 @@ public static class Program
                 "UiPvpBtn UiPvpReady UiPvpTicketRefill UiRankingPvpReward UIEventList " +
                 "UiBtnAchieve UiBtnDungeon+UiBtn.action=Dungeon UiBtnQuest+UiGameNotice.noticeType=QuestBtn UiBtnRanking+UiBtn.action=Ranking UiBtnRelic+UiGameNotice.noticeType=RelicBtn " +
                 "BtnRebirth/UiBtnRebirth+UiBtn.action=ReBirth UiBtn_MenuSort.NoticeLists=UiBtnQuest/noticeTarget,UiBtnRelic/noticeTarget,UiBtnExpedition/noticeTarget " +
-                "UiBtnDungeon/UiBtn.action=Dungeon UiBtnExpedition/UiBtn.action=Expedition UiBtnShop/UiBtn.action=Shop UiBtnRanking/UiBtn.action=Ranking " +
+                "UiBtnExpedition/UiBtn.action=Expedition UiBtnShop/UiBtn.action=Shop " +
                 "UiBtnPiece/UiBtn.action=BringIn_UiHeroPieces UiBtnQuest/UiBtn.action=QuestShow UiBtnAchieve/UiBtn.action=ACHIEVEMENT UiBtnRelic/UiBtn.action=RELIC_SHOW " +
                 "BtnOption/UiBtn.action=Option BtnAttendCheck/UiBtn.action=ATTEND_CHECK BtnShopJem/UiBtn.action=ShopJem BtnShopResource/UiBtn.action=ShopResource " +
                 "UiOption/items/UiOption_Language UiOption/items/UiOption_Language/selectbox/KR/UiOption_Language_Item.E_Language_type=KR " +

@@ -22,11 +22,17 @@ public class ShopTests
         GameRun.ToGameAgain();
     }
 
-    // Past the tutorials, the day's login reward claimed and its popup closed, the shop open.
-    static void InShop(string user)
+    // Past the tutorials, the day's login reward claimed and its popup closed.
+    static void PastTutorials(string user)
     {
         GameRun.ToGamePastTutorials(user);
         GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+    }
+
+    // The same, with the shop open.
+    static void InShop(string user)
+    {
+        PastTutorials(user);
         UiShop.In_BringIn();
         GameRun.Do("wait 1");
     }
@@ -72,8 +78,7 @@ public class ShopTests
     [Fact]
     public void ShopOpensItsTabsAndCloses()
     {
-        GameRun.ToGamePastTutorials("Shop4");
-        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        PastTutorials("Shop4");
         Assert.Contains("[row3]", GameRun.Do("click UiBtnShop/UiBtn.OnClick\nwait 1\nscreen")); // the first open shows the packages
         GameRun.Do("click MenuJem/UiShopMenu.BtnHit");
         Assert.True(UiShopJem.ins.gameObject.activeInHierarchy);
@@ -175,8 +180,7 @@ public class ShopTests
     [Fact]
     public void ThirdStoryPresentGivesAFreeHeroPack()
     {
-        GameRun.ToGamePastTutorials("Shop10");
-        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        PastTutorials("Shop10");
         BossManager.AddKillBossScenarioStage(30);
         DataManager.ins.SetStage(1);
         SaveManager.ins.Save();
@@ -199,8 +203,7 @@ public class ShopTests
     [Fact]
     public void ResumeFromTheBackgroundOffersATenthOfTheOfflineRate()
     {
-        GameRun.ToGamePastTutorials("Shop11");
-        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        PastTutorials("Shop11");
         var screen = GameRun.Do("pause 3600\nwait 1\nscreen");
         Assert.Contains("[UiOfflineReward]", screen);
         // A tenth of the offline gold for the hour (the float clock may make it a hair short of it: one castle interval less).
@@ -326,8 +329,7 @@ public class ShopTests
     [Fact]
     public void StoryBossPresentGivesHeroPiecesOnceItsGoalsAreMet()
     {
-        GameRun.ToGamePastTutorials("Shop18");
-        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        PastTutorials("Shop18");
         GameRun.Do("click UiStoryBossPresent.Btn_GainReward");
         Assert.Equal(0, DataManager.ins.GetHeroCount(43));
         BossManager.AddKillBossScenarioStage(10);
@@ -361,8 +363,7 @@ public class ShopTests
     [Fact]
     public void AutoButtonsOpenTheAutoTabAndBoughtAdSkipsReplaceAds()
     {
-        GameRun.ToGamePastTutorials("Shop20");
-        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        PastTutorials("Shop20");
         foreach (var button in new[] { "UiAuto_Levelup", "UiAuto_RndItem", "UiAuto_SingleBattle", "UiAuto_SkipAds" })
         {
             GameRun.Do("click " + button + ".BtnHit\nwait 1");
@@ -383,8 +384,7 @@ public class ShopTests
     [Fact]
     public void ThanksgivingCheckInGivesStonesOncePerEventDay()
     {
-        GameRun.ToGamePastTutorials("Shop21");
-        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        PastTutorials("Shop21");
         PRealDate.DebugAddDay((int)(new DateTime(2018, 9, 23, 12, 0, 0) - PRealDate.Time).TotalDays);
         var stones = DataManager.ins.gradeStone;
         UiLoginReward.ins.In_BringIn(true);
@@ -406,8 +406,7 @@ public class ShopTests
     [Fact]
     public void ShortcutsOpenTheLoginRewardsAndTheJemAndResourceTabsAndABoughtCooldownCountsDown()
     {
-        GameRun.ToGamePastTutorials("Shop22");
-        GameRun.Do("click UiLoginReward.BtnClose\nwait 1\nclick UiItemsGet.BtnClose\nwait 1");
+        PastTutorials("Shop22");
         var rewards = GameRun.Do("click BtnAttendCheck/UiBtn.OnClick\nwait 1\nscreen");
         Assert.Contains("[UiLoginReward]", rewards);
         Assert.Contains("lbDay: 7", rewards);

@@ -42,11 +42,14 @@ public static class Program
                 "UiOption/items/UiOption_Language/selectbox/EN/UiOption_Language_Item.E_Language_type=EN " +
                 "UiGaeBal/LeafGaeBal.updateType=LEVEL UiGaeBal/btnUpgrade/LeafGaeBal.updateType=UPGRADE_GOLD " +
                 "UiPosition UiPosition.uiPosition=HERO_PIECE " +
+                "UiAchievementCompleteNotice/Leaf_Achievement.updateType=COMPLETE_TITLE UiEffectHeroGet/Leaf_HeroInfo_Name UiEffectHeroGet/Leaf_HeroInfo_Star " +
+                "UiDungeonResult/grade/AntDungeon.updateType=TITLE_GRADE UiDungeonResult/reward/AntDungeon.updateType=DESC_REWARD_GET UiDungeonResult/x2/AntDungeon.updateType=REWARD_DOUBLE_JEM " +
                 "TutorialTarget.pointName=BtnDogam TutorialTarget.pointName=dogam_tuto_hero TutorialTarget.pointName=gradeup-group TutorialTarget.pointName=skillup-group UiBtn.action=ChangeGameSpeed") },
             { "Dungeon", L("DungeonScene GameManager PUiRoot PGameCam SkillResourcesHolder UnitManager ScreenManager HeroPlayManager ScrollCamera " +
                 "StageTimeManager CommonParticle WorldPosition GameBackground CharacterLine UiLoading UiField UiSystemMessage UiGameSpeedRemain " +
                 "UiShopItemRemain UiDungeonTopInfo UiLeaderFace UiHeroState UiDungeonResult UiAsk UiLeaderBuffGuide MessageManager " +
-                "AchievementManager ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_SkipAds LevelUpGoldCatchSystem UiBtn.action=Dungeon_Exit") },
+                "AchievementManager ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_SkipAds LevelUpGoldCatchSystem UiBtn.action=Dungeon_Exit " +
+                "UiDungeonResult/grade/AntDungeon.updateType=TITLE_GRADE UiDungeonResult/reward/AntDungeon.updateType=DESC_REWARD_GET UiDungeonResult/x2/AntDungeon.updateType=REWARD_DOUBLE_JEM") },
             { "PvP", L("PvPScene GameManager PUiRoot PGameCam SkillResourcesHolder UnitManager ScreenManager HeroPlayManager ScrollCamera " +
                 "StageTimeManager CommonParticle WorldPosition GameBackground CharacterLine UiLoading UiField UiSystemMessage UiGameSpeedRemain " +
                 "UiHeroState UiPvpIntro UiVsName UiDungeonTopInfo UiPvPResult UiItemsGet UiNetworkIcon UiAsk UiSuperBlind MessageManager AchievementManager " +

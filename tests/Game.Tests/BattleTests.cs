@@ -206,7 +206,9 @@ public class BattleTests
 
         // Its fall gives a hero piece: the hero-get popup stays for its clip's length (animator/clips.txt), then closes.
         boss.mainFSM.In(EState.HERO_DEAD);
-        Assert.Contains("[UiEffectHeroGet]", GameRun.Do("wait 0.5\nscreen"));
+        var popup = GameRun.Do("wait 0.5\nscreen");
+        Assert.Contains("[UiEffectHeroGet]", popup);
+        Assert.Contains(DicHero.dicData.Keys, id => popup.Contains("Leaf_HeroInfo_Name/lbName: " + DicMsg.ToMsg(id) + "\n")); // it names the hero gained
         Assert.DoesNotContain("[UiEffectHeroGet]", GameRun.Do("wait 3\nscreen"));
     }
 

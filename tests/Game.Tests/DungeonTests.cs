@@ -87,8 +87,13 @@ public class DungeonTests
         Assert.Equal(5, TicketManager.ins.GetDungunTicket());
 
         WaitFor(ResultShown, 400);
-        int relic = DungeonManager.rewardId, count = DungeonManager.rewardCount;
+        int relic = DungeonManager.rewardId, count = DungeonManager.rewardCount, grade = DungeonManager.currentDungeonGrade1;
         int before = RelicManager.ins.GetCurrentPiece(relic);
+        // The result board: the grade reached, its reward, and the jem price of taking it twice.
+        var board = Screen();
+        Assert.Contains("grade/AntDungeon/lbTarget: " + string.Format(DicMsg.ToMsg(20334), grade), board);
+        Assert.Contains("reward/AntDungeon/lbTarget: " + string.Format(DicMsg.ToMsg(20336), grade, IxvedexName.GetItemName(DungeonManager.rewardType, relic), count), board);
+        Assert.Contains("x2/AntDungeon/lbTarget: " + 2 * count, board);
         Do("click UiDungeonResult.BtnJemGain\nwait 1");
         Assert.Contains(DicMsg.ToMsg(20153), Screen());
         Assert.True(ResultShown());
@@ -231,6 +236,7 @@ public class DungeonTests
         Assert.Contains("[UiExpeditionInfo]", Screen());
 
         int cost = IxvedexCal.Expedition_Immediately_Require_Jewl(1);
+        Assert.Contains("Expedition_Require_Jewel/lbTarget: x" + cost, Screen());
         UiExpeditionInfo.ins.onClick(ExpeditionType.Not);
         Do("click UiAsk.BtnYes");
         Assert.Contains("금자가 부족합니다.", Screen());

@@ -52,6 +52,11 @@ public class HeroTests
         Do("click UiHeroPieces.BtnCallFilter");
         UiDogamFilter.ins.checkBoxGroup_class.Select(null);
         Do("click UiDogamFilter.BtnOk");
+        // The position tabs: 2 lists that position's heroes, 0 all of them.
+        Do("click 2/PRadio.BtnSelect");
+        Assert.Equal(DicHero.dicData.Values.Where(h => h.forUser && h.position == 2).Select(h => h.id).OrderBy(x => x), Listed().OrderBy(x => x));
+        Do("click 0/PRadio.BtnSelect");
+        Assert.Equal(DicHero.dicData.Values.Count(h => h.forUser), Listed().Length);
 
         UiHeroPieces.ins.GetItem(Wall).BtnSelected();
         var screen = Do("wait 0.5\nscreen");

@@ -122,6 +122,8 @@ public class PvpTests
         var best = GameRun.Do("click UiRanking.BtnBestRanking\nwait 2\nscreen");
         Assert.Contains("lbUserName: RankB1", best);
         Assert.Contains("lbBestStage: " + DataManager.ins.bestStage, best);
+        // The PvP tab lists only its own players: a row with no entry shows no name, not the Best tab's.
+        Assert.DoesNotContain("lbUserName: RankB1", GameRun.Do("click UiRanking.BtnPvpRanking\nwait 2\nscreen"));
 
         Assert.Contains("베타 버전에서는", GameRun.Do("click UiRanking.BtnDungeonRanking_1\nwait 1\nscreen"));
         GameRun.Do("click UiAsk.BtnYes\nwait 1");

@@ -86,6 +86,14 @@ public static class GameRun
         return output.ToString();
     }
 
+    // A table message with its values, each of which it must show (a message that drops one fails), as screen prints it.
+    public static string Filled(int id, params object[] values)
+    {
+        var text = string.Format(DicMsg.ToMsg(id), values);
+        foreach (var v in values) Assert.Contains(v.ToString(), text);
+        return text.Replace("\n", "\\n");
+    }
+
     // A new player's way from the title into the Game scene (DESIGN's example).
     public static void ToGame(string userName)
     {

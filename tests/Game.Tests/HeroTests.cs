@@ -194,7 +194,9 @@ public class HeroTests
         Assert.Contains(DicMsg.ToMsg(20153), Do("screen"));
         Do("click UiAsk.BtnYes");
         dm.PlusJewel(300);
-        Do("click AntSkillPointReset.BtnSkillPointReset\nclick UiAsk.BtnYes\nwait 0.5");
+        // The question names the jem, the hero and the points back.
+        Assert.Contains(GameRun.Filled(20402, 250, DicMsg.ToMsg(Hwang), 42), Do("click AntSkillPointReset.BtnSkillPointReset\nscreen"));
+        Do("click UiAsk.BtnYes\nwait 0.5");
         Assert.Equal(1, dm.GetHeroSkillLevel(Hwang));
         Assert.Equal("52", dm.skillPoint.ToString());
         Assert.Equal(50, (int)dm.jewel);
@@ -221,7 +223,8 @@ public class HeroTests
         Assert.Contains(DicMsg.ToMsg(20153), Do("screen"));
         Do("click UiAsk.BtnYes");
         dm.PlusJewel(1200);
-        Do("click AntSkillPointResetAll.BtnResetSKillPointAll\nclick UiAsk.BtnYes\nwait 3");
+        Assert.Contains(GameRun.Filled(20404, 1000, 62), Do("click AntSkillPointResetAll.BtnResetSKillPointAll\nscreen"));
+        Do("click UiAsk.BtnYes\nwait 3");
         Assert.Contains(DicMsg.ToMsg(20174), Do("screen"));
         Assert.Equal(1, dm.GetHeroSkillLevel(Hwang));
         Assert.Equal(1, dm.GetHeroSkillLevel(Wall));

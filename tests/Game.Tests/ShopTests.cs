@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -206,6 +207,14 @@ public class ShopTests
         PastTutorials("Shop11");
         var screen = GameRun.Do("pause 3600\nwait 1\nscreen");
         Assert.Contains("[UiOfflineReward]", screen);
+        // The time away follows its label, and the x3 question names the jem and the gold; No leaves the popup.
+        Assert.Matches(Regex.Escape("lbOfflineTime: " + DicMsg.ToMsg(20053)) + @"\d\d:\d\d:\d\d\n", screen);
+        Assert.DoesNotContain("{", screen);
+        var ask = Regex.Match(GameRun.Do("click UiOfflineReward.BtnGainJewel\nwait 1\nscreen"), "lbMessage: (.*)").Groups[1].Value;
+        Assert.Contains(FocusOffReward.ins.jemForRewardGain.ToString(), ask);
+        Assert.Contains(Regex.Match(screen, @"lbRewardGold: \+(\S+)").Groups[1].Value, ask);
+        Assert.DoesNotContain("{", ask);
+        GameRun.Do("click UiAsk.BtnNo\nwait 1");
         // A tenth of the offline gold for the hour (the float clock may make it a hair short of it: one castle interval less).
         var gold = OfflineManager.CalOfflineRewardGold1(3600, 1) / (BigInt)10;
         var least = OfflineManager.CalOfflineRewardGold1(3599, 1) / (BigInt)10;
@@ -415,7 +424,12 @@ public class ShopTests
         GameRun.Do("click UiShop.BtnClose\nwait 1");
         Assert.Contains("[UiShopResource]", GameRun.Do("click BtnShopResource/UiBtn.OnClick\nwait 1\nscreen"));
 
-        GameRun.Do("click MenuAbilityUp/UiShopMenu.BtnHit");
+        // The boost rows show their hours or minutes, the ad row its button.
+        var boosts = GameRun.Do("click MenuAbilityUp/UiShopMenu.BtnHit\nscreen");
+        Assert.Contains("lbTitle: " + GameRun.Filled(20522, 2) + "\n", boosts);
+        Assert.Contains("lbTitle: " + GameRun.Filled(20523, 30) + "\n", boosts);
+        Assert.Contains("lbAdsText: " + DicMsg.ToMsg(20234) + "\n", boosts);
+        Assert.DoesNotContain("{", boosts);
         DataManager.ins.PlusJewel(50);
         UiShopAbilityUp.ins.listPack.First(p => p.itemType == ItemType.SkillCoolDown2).grid.GetComponentsInChildren<UiShopAbilityUpPackItem>()[0].BtnHit();
         GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nwait 1\nclick UiItemsGet.BtnClose\nclick UiShop.BtnClose\nwait 1");

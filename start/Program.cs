@@ -29,6 +29,7 @@ public static class Program
                 "IxvedexShop UiShop_Open_Panel.duration=3 ShopItem_BuffAtkUp10 ShopItem_SkillCooldown2 ShopItem_Auto_LevelUp ShopItem_Auto_SingleBattle ShopItem_Auto_SkipAds ShopItem_Auto_RndItem " +
                 "UiOption UiLanguageSelect UiCreator UiHelp UiSleepMode UiDebug MessageManager UpgradeGoldCatched UserBanPanel UiGetResource " +
                 "UiHeroPieces UiDogamFilter UiHeroDetail UiHeroDetail_Ask UiHeroDetail_Grade_Ask UiHeroDetail_GradeUp_Panel UiHeroDetail_Place UiHeroDetail/LeafSkillLevelUp " +
+                "UiHeroDetail/BtnTrainingProcessing/AntHero.updateType=NextStarTime " +
                 "UiEffectSkip UiHeroSelectedBox UiLevelUpPack UiHeroAutoSkillToggle UiLeaderBuffGuide UiTooltip UiTutorial " +
                 "UiInnerTopInfo UiDungeon UiDungeonResult DungeonManager UiExpedition UiExpeditionInfo " +
                 "UiExpedition/grid/Leaf_Expedition_Item UiExpedition/grid/Leaf_Expedition_Item UiExpedition/grid/Leaf_Expedition_Item UiQuest UiRelic UiRanking UiRebirthTry UiRebirthComplete " +

@@ -273,6 +273,10 @@ public class HeroTests
 
         Do("click UiHeroDetail.BtnTraining\nclick UiAsk.BtnYes");
         Assert.False(UiHeroDetail.ins.BtnTrainingComplete.activeSelf);
+        // While it trains, the detail counts down the time left (120 minutes).
+        var left = System.Text.RegularExpressions.Regex.Escape(GameRun.Filled(20401, "D", "H", "M", "S"));
+        foreach (var part in new[] { "D", "H", "M", "S" }) left = left.Replace(part, "[0-9]+");
+        Assert.Matches("BtnTrainingProcessing/AntHero/lbTarget: " + left, Do("wait 2\nscreen"));
         PRealDate.DebugAddDay(1);
         try
         {

@@ -86,6 +86,15 @@ public static class GameRun
         return output.ToString();
     }
 
+    // One window or row of a screen's print: its name's line and its labels ("" when it isn't shown).
+    public static string Window(string screen, string name)
+    {
+        int i = screen.IndexOf("[" + name + "]\n");
+        if (i < 0) return "";
+        int j = screen.IndexOf("\n[", i + 1);
+        return j < 0 ? screen.Substring(i) : screen.Substring(i, j - i + 1);
+    }
+
     // A table message with its values, each of which it must show (a message that drops one fails), as screen prints it.
     public static string Filled(int id, params object[] values)
     {

@@ -7,8 +7,6 @@ public class ProgressTests
 {
     static void Press(EUiBtn action) { var b = new GameObject("UiBtn").AddComponent<UiBtn>(); b.action = action; b.OnClick(); }
     static T Row<T>(System.Func<T, bool> match) where T : Object { return Object.FindObjectsOfType<T>().First(match); }
-    // What the screen shows of one window or row: its name's line and its labels.
-    static string Window(string screen, string name) { int i = screen.IndexOf("[" + name + "]\n"); int j = screen.IndexOf("\n[", i + 1); return screen.Substring(i, (j < 0 ? screen.Length : j) - i); }
 
     [Fact]
     public void CastlePaysGoldOnItsTimerAndLevelsUpForGold()
@@ -204,7 +202,7 @@ public class ProgressTests
         var quest = QuestManager.ins.GetQuestItem(2);
         Assert.Equal(QuestState.PLAYING, quest.questState1);
         // Its row: title, progress and reward; in progress, it shows the instant complete's jem price, not the gain button.
-        var row = Window(screen, "resItem(Clone)02");
+        var row = GameRun.Window(screen, "resItem(Clone)02");
         Assert.Contains("title/target1: " + DicQuest.GetTitle(2), row);
         Assert.Contains("(0 / 10)", row);
         Assert.Contains("reward/target1: x" + QuestManager.ins.GetRewardCount(2), row);
@@ -215,7 +213,7 @@ public class ProgressTests
         DataManager.ins.PlusGold(new BigInt(1000000), false);
         for (int i = 0; i < 10; i++) IxvedexHero.LevelUpgrade(hero);
         Assert.Equal(QuestState.WAIT_GAIN, quest.questState1);
-        row = Window(GameRun.Do("screen"), "resItem(Clone)02");
+        row = GameRun.Window(GameRun.Do("screen"), "resItem(Clone)02");
         Assert.Contains("(10 / 10)", row);
         Assert.Contains("state/target1/gain/target1: x" + QuestManager.ins.GetRewardCount(2), row);
         Assert.DoesNotContain("state/target2/", row);
@@ -224,7 +222,7 @@ public class ProgressTests
         var stone = DataManager.ins.gradeStone;
         GameRun.Do("click UiQuest.TryGainAll\nwait 1");
         Assert.Equal(QuestState.WAIT_RESET, quest.questState1);
-        Assert.Contains("state/target3/timer/target1: 23:59:", Window(GameRun.Do("screen"), "resItem(Clone)02"));
+        Assert.Contains("state/target3/timer/target1: 23:59:", GameRun.Window(GameRun.Do("screen"), "resItem(Clone)02"));
         Assert.True(DataManager.ins.skillPoint == sp + new BigInt(10) || DataManager.ins.gradeStone == stone + new BigInt(30));
         Assert.Contains("[UiItemsGet]", GameRun.Do("screen"));
 
@@ -274,12 +272,12 @@ public class ProgressTests
         DataManager.ins.PlusGold(new BigInt(1000000), false);
         IxvedexHero.LevelUpgrade(hero, 10);
         Assert.True(AchievementManager.IsComplete(4));
-        Assert.Contains("Leaf_Achievement/mLb: " + Ixvedex.IxvedexAchievement.GetCompleteTitle(4), Window(GameRun.Do("wait 0.5\nscreen"), "UiAchievementCompleteNotice"));
+        Assert.Contains("Leaf_Achievement/mLb: " + Ixvedex.IxvedexAchievement.GetCompleteTitle(4), GameRun.Window(GameRun.Do("wait 0.5\nscreen"), "UiAchievementCompleteNotice"));
 
         Press(EUiBtn.ACHIEVEMENT);
         var screen = GameRun.Do("screen"); System.IO.File.WriteAllText("/tmp/scr/relic.txt", screen);
         Assert.Contains("[UiAchievements(Clone)]", screen);
-        var row = Window(screen.Substring(screen.IndexOf("[UiAchievements(Clone)]")), "04"); // its row, after the hero list's
+        var row = GameRun.Window(screen.Substring(screen.IndexOf("[UiAchievements(Clone)]")), "04"); // its row, after the hero list's
         Assert.Contains("title/mLb: " + Ixvedex.IxvedexAchievement.GetTitle(4), row);
         Assert.Contains("process/mLb: " + Ixvedex.IxvedexAchievement.GetProcessText(4), row);
         Assert.Contains("reward/mLb: " + Ixvedex.IxvedexAchievement.GetRewardValueText(4), row);

@@ -19,14 +19,7 @@ public class SystemTests
     }
 
     // One window's part of the `screen` printout ("" when it isn't shown).
-    static string Window(string name)
-    {
-        var s = Do("screen");
-        int i = s.IndexOf("[" + name + "]\n");
-        if (i < 0) return "";
-        int j = s.IndexOf("\n[", i + 1);
-        return j < 0 ? s.Substring(i) : s.Substring(i, j - i + 1);
-    }
+    static string Window(string name) { return GameRun.Window(Do("screen"), name); }
 
     // What the server holds for a player, as another device logging in with the same id sees it.
     static string ServerLogin(string gameId)

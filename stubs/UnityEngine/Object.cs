@@ -169,13 +169,13 @@ namespace UnityEngine
 					if (v != null) { FillInner(v, 0); continue; }
 					var ft = f.FieldType;
 					if (ft == typeof(GameObject)) f.SetValue(c, Resources.FieldPrefab(type.Name + "." + f.Name) ?? Blank(c, f.Name, Player.IsMark(f)));
-					else if (ft == typeof(Transform) && Resources.FieldPrefab(type.Name + "." + f.Name) is GameObject group)
+					else if (ft == typeof(Transform))
 					{
-						var ch = Instantiate(group, c.transform); // a part the scene lays out under it (the hero book's position tabs)
+						var fp = Resources.FieldPrefab(type.Name + "." + f.Name); // a part the scene lays out under it (the hero book's position tabs)
+						var ch = fp ? Instantiate(fp, c.transform) : Child(c, f.Name).gameObject;
 						ch.name = f.Name;
 						f.SetValue(c, ch.transform);
 					}
-					else if (ft == typeof(Transform)) f.SetValue(c, Child(c, f.Name));
 					else if (ft == typeof(Transform[]) || ft.Name == "UISprite[]" || ft.Name == "UILabel[]") f.SetValue(c, Slots(c, f.Name, ft.GetElementType()));
 					else if (ft == typeof(GameObject[]) && Resources.FieldPrefab(type.Name + "." + f.Name) is GameObject items)
 						f.SetValue(c, items.transform.children.Select(x => x.gameObject).ToArray()); // the scene's array: the prefab's children, in order

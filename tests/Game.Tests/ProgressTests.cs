@@ -132,7 +132,7 @@ public class ProgressTests
         GameRun.Do("click UiGaeBal.BtnUpgrade");
         Press(EUiBtn.ReBirth);
         GameRun.Do("wait 1");
-        var screen = GameRun.Do("screen"); System.IO.File.WriteAllText("/tmp/scr/relic.txt", screen);
+        var screen = GameRun.Do("screen");
         Assert.Contains("[UiRebirthTry]", screen);
         Assert.Contains("antItem1/lbCount: 8.00K", screen);
         Assert.Contains("antItem2/lbCount: 20", screen);
@@ -197,7 +197,7 @@ public class ProgressTests
     {
         GameRun.ToGamePastTutorials("Prog8");
         Press(EUiBtn.QuestShow);
-        var screen = GameRun.Do("screen"); System.IO.File.WriteAllText("/tmp/scr/relic.txt", screen);
+        var screen = GameRun.Do("screen");
         Assert.Contains("[UiQuest]", screen);
         var quest = QuestManager.ins.GetQuestItem(2);
         Assert.Equal(QuestState.PLAYING, quest.questState1);
@@ -275,7 +275,7 @@ public class ProgressTests
         Assert.Contains("Leaf_Achievement/mLb: " + Ixvedex.IxvedexAchievement.GetCompleteTitle(4), GameRun.Window(GameRun.Do("wait 0.5\nscreen"), "UiAchievementCompleteNotice"));
 
         Press(EUiBtn.ACHIEVEMENT);
-        var screen = GameRun.Do("screen"); System.IO.File.WriteAllText("/tmp/scr/relic.txt", screen);
+        var screen = GameRun.Do("screen");
         Assert.Contains("[UiAchievements(Clone)]", screen);
         var row = GameRun.Window(screen.Substring(screen.IndexOf("[UiAchievements(Clone)]")), "04"); // its row, after the hero list's
         Assert.Contains("title/mLb: " + Ixvedex.IxvedexAchievement.GetTitle(4), row);

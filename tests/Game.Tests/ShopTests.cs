@@ -391,6 +391,21 @@ public class ShopTests
     }
 
     [Fact]
+    public void AutoTreasureBoxRunsForTheDaysItsTitleTells()
+    {
+        PastTutorials("Shop28");
+        var screen = GameRun.Do("click UiAuto_RndItem.BtnHit\nwait 1\nscreen");
+        Assert.DoesNotContain("lbTitle: " + string.Format(DicMsg.ToMsg(20223), 0), screen);
+        var row = UiShopAuto.ins.GetComponentsInChildren<UiShopAutoPackItem>().Last(r => r.mInfo.item_type == ItemType.Auto_RndItem);
+        var days = row.mInfo.time / 60 / 24;
+        Assert.Contains("lbTitle: " + string.Format(DicMsg.ToMsg(20223), days), screen);
+        DataManager.ins.PlusJewel(row.mInfo.cost_value);
+        row.BtnHitItem();
+        GameRun.Do("wait 1\nclick UiShopAsk.BtnBuy\nwait 1\nclick UiItemsGet.BtnClose\nclick UiShop.BtnClose");
+        Assert.StartsWith((days * 24 - 1) + ":59:", UiAuto_RndItem.ins.lbTime.text);
+    }
+
+    [Fact]
     public void ThanksgivingCheckInGivesStonesOncePerEventDay()
     {
         PastTutorials("Shop21");

@@ -419,7 +419,7 @@ public class AntDungeon : MonoBehaviour
         //잘못된 타입으로 정의한 경우 이쪽에서 체크되지않는다.
         if (!mInitlized)
             return;
-		if(!gameObject.activeSelf)
+		if(!gameObject.activeInHierarchy)
 			return;
 
         if (mStartedEvent)

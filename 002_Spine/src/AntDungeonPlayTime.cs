@@ -70,4 +70,9 @@ public class AntDungeonPlayTime : MonoBehaviour
 			StageTimeManager.ins.onChangedTime -= OnChangedTime;
 		}
 	}
+
+	void OnDestroy()
+	{
+		Stop();
+	}
 }

@@ -131,6 +131,8 @@ public class AntPlayer : MonoBehaviour, IUpdateDisplay {
 
     void UpdateDisplay_LeaderSpriteBigWhite()
     {
+        AttachSprite();
+
         if (IxvedexLeader.HasLeader())
         {
             switch (DicLeader.dicData[DataManager.ins.leader].position)

@@ -242,6 +242,8 @@ public class AntQuest : MonoBehaviour, IUpdateDisplay
 
     public void UpdateDisplay(int _n)
     {
+        if (mValue != _n)
+            StopLoopUpdate();
         mValue = _n;
         mInitlized = true;
         mLastUpdateTime = Time.realtimeSinceStartup;

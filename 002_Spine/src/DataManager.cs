@@ -602,8 +602,10 @@ public class DataManager : MonoBehaviour
         jewel = _jem;
 
         onChangedJem.Invoke();
-        // Unlike the Plus and Minus methods, this does not check UiTopInfo.ins for null.
-        UiTopInfo.ins.ChangedJewl((int)jewel);
+        if (UiTopInfo.ins != null)
+        {
+            UiTopInfo.ins.ChangedJewl((int)jewel);
+        }
     }
 
     public void SetGold(BigInt _gold)
@@ -611,7 +613,10 @@ public class DataManager : MonoBehaviour
         gold = _gold;
 
         onChangedGold.Invoke();
-        UiTopInfo.ins.ChangedGold(gold);
+        if (UiTopInfo.ins != null)
+        {
+            UiTopInfo.ins.ChangedGold(gold);
+        }
     }
 
     public bool IsRecived50StageHero() { return recived50StageHero == 1; }

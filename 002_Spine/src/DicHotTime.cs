@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using UnityEngine;
 
 
 /// <summary>
-/// One timed event; the dates come from text parsed with the current culture.
+/// One timed event; the dates come from text parsed with the invariant culture.
 /// </summary>
 public class InfoHottime
 {
@@ -62,10 +63,10 @@ public class DicHottime : MonoBehaviour {
 
             infoBuf.index = dic.GetInt( "index" );
             infoBuf.event_type = dic.GetInt( "event_type" );
-            // Convert.ToDateTime follows the current culture, so the date text must match that
-            // culture's format or the call throws.
-            infoBuf.start_date = Convert.ToDateTime( dic.GetString( "start_date" ) );
-            infoBuf.end_date = Convert.ToDateTime( dic.GetString( "end_date" ) );
+            // Convert.ToDateTime uses the invariant culture, so the date text reads the same on
+            // every device locale.
+            infoBuf.start_date = Convert.ToDateTime( dic.GetString( "start_date" ), CultureInfo.InvariantCulture );
+            infoBuf.end_date = Convert.ToDateTime( dic.GetString( "end_date" ), CultureInfo.InvariantCulture );
             infoBuf.value = dic.GetFloat( "value" );
             infoBuf.desc = dic.GetString( "desc" );
 

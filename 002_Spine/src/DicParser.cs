@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -124,7 +125,7 @@ public class DicParser {
 	/// key 값을 가진 value를 float로 변환하여 리턴
 	/// </summary>
 	public float GetFloat( string key ) {
-		// Uses the current culture, so a comma-decimal locale can misread "1.5".
-		return float.Parse(mListDatas[mIndex][mKeyIndex[key]]);
+		// Uses the invariant culture, so "1.5" reads the same in every locale.
+		return float.Parse(mListDatas[mIndex][mKeyIndex[key]], CultureInfo.InvariantCulture);
 	}
 }

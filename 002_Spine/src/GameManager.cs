@@ -281,6 +281,7 @@ public class GameManager : FSM
     }
     void Out_BattleReady(EState _nextState)
     {
+        StopAllCoroutines();
         HeroUnit.lockSkill.UnLockBy(this);
     }
     void Out_Battle(EState _nextState)

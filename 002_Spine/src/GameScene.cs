@@ -299,8 +299,10 @@ public class GameScene : MonoBehaviour {
     OneDayManager.ins.Initlize_Once();
     TicketManager.ins.Initlize_Once();
     PvpData.CheckNewTicket();
-    // Called without the null check used during loading above.
-    PvpTicketRefillBot.ins.Initlize();
+    // Uses the same null check as during loading above.
+    if (PvpTicketRefillBot.ins != null) {
+      PvpTicketRefillBot.ins.Initlize();
+    }
 
     LevelUpGoldCatchSystem.ins.CatchGoldAll();
 

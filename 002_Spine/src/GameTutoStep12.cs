@@ -9,7 +9,7 @@ public class GameTutoStep12 : MonoBehaviour
 {
     public void Play()
     {
-        // Ranking stays locked by this component; nothing in this step unlocks it.
+        // Ranking stays locked by this component until this step finishes.
         GameLock.ins.lock_ranking.LockBy(this);
         UiBtnDungeon.ins.isLock.SetActive(true);
 
@@ -90,6 +90,7 @@ public class GameTutoStep12 : MonoBehaviour
         UiTutorial.ins.DissMiss();
         GameSpeed.ins.Resume(gameObject);
         GameLock.ins.lockStartTutorial.UnLockBy(this);
+        GameLock.ins.lock_ranking.UnLockBy(this);
 
         // Removes only this component, which also runs OnDestroy and drops any remaining
         // subscription.

@@ -115,7 +115,7 @@ public class LeafGaeBal : MonoBehaviour
     {
         UpdateByRoutine();
         
-        if (mStartedRoutine == false)
+        if (mStartedRoutine == false && gameObject.activeInHierarchy)
         {
             mStartedRoutine = true;
             StartCoroutine(Co_UpdateRoutine());            

@@ -11,7 +11,7 @@ public enum LeafHeroUpdateType
 }
 
 /// <summary>
-/// Widget bound to one hero; heroId is set on each UpdateDisplay.
+/// Widget bound to one hero; heroId is set on each UpdateDisplay with a non-zero id.
 /// </summary>
 public class LeafHero : MonoBehaviour
 {
@@ -54,10 +54,10 @@ public class LeafHero : MonoBehaviour
     
     public void UpdateDisplay(int _heroId)
     {
-        heroId = _heroId;
         // Id 0 means no hero; the widget keeps its previous content.
-        if (heroId == 0)
+        if (_heroId == 0)
             return;
+        heroId = _heroId;
 
         switch (updateType)
         {

@@ -38,6 +38,12 @@ public class LeafHeroCancelCastingGuide : MonoBehaviour {
 		}
 	}
 
+	private void OnEnable() {
+		if (mLastPlayerUnit != null && IxvedexSkill.HasSkill_ComboAttack(mLastPlayerUnit.unitCode) == true) {
+			StartUpdater();
+		}
+	}
+
 	private void OnDisable() {
 		StopUpdater();
 	}

@@ -26,6 +26,7 @@ public class Leaf_HeroInfo_Switch : MonoBehaviour, Leaf_HeroInfo
 	public UpdateTarget updateTarget;
 
 	bool mActive;
+	int mHeroId;
 
 	public bool withCollider = true;
 
@@ -39,6 +40,7 @@ public class Leaf_HeroInfo_Switch : MonoBehaviour, Leaf_HeroInfo
 	{
 		if( base.gameObject.activeInHierarchy )
 		{
+			mHeroId = _heroId;
 			if( mActive == false )
 			{
 				//처음인 경우
@@ -131,7 +133,7 @@ public class Leaf_HeroInfo_Switch : MonoBehaviour, Leaf_HeroInfo
 	{
 		while(true )
 		{
-			UpdateDisplay_ActiveOnOff(_heroId);
+			UpdateDisplay_ActiveOnOff(mHeroId);
 
 			yield return new WaitForSecondsRealtime(0.5f);
 		}

@@ -32,7 +32,7 @@ public class Leaf_HealDisplay : MonoBehaviour
 
         mAnimAlpha = _animAplha;
         string sText = _healPoint.ToGameDisplay();
-        mMaxIndex = sText.Length;
+        mMaxIndex = Mathf.Min(sText.Length, items.Length);
         mTotalSize = 0f;
 
         //set Position

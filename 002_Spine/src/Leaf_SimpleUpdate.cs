@@ -105,7 +105,7 @@ public class Leaf_SimpleUpdate : MonoBehaviour, IUpdateDisplay{
 	#region UpdateStep
 
 	private void StartUpdating() {
-		if ( mActiveUpdateing == false ) {
+		if ( mActiveUpdateing == false && gameObject.activeInHierarchy ) {
 			mActiveUpdateing = true;
 			StartCoroutine( Routine_UpdateDisplay() );
 		}

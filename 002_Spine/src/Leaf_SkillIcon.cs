@@ -136,8 +136,9 @@ public class Leaf_SkillIcon : MonoBehaviour
 
     public void ResetSkillIcon()
     {
-        // addedSkillCount is not reset here, so rebuilding adds to the previous count.
+        // addedSkillCount is reset here, so rebuilding counts from zero.
         CleanSkillIcon();
+        addedSkillCount = 0;
 
         if (target != null)
         {

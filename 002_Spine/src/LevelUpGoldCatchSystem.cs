@@ -118,10 +118,9 @@ public class LevelUpGoldCatchSystem : MonoBehaviour {
     void CatchGoldEquipHero_AllUpgrade()
     {
         eqipHeroAllUpgrade_1 = new BigInt(0);
-        // The 10 and 100 totals start at 10 and 100 rather than 0, so they come out that much
-        // higher than the plain sum of hero costs.
-        eqipHeroAllUpgrade_10 = new BigInt(UP_10);
-        eqipHeroAllUpgrade_100 = new BigInt(UP_100);
+        // The 10 and 100 totals start at 0, so they equal the plain sum of hero costs.
+        eqipHeroAllUpgrade_10 = new BigInt(0);
+        eqipHeroAllUpgrade_100 = new BigInt(0);
 
         foreach (var _id in DataManager.ins.equipHero1)
         {

@@ -130,9 +130,12 @@ public class HeroTests
         Do("click UiHeroState_AllUpgrade.BtnAllUpgradePress\nwait 0.5\nclick UiHeroState_AllUpgrade.BtnAllUpgradeRelease");
         Assert.Contains("[UiLevelUpPack]", Do("screen"));
         int lv = dm.GetHeroLevel(Wall);
+        BigInt gold = dm.gold, price = LevelUpGoldCatchSystem.ins.GetAllUpgradeGold_10();
         Do("click item_10/UiLevelUpPackItem.BtnHit");
         Assert.Equal(lv + 10, dm.GetHeroLevel(Wall));
         Assert.Equal(lv + 10, dm.GetHeroLevel(Hwang));
+        // The x10 price the pack shows is what the ten levels cost.
+        Assert.Equal((gold - price).ToString(), dm.gold.ToString());
     }
 
     [Fact]

@@ -29,7 +29,7 @@ namespace OBTADOR
             for (int i = 0; i < mParticleSystem.Length; i++)
             {
                 if (mParticleSystem[i] != null)
-                    mParticleSystem[i].Simulate(Time.unscaledDeltaTime, true, false);
+                    mParticleSystem[i].Simulate(Time.unscaledDeltaTime, false, false);
             }
         }
     }

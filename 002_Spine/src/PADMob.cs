@@ -51,6 +51,7 @@ public class PADMob : MonoBehaviour
 		MobileAds.Initialize( appId);
 		
 		RequestRewardedVideo1();
+		RequestInterstitial1();
 	}
 
 
@@ -249,7 +250,7 @@ public class PADMob : MonoBehaviour
 	{
 		mInterstitialState = AdState.EMPTY;
 		// After a close, the next interstitial is loaded at once so it is ready for the next show.
-		LoadInterstitial();
+		RequestInterstitial1();
 	}
 	
 	public void HandleOnAdLeftApplication(object sender, EventArgs args)

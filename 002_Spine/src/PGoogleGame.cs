@@ -190,9 +190,9 @@ public class PGoogleGame : MonoBehaviour {
 
 	Texture2D Screenshot() {
 		int width = Screen.width;
-		int height = width / 1024 * 700;	// width in 1024
+		int height = Mathf.Min(width * 700 / 1024, Screen.height);	// width in 1024
 
-		Texture2D tex = new Texture2D(50, 50);
+		Texture2D tex = new Texture2D(width, height);
 		tex.ReadPixels(new Rect(0, 0, Screen.width, height), 0, 0);
 		return tex;
 	}

@@ -92,6 +92,7 @@ public class PGAnimBlink : PGAnim
 
     public override void Play()
     {
+        StopAllCoroutines();
         StartCoroutine(CoBlink());
     }
 

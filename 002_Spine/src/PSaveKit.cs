@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 
@@ -195,6 +196,36 @@ public class PSaveKit
         return Application.persistentDataPath + "/" + fileName;
     }
 
+    private sealed class SaveDataBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type t = Type.GetType(typeName + ", " + assemblyName);
+            if (t == null || !IsAllowed(t))
+                throw new SerializationException("Type not allowed: " + typeName);
+            return t;
+        }
+
+        private static bool IsAllowed(Type t)
+        {
+            if (t.IsArray)
+                return IsAllowed(t.GetElementType());
+            if (t.IsGenericType)
+            {
+                foreach (Type a in t.GetGenericArguments())
+                    if (!IsAllowed(a))
+                        return false;
+                t = t.GetGenericTypeDefinition();
+                if (t == typeof(Nullable<>))
+                    return true;
+            }
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(object)
+                || t == typeof(decimal) || t == typeof(DateTime) || t == typeof(TimeSpan) || t == typeof(Guid)
+                || t.Namespace == "System.Collections.Generic"
+                || t.Assembly == typeof(PSaveKit).Assembly;
+        }
+    }
+
     #region Deserialize
 
     public bool Load(byte[] byteData)
@@ -213,6 +244,7 @@ public class PSaveKit
         try
         {
             formatter = new BinaryFormatter();
+            formatter.Binder = new SaveDataBinder();
             stream = new MemoryStream(byteData);
             dataBox = (Dictionary<string, object>)formatter.Deserialize(stream);
         }
@@ -240,6 +272,7 @@ public class PSaveKit
         {
             fs = new FileStream(GetPath(fileName), FileMode.Open);
             formatter = new BinaryFormatter();
+            formatter.Binder = new SaveDataBinder();
             dataBox = (Dictionary<string, object>)formatter.Deserialize(fs);
 
         }
@@ -290,6 +323,7 @@ public class PSaveKit
             {
                 formatter = new BinaryFormatter();
                 stream = new MemoryStream(Convert.FromBase64String(_data));
+                formatter.Binder = new SaveDataBinder();
                 dataBox = (Dictionary<string, object>)formatter.Deserialize(stream);
             }
         }
@@ -330,6 +364,7 @@ public class PSaveKit
             {
                 formatter = new BinaryFormatter();
                 stream = new MemoryStream(Convert.FromBase64String(data));
+                formatter.Binder = new SaveDataBinder();
                 dataBox = (Dictionary<string, object>)formatter.Deserialize(stream);
             }
         }

@@ -750,11 +750,11 @@ public class PUtil
 
     public static int Int_Multiple_Float(int i_value, float f_value)
     {
-        int value_01 = i_value * 100;
+        long value_01 = (long)i_value * 100;
         int value_02 = (int)(f_value * 100);
 
         value_01 = value_01 * value_02;
-        return value_01 / 10000;
+        return (int)(value_01 / 10000);
     }
 
     /// <summary>

@@ -35,7 +35,9 @@ public class PvpRewardChecker : MonoBehaviour {
             SetNextGainAbleDay();
         }
         else {
-            mNextGainAble = System.DateTime.Parse( timeStr );
+            if ( !System.DateTime.TryParse( timeStr, out mNextGainAble ) ) {
+                SetNextGainAbleDay();
+            }
         }
     }
     private void SetNextGainAbleDay() {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Refills one PvP ticket per REFILL_TIME (3600 s) of real time, measured from mLastGainTime.
@@ -45,9 +46,13 @@ public class PvpTicketRefillBot : MonoBehaviour
         }
         else
         {
-            // Stored with DateTime.ToString and read back with DateTime.Parse, both using the
-            // current culture.
-            mLastGainTime = DateTime.Parse(lastGainTime);
+            // Stored with DateTime.ToString in the current culture; read back with the current
+            // culture, then the invariant culture, else the hour starts counting from now.
+            if (!DateTime.TryParse(lastGainTime, out mLastGainTime)
+                && !DateTime.TryParse(lastGainTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out mLastGainTime))
+            {
+                SetLastGainTime();
+            }
         }
 
     }

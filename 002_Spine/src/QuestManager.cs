@@ -166,7 +166,7 @@ public class QuestManager : MonoBehaviour
             if (mQuestStartTime.ContainsKey(iIndex) == false)
             {
                 // A new quest's start time is now, stored as text and parsed back with
-                // DateTime.Parse in Initlize.
+                // ParseQuestTime in Initlize.
                 mQuestStartTime.Add(iIndex, PRealDate.Time.ToString());
             }
 
@@ -244,6 +244,15 @@ public class QuestManager : MonoBehaviour
         }
     }
 
+    static DateTime ParseQuestTime(string _text)
+    {
+        DateTime time;
+        if (DateTime.TryParse(_text, out time))
+            return time;
+        // Text saved under another device culture restarts the quest's time from now.
+        return PRealDate.Time;
+    }
+
 	public Dictionary<int, QuestItem> GetQuestItems()
 	{
 		return mQuestItems;
@@ -263,7 +272,7 @@ public class QuestManager : MonoBehaviour
             {
                 QuestItem questItem = new QuestItem();
                 questItem.index = key;
-                questItem.questResetTime = DateTime.Parse(mQuestStartTime[key]);
+                questItem.questResetTime = ParseQuestTime(mQuestStartTime[key]);
                 questItem.SetState(mQuestState[key]);
                 questItem.targetValue = mQuestTargetValue[key];
                 questItem.currentValue = mQuestCurrentValue[key];

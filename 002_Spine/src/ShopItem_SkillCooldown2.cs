@@ -22,6 +22,7 @@ public class ShopItem_SkillCooldown2 : MonoBehaviour, IShopRemainItem {
 	// ========================================
 	void Awake() {
 		ins = this;
+		cooldownPersent = 1f;
 		fsm = gameObject.AddComponent<PFSM>();
 	}
 

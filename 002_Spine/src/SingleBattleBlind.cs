@@ -28,13 +28,15 @@ public class SingleBattleBlind : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only the first owner is recorded; calls made while it is already held are ignored, so one
-	/// DissMiss hides it again.
+	/// Each owner is recorded once; the blind stays shown until every recorded owner has called
+	/// DissMiss.
 	/// </summary>
 	public void BringIn(GameObject _onwer) {
 
 		if(mAllOnwer.Count == 0) {
 			gameObject.SetActive(true);
+		}
+		if(!mAllOnwer.Contains(_onwer)) {
 			mAllOnwer.Add(_onwer);
 		}
 	}

@@ -101,7 +101,7 @@ public class SkillBullet_21 : SkillBullet
 
     void OnFinishFly()
     {
-        if (mOnwer != null && mOnwer.isDead)
+        if (mOnwer != null && !mOnwer.isDead)
         {
             PSoundManager.ins.PlayOneShot(clipAffect);
         }

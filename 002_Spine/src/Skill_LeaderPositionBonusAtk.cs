@@ -187,13 +187,13 @@ public class Skill_LeaderPositionBonusAtk : Skill
         return mDamagePlus;
     }
     /// <summary>
-    /// Enemies scale by the PvP enemy leader buff, other units by the rebirth attack bonus; atkBase
+    /// Enemies in PvP scale by the enemy leader buff, other units by the rebirth attack bonus; atkBase
     /// 1000 at 20 gives 200.
     /// </summary>
     void CalculateValue()
     {
        
-        if(mTarget.unitSide == EUnitSide.Enemy)
+        if(mTarget.unitSide == EUnitSide.Enemy && GameInfo.gameMode == GameMode.PvP)
         {
             mDamagePlus    = (mTarget.unitInfo.atkBase      * PvpData.enemyLeaderBuff) / 100;
             mMatkValue     = (mTarget.unitInfo.matkBase     * PvpData.enemyLeaderBuff) / 100;

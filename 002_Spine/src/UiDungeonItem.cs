@@ -128,6 +128,7 @@ public class UiDungeonItem : MonoBehaviour
         // Gems are spent only when the held amount covers the entry price.
         if (DataManager.ins.jewel.value < TicketManager.ins.GetDungeonTicketJem())
         {
+            isInto_Jem = false;
             UiAsk.ins.SetInfo_Yes(DicMsg.ToMsg(20153));
             UiAsk.ins.BringIn();
         }

@@ -187,6 +187,13 @@ public class DungeonTests
         Do("click UiDungeonResult.BtnJemGain\nwait 1");
         Assert.Equal(before + 30, RelicManager.ins.GetCurrentPiece(relic));
         Assert.Equal(0, DataManager.ins.jewel.value);
+
+        // A jem sweep refused for want of jem leaves the next ticket sweep paying its ticket.
+        Do("click UiItemsGet.BtnClose");
+        item.BtnIntoJem_Subjugation();
+        Do("click UiAsk.BtnYes\nclick UiAsk.BtnYes");
+        item.BtnIntoSubjugation();
+        Assert.Equal(3, TicketManager.ins.GetDungunTicket());
     }
 
     [Fact]

@@ -56,7 +56,8 @@ public class UiFieldItem : MonoBehaviour
 
     public void ReleaseItem(UiItemFieldItem _item)
     {
-        // An item pushed here stays in mFlyingItems, so ForceReleaseItems pushes it a second time.
+        // An item pushed here is dropped from mFlyingItems, so ForceReleaseItems does not push it again.
+        mFlyingItems.Remove(_item);
         mPoolItemFieldItem.Push(_item);
     }
 

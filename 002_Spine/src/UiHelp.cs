@@ -131,6 +131,7 @@ public class UiHelp : MonoBehaviour
 
 		for (int i = 0; i < mItems.Count; i++)
 		{
+			mItems[i].transform.parent = null;
 			Destroy(mItems[i].gameObject);
 		}
 		mItems.Clear();

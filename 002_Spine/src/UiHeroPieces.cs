@@ -210,7 +210,9 @@ public class UiHeroPieces : MonoBehaviour
 
         float itemY = item.transform.position.y;
         itemY -= bottom;
-        // With one item, or all items at the same y, top equals bottom and this divides by zero.
+        // With one item, or all items at the same y, top equals bottom and there is nothing to scroll.
+        if (top - bottom == 0)
+            return;
         float result = itemY / (top - bottom);
         mScrollView.verticalScrollBar.value = 1 - result;
     }

@@ -125,9 +125,9 @@ public class UiHeroTalk : MonoBehaviour
 
             PGGroupPlayer.Play(body, "__left_hero_white");
             PGGroupPlayer.Play(body, "__left_show");
-            // Only the player flag is set here. The enemy flag stays false from SetData, so the
-            // enemy branch below replays "__right_hero_white".
+            // Both faces play white here, so both flags are set to match.
             mPlayerWhite = true;
+            mEnemyWhite = true;
 
             PGGroupPlayer.Play(body, "__right_hero_white");
             PGGroupPlayer.Play(body, "__right_show");

@@ -113,6 +113,9 @@ public class UiNotice : MonoBehaviour {
 		// Only notices matching the game language are shown; for other languages no notice is
 		// skipped.
 		for ( int i = 0; i < mList_serverData_notice.Count; i++ ) {
+			if ( IsCheck_Today_NotSee( mList_serverData_notice[i].index ) ) {
+				continue;
+			}
 			// 해당하는 언어가 아니면 건너띈다.
 			switch ( GameBase.e_LANGUAGE_TYPE ) {
 			case E_LANGUAGE_TYPE.KR:

@@ -184,12 +184,12 @@ public class UnitFight_Melee : UnitFight
 	{
 		if (resFireEffect != null)
 		{
+			GameObject gameObject = Object.Instantiate(resFireEffect);
 			if (!unit.isRight)
 			{
-				// Flips the prefab asset itself for left-facing units and never flips it back.
-				resFireEffect.transform.localScale = new Vector3(-1f, 1f, 1f);
+				// Flips only the spawned effect for left-facing units; the prefab asset stays as is.
+				gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
 			}
-			GameObject gameObject = Object.Instantiate(resFireEffect);
 			gameObject.transform.position = base.transform.position;
 			gameObject.SetActive(true);
 		}

@@ -44,11 +44,11 @@ public class UnitFight_Throw : UnitFight
 	{
 		if (resFireEffect != null)
 		{
+			GameObject gameObject = Object.Instantiate(resFireEffect);
 			if (!unit.isRight)
 			{
-				resFireEffect.transform.localScale = new Vector3(-1f, 1f, 1f);
+				gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
 			}
-			GameObject gameObject = Object.Instantiate(resFireEffect);
 			gameObject.transform.position = base.transform.position;
 			gameObject.SetActive(true);
 		}

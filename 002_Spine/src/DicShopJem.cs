@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -44,12 +45,12 @@ public class DicShopJem {
             infoBuf.onestore_id = dic.GetString( "onestore_id" );
             infoBuf.google_id = dic.GetString( "google_id" );
 
-            // A "0" cell keeps the open default; any other text is parsed with the current
+            // A "0" cell keeps the open default; any other text is parsed with the invariant
             // culture.
             if ( !dic.GetString( "start_date").Equals("0") )
-                infoBuf.start_date = Convert.ToDateTime( dic.GetString( "start_date" ) );
+                infoBuf.start_date = Convert.ToDateTime( dic.GetString( "start_date" ), CultureInfo.InvariantCulture );
             if ( !dic.GetString("end_date").Equals("0") )
-                infoBuf.end_date = Convert.ToDateTime( dic.GetString( "end_date" ) );
+                infoBuf.end_date = Convert.ToDateTime( dic.GetString( "end_date" ), CultureInfo.InvariantCulture );
             // A duplicate index throws.
             dicData.Add( infoBuf.index, infoBuf );
         }

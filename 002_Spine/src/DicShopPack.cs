@@ -78,12 +78,12 @@ public class DicShopPack{
 			// "0" keeps the field default of 100 days before the current time, so the pack counts
 			// as already started.
 			if( !dicRead.GetString( "start_date" ).Equals("0") ){
-				info.start_date = System.Convert.ToDateTime( dicRead.GetString( "start_date" ) );
+				info.start_date = System.Convert.ToDateTime( dicRead.GetString( "start_date" ), System.Globalization.CultureInfo.InvariantCulture );
 			}
 
 			// "0" keeps the default of 100 days after the current time as the end.
 			if( !dicRead.GetString( "end_date" ).Equals("0") ){
-				info.end_date = System.Convert.ToDateTime( dicRead.GetString( "end_date" ) );
+				info.end_date = System.Convert.ToDateTime( dicRead.GetString( "end_date" ), System.Globalization.CultureInfo.InvariantCulture );
 			}
 
 			// A duplicate index throws here and leaves the table partly filled.

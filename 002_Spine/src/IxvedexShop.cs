@@ -189,8 +189,8 @@ public class IxvedexShop : MonoBehaviour
         _type_item.itemType = mInfoShopResource.item_type;
         _type_item.count = int.Parse(mInfoShopResource.reward_count);
 
-        if (System.DateTime.Compare(System.Convert.ToDateTime(mInfoShopResource.start_date), PRealDate.Time) < 0 &&
-            System.DateTime.Compare(System.Convert.ToDateTime(mInfoShopResource.end_date), PRealDate.Time) > 0)
+        if (System.DateTime.Compare(System.Convert.ToDateTime(mInfoShopResource.start_date, System.Globalization.CultureInfo.InvariantCulture), PRealDate.Time) < 0 &&
+            System.DateTime.Compare(System.Convert.ToDateTime(mInfoShopResource.end_date, System.Globalization.CultureInfo.InvariantCulture), PRealDate.Time) > 0)
         {
             _type_item.count = int.Parse(mInfoShopResource.reward_event_count);
         }

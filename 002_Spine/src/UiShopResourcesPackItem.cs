@@ -78,12 +78,12 @@ public class UiShopResourcesPackItem : MonoBehaviour
     {
         // Both checks only ever hide the notice; a date inside the window leaves it as the prefab
         // or a previous pass left it. Convert.ToDateTime throws on an unparseable date string.
-        if (System.DateTime.Compare(System.Convert.ToDateTime(mInfo.start_date), PRealDate.Time) > 0)
+        if (System.DateTime.Compare(System.Convert.ToDateTime(mInfo.start_date, System.Globalization.CultureInfo.InvariantCulture), PRealDate.Time) > 0)
         {
             evnetNotice.SetActive(false);
         }
 
-        if (System.DateTime.Compare(System.Convert.ToDateTime(mInfo.end_date), PRealDate.Time) < 0)
+        if (System.DateTime.Compare(System.Convert.ToDateTime(mInfo.end_date, System.Globalization.CultureInfo.InvariantCulture), PRealDate.Time) < 0)
         {
             evnetNotice.SetActive(false);
         }

@@ -23,7 +23,7 @@ public class OfflineManager : MonoBehaviour {
 
     public void Save( PSaveKit saveKit ) {
 
-        // Stored as DateTime.ToString text and read back with DateTime.Parse, so the culture used
+        // Stored as DateTime.ToString text and read back with DateTime.TryParse, so the culture used
         // when saving must match the one used when loading.
         saveKit.SetString( "OFFLINETIME_OFFTIME", PRealDate.Time.ToString() );
         saveKit.SetFloat( "OFFLINETIME_LAST_GAMESPEED", GameSpeed.ins.displaySpeed );
@@ -33,7 +33,10 @@ public class OfflineManager : MonoBehaviour {
         // With no saved value the default is the current time, so a first run catches about zero
         // offline seconds and yields no reward.
         var save = saveKit.GetString( "OFFLINETIME_OFFTIME", PRealDate.Time.ToString() );
-        mLastConnectTime = System.DateTime.Parse( save );
+        // Text saved under another device culture counts as saved now.
+        if ( !System.DateTime.TryParse( save, out mLastConnectTime ) ) {
+            mLastConnectTime = PRealDate.Time;
+        }
 
 
         mLastGameSpeed = saveKit.GetFloat( "OFFLINETIME_LAST_GAMESPEED", 1 );

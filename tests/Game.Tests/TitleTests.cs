@@ -170,6 +170,13 @@ public class TitleTests
         screen = GameRun.Do("click UiHello.DissMiss\nwait 5\nscreen");
         Assert.Contains("lbStage: STAGE 3", screen);
         Assert.DoesNotContain("[UiCautionLocalSave]", screen);
+
+        // Times saved under another device culture still start the game.
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("ko-KR");
+        SaveManager.ins.Save();
+        GameRun.Restart();
+        GameRun.ToGameAgain();
+        Assert.Contains("lbStage: STAGE 3", GameRun.Do("screen"));
     }
 
     [Fact]

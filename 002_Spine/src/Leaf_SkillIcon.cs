@@ -15,7 +15,7 @@ public class Leaf_SkillIcon : MonoBehaviour
 
     public GameObject               resSkillIcon;
 
-    public UIGrid2                  skillGrid1             = null;
+    public UIGrid                   skillGrid1             = null;
     public Dictionary<Skill, GameObject> mDicIcon               = new Dictionary<Skill, GameObject>();
 
     public void Init(IGauge_SkillHolder_Notice _target)

@@ -1,3 +1,0 @@
-public class UIGrid2 : UIGrid
-{
-}

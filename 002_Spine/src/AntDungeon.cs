@@ -309,13 +309,13 @@ public class AntDungeon : MonoBehaviour
 		// These result board types skip the label fallback, so an unassigned label leaves them
 		// blank.
 		if( lbTarget != null )
-			lbTarget.text = string.Format(DicMsg.ToMsg(20334), DungeonManager.currentDungeonGrade1);
+			lbTarget.text = string.Format(DicMsg.ToMsg(20334), DungeonManager.currentDungeonGrade);
 	}
 
 	void UpdateDisplay_DescEndGrade()
 	{
 		if( lbTarget != null )
-			lbTarget.text = string.Format(DicMsg.ToMsg(20335), DungeonManager.currentDungeonGrade1);
+			lbTarget.text = string.Format(DicMsg.ToMsg(20335), DungeonManager.currentDungeonGrade);
 	}
 
 	void UpdateDisplay_RewardCount()
@@ -336,7 +336,7 @@ public class AntDungeon : MonoBehaviour
 	void UpdateDisplay_DescRewardGet()
 	{
 		if( lbTarget != null )
-			lbTarget.text = string.Format(DicMsg.ToMsg(20336), DungeonManager.currentDungeonGrade1
+			lbTarget.text = string.Format(DicMsg.ToMsg(20336), DungeonManager.currentDungeonGrade
 			                              , IxvedexName.GetItemName(DungeonManager.rewardType, DungeonManager.rewardId)
 			                              , DungeonManager.rewardCount);
 	}

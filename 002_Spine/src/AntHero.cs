@@ -835,7 +835,7 @@ public class AntHero : MonoBehaviour, IUpdateDisplay
 
         // The current rating chooses the skill set, and only the first skill order is used, so
         // skillOrders must not be empty.
-        int currentRating = DataManager.ins.GetUnitRating1(mCatchedValue);
+        int currentRating = DataManager.ins.GetUnitRating(mCatchedValue);
         InfoSkillSet[] infoSkillSets = 
             DicHero.GetInfo(mCatchedValue).dicInfoByRating[ currentRating ].skillOrders;
 

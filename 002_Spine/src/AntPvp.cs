@@ -146,7 +146,7 @@ public class AntPvp : MonoBehaviour {
 
                     int level = DataManager.ins.GetHeroStar(heros[i]);
                     int index = heros[i];
-                    int rank = DataManager.ins.GetUnitRating1(heros[i]);
+                    int rank = DataManager.ins.GetUnitRating(heros[i]);
 
                     PlayerUnit unit =  UnitManager.ins.GetPlayerHero(heros[i]);
                     if (unit == null || unit.isDead) isDie = true;

@@ -384,53 +384,53 @@ public class DataManager : MonoBehaviour
     }
 
     
-    private int mStage1 = 1;
+    private int mStage = 1;
 
-    public int stage { get { return mStage1; } }
+    public int stage { get { return mStage; } }
 
     public void SetStage( int _v )
     {
-        mStage1 = _v;
+        mStage = _v;
 
         int _maxStage = IxvedexStage.GetMaxStageByBoss();
         mainStageLoopCount = 1;
-        if (mStage1 > 100)
+        if (mStage > 100)
         {
             // Each 50 stages past 100 adds one loop. Example: stage 101 gives 1 + 0 + 1 = 2, stage
             // 151 gives 1 + 1 + 1 = 3.
-            mainStageLoopCount += ((mStage1 - 101) / 50) + 1;
+            mainStageLoopCount += ((mStage - 101) / 50) + 1;
         }
-        if (mStage1 >= 330)
+        if (mStage >= 330)
         {
             // From stage 330 on, each further 30 stages adds one more loop. Example: stage 330
             // adds 1, stage 360 adds 2; this stacks on the count from the 50-stage steps.
-            int _n = (mStage1 - 330) / 30 + 1;
+            int _n = (mStage - 330) / 30 + 1;
             mainStageLoopCount += _n;
         }
 
-        if ( mStage1 > _maxStage )
+        if ( mStage > _maxStage )
         {
             // Past the boss-defined maximum, each full pass over that maximum adds a loop.
             // Example: with a maximum of 200, stage 401 adds (400 / 200) = 2.
-            mainStageLoopCount += (mStage1-1) / _maxStage;
+            mainStageLoopCount += (mStage-1) / _maxStage;
         }
 
-        if (bestStageStepRebirth < mStage1)
+        if (bestStageStepRebirth < mStage)
         {
-            bestStageStepRebirth = mStage1;
+            bestStageStepRebirth = mStage;
         }
 
-        if (mStage1 <= _maxStage)
+        if (mStage <= _maxStage)
         {
-            stageInfoIndex = mStage1;
+            stageInfoIndex = mStage;
         }
         else
         {
             // Wraps the stage into 1.._maxStage so stage detail lookups reuse the table. Example:
             // maximum 200, stage 401 gives n = 2 and index 1; stage 400 gives n = 1 and index 200,
             // never 0.
-            int n = (mStage1 - 1) / _maxStage;
-            stageInfoIndex = mStage1 - ((n) * _maxStage);
+            int n = (mStage - 1) / _maxStage;
+            stageInfoIndex = mStage - ((n) * _maxStage);
         }
     }
 
@@ -676,7 +676,7 @@ public class DataManager : MonoBehaviour
     /// <summary>
     /// Hero 0 cannot be equipped because it marks an empty slot. A negative slot is not rejected.
     /// </summary>
-    public void EquipHero_Field1( int _heroId,int _slot)
+    public void EquipHero_Field( int _heroId,int _slot)
     {
         if (_heroId == 0)
         {
@@ -906,7 +906,7 @@ public class DataManager : MonoBehaviour
         dicHeroCount[_heroID] += _n;
     }
 
-    public int GetUnitRating1(int _heroId)
+    public int GetUnitRating(int _heroId)
     {
         if (!dicHeroRating.ContainsKey(_heroId))
         {
@@ -1059,7 +1059,7 @@ public class DataManager : MonoBehaviour
         List<int> _ratings = new List<int>();
         for (int i = 0; i < _heros.Count; i++)
         {
-            _ratings.Add(GetUnitRating1(_heros[i]));
+            _ratings.Add(GetUnitRating(_heros[i]));
         }
         dic_expedition_injectHero_ratings.Add(_index, _ratings);
     }

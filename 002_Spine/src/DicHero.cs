@@ -71,7 +71,7 @@ public class DicHero {
     
     // value: id
     public static Dictionary<int, InfoHero> dicData;
-    public static List<InfoHero> allHerosForUser1;
+    public static List<InfoHero> allHerosForUser;
     public static List<InfoHero> allHerosForUserGive;
 
     // 가챠용 BCAS 등급별 리스트에 아이디만 넣어놓는다.
@@ -103,7 +103,7 @@ public class DicHero {
 
         dicData = new Dictionary<int, InfoHero>();
 
-        allHerosForUser1 = new List<InfoHero>();
+        allHerosForUser = new List<InfoHero>();
         allHerosForUserGive = new List<InfoHero>();
 
         // 랜덤 드롭용 어레이
@@ -182,7 +182,7 @@ public class DicHero {
 
                 // 유저 및 필터용 리스트
                 if (infoBuf.forUser)
-                    allHerosForUser1.Add( infoBuf );
+                    allHerosForUser.Add( infoBuf );
                 if ( infoBuf.forUser && opened ) {
                     // totalDropValue sums dropRate over heroes that are both for_user and opened,
                     // so a hero's chance is dropRate / totalDropValue, for example 5 out of a

@@ -27,12 +27,12 @@ public class DungeonManager : MonoBehaviour
         }
     }
 
-    public static bool ExistNextDungeonGrade1()
+    public static bool ExistNextDungeonGrade()
     {
         var _list = DicDungeon.dicData[currentDungeonId];
         // Grades run from 1, so this is true while there is another table entry past the current
         // grade.
-        if (currentDungeonGrade1 < _list.Count)
+        if (currentDungeonGrade < _list.Count)
         {
             return true;
         }
@@ -94,11 +94,11 @@ public class DungeonManager : MonoBehaviour
         {
             // The reward is currently always a relic, so the HeroPiece branches never run. For
             // example, at grade 3 you get 15 relics, or 30 with the jewel double.
-            rewardCount = 5 * currentDungeonGrade1;
+            rewardCount = 5 * currentDungeonGrade;
         }
         else if (rewardType == ItemType.HeroPiece)
         {
-            rewardCount = 1 * currentDungeonGrade1;
+            rewardCount = 1 * currentDungeonGrade;
         }
         
         //보석 2배 획득시...
@@ -112,23 +112,23 @@ public class DungeonManager : MonoBehaviour
         }
     }
 
-    public DungeonReward MakeReward(int _currentDungeonGrade1, int _dungeonId)
+    public DungeonReward MakeReward(int _currentDungeonGrade, int _dungeonId)
     {
         DungeonReward _ret = new DungeonReward();
         // Besides returning the result, this sets the static current dungeon and reward fields, so
         // later static calls see this dungeon.
         currentDungeonId = _dungeonId;
 
-        currentDungeonGrade1 = _currentDungeonGrade1;
+        currentDungeonGrade = _currentDungeonGrade;
         
         _ret.rewardType = ItemType.Relic;
         _ret.rewardId = GetRelicByDropRate(_dungeonId);
-        _ret.rewardCount = 5 * currentDungeonGrade1;
+        _ret.rewardCount = 5 * currentDungeonGrade;
         _ret.rewardGain2MultiJem = _ret.rewardCount * 2;
 
         rewardType = ItemType.Relic;
         rewardId = _ret.rewardId;
-        rewardCount = 5 * currentDungeonGrade1;
+        rewardCount = 5 * currentDungeonGrade;
         rewardGain2MultiJem = rewardCount * 2;
 
         return _ret;
@@ -136,7 +136,7 @@ public class DungeonManager : MonoBehaviour
 
     public static void SaveLastStage()
     {
-        DataManager.ins.Set_Dungeon_Last_Stage(currentDungeonId, currentDungeonGrade1);
+        DataManager.ins.Set_Dungeon_Last_Stage(currentDungeonId, currentDungeonGrade);
     }
 
     public bool IsOpenDayByID(int _id)
@@ -164,7 +164,7 @@ public class DungeonManager : MonoBehaviour
     {
         get; private set;
     }
-    public static int currentDungeonGrade1
+    public static int currentDungeonGrade
     {
         get; private set;
     }
@@ -177,8 +177,8 @@ public class DungeonManager : MonoBehaviour
     {
         selectedDungeonCostType = _itemType;
         currentDungeonId = _dungeonId;
-        currentDungeonGrade1 = _startGrade;
-        currentDungeonIndex = currentDungeonGrade1;
+        currentDungeonGrade = _startGrade;
+        currentDungeonIndex = currentDungeonGrade;
     }
     public static int GetBanPositionForCurrentDungeon()
     {
@@ -254,7 +254,7 @@ public class DungeonManager : MonoBehaviour
         foreach (var item in _list)
         {
             // This matches on currentDungeonIndex, which wraps, rather than on the ever-growing
-            // currentDungeonGrade1.
+            // currentDungeonGrade.
             if (item.grade == currentDungeonIndex)
             {
                 return item;
@@ -266,7 +266,7 @@ public class DungeonManager : MonoBehaviour
     //다음 던전스테이지
     public static void MoveNextGradeDungeon()
     {
-        ++currentDungeonGrade1;
+        ++currentDungeonGrade;
         ++currentDungeonIndex;
 
         // The index wraps from 30 back to 1, so grades past 30 reuse the table entries for 1–30

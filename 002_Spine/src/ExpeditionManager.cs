@@ -270,7 +270,7 @@ public class ExpeditionManager : MonoBehaviour {
     public double AverageGrade(List<int> _heros) {
         double _backGrade = 0;
         for (int i = 0; i < _heros.Count; ++i) {
-            _backGrade += DataManager.ins.GetUnitRating1(_heros[i]);
+            _backGrade += DataManager.ins.GetUnitRating(_heros[i]);
         }
         // An empty list divides 0 by 0, giving NaN.
         _backGrade /= _heros.Count;

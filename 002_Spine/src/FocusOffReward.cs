@@ -60,7 +60,7 @@ public class FocusOffReward : MonoBehaviour
 	{
 		// Focus-off gold is a tenth of the offline formula's result for the same span, at the
 		// current game speed.
-		mFocusOffGold_catched = OfflineManager.CalOfflineRewardGold1(mFocusOffTime_catched, GameSpeed.ins.gameSpeed) / (BigInt)10;
+		mFocusOffGold_catched = OfflineManager.CalOfflineRewardGold(mFocusOffTime_catched, GameSpeed.ins.gameSpeed) / (BigInt)10;
 		jemForRewardGain = OfflineManager.CalJemForRewardGain(mFocusOffGold_catched);
 	}
 

@@ -79,7 +79,7 @@ public class GameManager : FSM
         //---------------------기본 처리
         //========================================================
         if(DataManager.ins.stage == 1 && 
-	    RebirthScenarioManager.ins.HasRebirthScenario1(BossManager.lastKillBossSccenario))
+	    RebirthScenarioManager.ins.HasRebirthScenario(BossManager.lastKillBossSccenario))
         {
             RebirthScenarioManager.ins.AddWatchedScenario(BossManager.lastKillBossSccenario);
             UiRebirthScenario.ins.BringIn(BossManager.lastKillBossSccenario);
@@ -929,7 +929,7 @@ public class GameManager : FSM
             // gems, all listed in the popup.
             if (PUtil.IsChance100(50))
             {
-                int pieceHeroId = IxvedexHero.GetHeroByDropRate1();
+                int pieceHeroId = IxvedexHero.GetHeroByDropRate();
 
                 GivePiece(pieceHeroId);
                 _acquireItemList.Add(
@@ -977,7 +977,7 @@ public class GameManager : FSM
             }
             else
             {
-                GivePiece(IxvedexHero.GetHeroByDropRate1());
+                GivePiece(IxvedexHero.GetHeroByDropRate());
             }
         }
         else

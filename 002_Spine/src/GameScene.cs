@@ -448,7 +448,7 @@ public class GameScene : MonoBehaviour {
   /// Marks every hero that can be star-upgraded and shows the new mark on the piece button.
   /// </summary>
   private void UpdateNoticeMark() {
-    foreach (var hero in DicHero.allHerosForUser1) {
+    foreach (var hero in DicHero.allHerosForUser) {
       var starUps = IxvedexHero.CanUpgradeStar(hero.id);
       if (starUps.isSuccess) {
         NoticeGuide.ins.AddCanUpgradeStarHero(hero.id);

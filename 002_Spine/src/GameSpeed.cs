@@ -170,7 +170,7 @@ public class GameSpeed : MonoBehaviour {
 
     private
     void
-    SetSpeed1(float _speed)
+    SetSpeed(float _speed)
     {
         mSpeed = _speed; 
         // While any owner has stopped the game, only remember the speed; Resume applies it when
@@ -302,7 +302,7 @@ public class GameSpeed : MonoBehaviour {
         case EState.GAMESPEED_SPEND_TIME_PAUSE:
         case EState.NULL:
         {
-            SetSpeed1( _gameSpeed );
+            SetSpeed( _gameSpeed );
             StopAllCoroutines();
             // The end time is set from the stored balance each entry, so time spent in the
             // background is charged when ChangeStateAuto reruns on resume.
@@ -326,7 +326,7 @@ public class GameSpeed : MonoBehaviour {
         case EState.GAMESPEED_SPEND_TIME:
         case EState.NULL:
             {
-                SetSpeed1(GAME_SPEED_1);
+                SetSpeed(GAME_SPEED_1);
                 onChanged();
             } break;
             

@@ -35,7 +35,7 @@ public class HeroPlayManager : MonoBehaviour
 
     public void Init()
     {
-        enemyPushWave1 = 1;
+        enemyPushWave = 1;
         enemyPushWaveTotal = 1;
     }
     
@@ -317,7 +317,7 @@ public class HeroPlayManager : MonoBehaviour
         return null;
     }
 
-    public int enemyPushWave1 { get; private set; }
+    public int enemyPushWave { get; private set; }
     public int enemyPushWaveTotal { get; private set; }
 
     /// <summary>
@@ -325,8 +325,8 @@ public class HeroPlayManager : MonoBehaviour
     /// </summary>
     void PlusWave(int _wave)
     {
-        enemyPushWave1++;
-        GameEvent.ins.EventChangedEnemyWave(enemyPushWave1, enemyPushWaveTotal);
+        enemyPushWave++;
+        GameEvent.ins.EventChangedEnemyWave(enemyPushWave, enemyPushWaveTotal);
     }
 
     const int PUSH_COUNT_WAVE = 5;
@@ -360,7 +360,7 @@ public class HeroPlayManager : MonoBehaviour
     /// </summary>
     IEnumerator Update_HeroPlay_Right(float _dealy)
     {
-        enemyPushWave1 = 0;
+        enemyPushWave = 0;
         enemyPushWaveTotal = CalTotalWave();
 
         while (true)

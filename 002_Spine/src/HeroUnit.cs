@@ -1349,7 +1349,7 @@ public abstract class HeroUnit : Unit, IGauge_SkillHolder_Notice
     {
         if (targetUnit != null && targetUnit.isLive_canTarget)
         {
-            return CanHit1();
+            return CanHit();
         }
         return false;
     }
@@ -1398,7 +1398,7 @@ public abstract class HeroUnit : Unit, IGauge_SkillHolder_Notice
     /// Unlike IsBattleReadyRangeWithTarget, this adds the target's bodySize and rejects
     /// untargetable units.
     /// </summary>
-    bool CanHit1()
+    bool CanHit()
     {
         if (targetUnit.canTargetting == false)
         {

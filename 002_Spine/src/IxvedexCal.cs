@@ -522,7 +522,7 @@ public class IxvedexCal
 	/// </summary>
 	static int DungeonGradeToEnemyStage2()
 	{
-		return (DungeonManager.currentDungeonGrade1 * DungeonManager.currentDungeonGrade1) * 7;
+		return (DungeonManager.currentDungeonGrade * DungeonManager.currentDungeonGrade) * 7;
 	}
 
 	/// <summary>
@@ -530,7 +530,7 @@ public class IxvedexCal
 	/// </summary>
 	static int DungeonGradeToEnemyStar()
 	{
-		int n = (DungeonManager.currentDungeonGrade1 - 1) / 30;
+		int n = (DungeonManager.currentDungeonGrade - 1) / 30;
 		return n + 1;
 	}
 

@@ -42,7 +42,7 @@ public class IxvedexDesc
 	//EC올라가는 재획 골드 보상 
 	public static string RebirthGoldPlus()
 	{
-		return "+" + IxvedexRebirth.GoleMultiByRebirthCount1() + "%";
+		return "+" + IxvedexRebirth.GoleMultiByRebirthCount() + "%";
 	}
 
 	/// <summary>

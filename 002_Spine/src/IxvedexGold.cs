@@ -10,7 +10,7 @@ public class IxvedexGold
 
     public static BigInt CalBonusGold()
     {
-        BigInt rebirthBonusGold = IxvedexRebirth.GoleMultiByRebirthCount1();
+        BigInt rebirthBonusGold = IxvedexRebirth.GoleMultiByRebirthCount();
         return rebirthBonusGold;
     }
 

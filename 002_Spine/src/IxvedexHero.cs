@@ -68,14 +68,14 @@ public class IxvedexHero : MonoBehaviour
         return levelList;
     }
     /// <summary>
-    /// Sums GetUnitRating1 over the ids; an empty list gives 0.
+    /// Sums GetUnitRating over the ids; an empty list gives 0.
     /// </summary>
     public static int GetTotalRating(List<int> _listHeros)
     {
         int totalRating = 0;
         for (int n = 0; n < _listHeros.Count; n++)
         {
-            totalRating += DataManager.ins.GetUnitRating1(_listHeros[n]);
+            totalRating += DataManager.ins.GetUnitRating(_listHeros[n]);
         }
 
         return totalRating;
@@ -85,7 +85,7 @@ public class IxvedexHero : MonoBehaviour
         List<int> levelList = new List<int>();
         for (int n = 0; n < _listHeros.Count; n++)
         {
-            levelList.Add(DataManager.ins.GetUnitRating1(_listHeros[n]));
+            levelList.Add(DataManager.ins.GetUnitRating(_listHeros[n]));
         }
 
         return levelList;
@@ -129,7 +129,7 @@ public class IxvedexHero : MonoBehaviour
     public static int GetRatingUpPersent(int _heroId)
     {
         int persent = 1;
-        int rating = DataManager.ins.GetUnitRating1(_heroId);
+        int rating = DataManager.ins.GetUnitRating(_heroId);
         switch (rating)
         {
             case 1:
@@ -183,7 +183,7 @@ public class IxvedexHero : MonoBehaviour
     {
         float persent = 1f;
 
-        int rating = DataManager.ins.GetUnitRating1(_heroId);
+        int rating = DataManager.ins.GetUnitRating(_heroId);
         int rank = DicHero.GetRank(_heroId);
         if( rating == 1 && rank == 1) { persent = 50f; }
         else if (rating == 2 && rank == 1) { persent = 10f; }
@@ -583,7 +583,7 @@ public class IxvedexHero : MonoBehaviour
     /// Weighted roll over dropRate that skips zero weights; rnd lies in [0, totalDropValue).
     /// Returns 0 if the weights sum to less than the total.
     /// </summary>
-    public static int GetHeroByDropRate1()
+    public static int GetHeroByDropRate()
     {
         int rnd = UnityEngine.Random.Range(0, DicHero.totalDropValue);
 
@@ -840,7 +840,7 @@ public class IxvedexHero : MonoBehaviour
                 int emptyIdx = DataManager.ins.GetEmptySlot();
                 if (emptyIdx != -1)
                 {
-                    DataManager.ins.EquipHero_Field1(_heroId, emptyIdx);
+                    DataManager.ins.EquipHero_Field(_heroId, emptyIdx);
                 }
             }
         }    
@@ -897,7 +897,7 @@ public class IxvedexHero : MonoBehaviour
                     int emptyIdx = DataManager.ins.GetEmptySlot();
                     if (emptyIdx != -1)
                     {
-                        DataManager.ins.EquipHero_Field1(_heroID, emptyIdx);
+                        DataManager.ins.EquipHero_Field(_heroID, emptyIdx);
                     }
                 }
             }
@@ -917,20 +917,20 @@ public class IxvedexHero : MonoBehaviour
     /// </summary>
     public static bool IsMaxRating(int _heroID)
     {
-        if (GetRating1(_heroID) == 4)
+        if (GetRating(_heroID) == 4)
             return true;
 
         return false;
     }
 
-    public static int GetRating1(int _heroID)
+    public static int GetRating(int _heroID)
     {
-        return DataManager.ins.GetUnitRating1(_heroID);
+        return DataManager.ins.GetUnitRating(_heroID);
     }
 
     public static bool IsMaxGrade(int _heroID)
     {
-        return GetRating1(_heroID) == 4;
+        return GetRating(_heroID) == 4;
     }
 
     /// <summary>
@@ -938,7 +938,7 @@ public class IxvedexHero : MonoBehaviour
     /// </summary>
     public static int CalGradeUpStone(int _heroID)
     {
-        int rating = GetRating1(_heroID);
+        int rating = GetRating(_heroID);
         switch (rating)
         {
             case 1: return 300;
@@ -972,7 +972,7 @@ public class IxvedexHero : MonoBehaviour
     {
         PResult r = new PResult();
 
-        int i1 = GetRating1(_heroID);
+        int i1 = GetRating(_heroID);
         if (i1 == 4)
         {
             r.SetFail(PResultCode.HERO_GRADE_UP_FAIL_FULL_GRADE);
@@ -1033,7 +1033,7 @@ public class IxvedexHero : MonoBehaviour
     /// </summary>
     public static void HeroGradeUp(int _heroID)
     {
-        int nextRating = DataManager.ins.GetUnitRating1(_heroID);
+        int nextRating = DataManager.ins.GetUnitRating(_heroID);
         nextRating = CalNextRating(nextRating);
 
         DataManager.ins.SetHeroRating(_heroID, nextRating);
@@ -1071,7 +1071,7 @@ public class IxvedexHero : MonoBehaviour
         int fieldSlot = UnitManager.ins.GetSlot_Field(_unitOnField);
         _unitOnField.mainFSM.In(EState.KILL_RESOURCE);
 
-        DataManager.ins.EquipHero_Field1(_newHeroId, fieldSlot);
+        DataManager.ins.EquipHero_Field(_newHeroId, fieldSlot);
         PlayerUnit newUnit = UnitManager.ins.PlacePlayerHero(_newHeroId, fieldSlot);
 		newUnit.transform.position = fieldPos;
         GameManager.ins.SetHeroEvent(_newHeroId);
@@ -1095,7 +1095,7 @@ public class IxvedexHero : MonoBehaviour
     /// </summary>
     public static void PlaceHero_Field(int _heroId, int _emptySlot)
     {
-        DataManager.ins.EquipHero_Field1(_heroId, _emptySlot);
+        DataManager.ins.EquipHero_Field(_heroId, _emptySlot);
         PlayerUnit newUnit = UnitManager.ins.PlacePlayerHero(_heroId, _emptySlot);
 
         UiHeroState.ins.SetFieldHero(newUnit, _emptySlot);
@@ -1159,7 +1159,7 @@ public class IxvedexHero : MonoBehaviour
     /// </summary>
     public static float CalNextPlusSkillPersent_Round2(int _heroId)
     {
-        int rating = DataManager.ins.GetUnitRating1(_heroId);
+        int rating = DataManager.ins.GetUnitRating(_heroId);
         InfoSkillSet[] skillList = DicHero.GetInfo(_heroId).dicInfoByRating[rating].skillOrders;
 
         float skillPointUp = DicHero.GetSkillPointUp(_heroId);

@@ -39,7 +39,7 @@ public class IxvedexRebirth : MonoBehaviour
 
     #region 보상 계산
     // x100 1개마다 1개, 400스테이지: 4개, 700스테이지: 7개, 1000스테이지: 10개
-    public static int CalRebirthHero1()
+    public static int CalRebirthHero()
     {
         // Always -1, which makes the rebirth routine fall back to a random hero drawn by drop
         // rate.
@@ -64,7 +64,7 @@ public class IxvedexRebirth : MonoBehaviour
         // anything under 100 gives 0 (no hero reward).
         return (DataManager.ins.bestStageStepRebirth) / 100;
     }
-    public static int CalRebirthHeroCount1()
+    public static int CalRebirthHeroCount()
     {
         return CalRebirthHeroCount_();
     }
@@ -213,13 +213,13 @@ public class IxvedexRebirth : MonoBehaviour
         lastGetSkillPoint = 0;
         lastGetSkillPointBonus = 0;
         lastGetGold = CalRebirthGold();
-        lastGetHeroId = CalRebirthHero1();
+        lastGetHeroId = CalRebirthHero();
         // -1 means no fixed hero, so one is rolled.
         if (lastGetHeroId == -1)
         {
-            lastGetHeroId = IxvedexHero.GetHeroByDropRate1();
+            lastGetHeroId = IxvedexHero.GetHeroByDropRate();
         }
-        lastGetHeroCount = CalRebirthHeroCount1();
+        lastGetHeroCount = CalRebirthHeroCount();
 
         // Must run after the hero id and count are set, and before gold, stage and skill points
         // are reset.
@@ -422,7 +422,7 @@ public class IxvedexRebirth : MonoBehaviour
     {
         DataManager.ins.PlusSkillPoint((BigInt)_skillPoint);
     }
-    public static BigInt GoleMultiByRebirthCount1()
+    public static BigInt GoleMultiByRebirthCount()
     {
         return new BigInt(DataManager.ins.leaderGoldFacotr);
     }

@@ -617,7 +617,7 @@ public class IxvedexSkill
     /// </summary>
     public static InfoSkillSet[] GetAllSkillSet(int _heroId)
     {
-        int rating = IxvedexHero.GetRating1(_heroId);
+        int rating = IxvedexHero.GetRating(_heroId);
         InfoSkillSet[] skillSet = DicHero.GetSkillOrder(_heroId, rating);
 
         return skillSet;

@@ -49,7 +49,7 @@ public class IxvedexSpriteName
 
     public static string GetHeroRatingSmall(int _heroId)
     {
-        int rating = IxvedexHero.GetRating1(_heroId);
+        int rating = IxvedexHero.GetRating(_heroId);
         return GetRatingFrame(rating);
     }
 

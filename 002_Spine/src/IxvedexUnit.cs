@@ -72,7 +72,7 @@ public class IxvedexUnit
             {
                 var targetUnitSide = GetInverseUnitSide(_casterUnit.unitSide);
                 // DIST_BASED_ENEMY takes no attack range. It returns the first _targetCount units
-                // in the order Get_HeroUnits1 gives them.
+                // in the order Get_HeroUnits gives them.
                 return Get_Units_DistBased(_casterUnit.tn, targetUnitSide, _targetLength, _targetCount);
             }
         }
@@ -85,7 +85,7 @@ public class IxvedexUnit
     {
         // Candidates on the given side within _targetLength of the caster. Each case below narrows
         // them to at most one unit.
-        List<Unit> list = UnitManager.ins.Get_HeroUnits1(_casterTn, _unitSide, _targetLength);
+        List<Unit> list = UnitManager.ins.Get_HeroUnits(_casterTn, _unitSide, _targetLength);
 
         switch (_targetType)
         {
@@ -149,8 +149,8 @@ public class IxvedexUnit
     public static List<Unit> Get_Units_All(Transform _tn, EUnitSide _unitSide, float _atkRange, float _targetLength, int _targetCount)
     {
         // No ordering is applied. The result is the first _targetCount units in the order
-        // Get_HeroUnits1 returns them. _atkRange is not used.
-        List<Unit> units = UnitManager.ins.Get_HeroUnits1(_tn, _unitSide, _targetLength);
+        // Get_HeroUnits returns them. _atkRange is not used.
+        List<Unit> units = UnitManager.ins.Get_HeroUnits(_tn, _unitSide, _targetLength);
 
         var results = GrabUnitByCount(units, _targetCount);
 
@@ -162,7 +162,7 @@ public class IxvedexUnit
     /// </summary>
     public static List<Unit> Get_Units_DistBased(Transform _casterTn, EUnitSide _unitSide, float _targetLength, int _targetCount)
     {
-        List<Unit> list = UnitManager.ins.Get_HeroUnits1(_casterTn, _unitSide, _targetLength);
+        List<Unit> list = UnitManager.ins.Get_HeroUnits(_casterTn, _unitSide, _targetLength);
 
         var results = GrabUnitByCount(list, _targetCount);
 

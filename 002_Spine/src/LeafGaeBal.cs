@@ -94,7 +94,7 @@ public class LeafGaeBal : MonoBehaviour
             
             case LeafGaeBalUpdateType.ACTIVE_CAN_LEVELUP_1:
                 Start_UpdateRoutine();
-                ActiveCanLevelUp1();
+                ActiveCanLevelUp();
                 break;
         }
     }
@@ -146,12 +146,12 @@ public class LeafGaeBal : MonoBehaviour
                 break;
             
             case LeafGaeBalUpdateType.ACTIVE_CAN_LEVELUP_1:
-                ActiveCanLevelUp1();
+                ActiveCanLevelUp();
                 break;
         }
     }
 
-    void ActiveCanLevelUp1()
+    void ActiveCanLevelUp()
     {
         if (IxvedexGaeBal.CanGaeBalLevelUp())
         {

@@ -25,7 +25,7 @@ public class Leaf_Grade_Face : MonoBehaviour
     {
         // Ratings 1 to 4 map to common, rare, hero and legend frames; any other rating leaves the
         // current sprite name unchanged.
-        switch (IxvedexHero.GetRating1(_heroID))
+        switch (IxvedexHero.GetRating(_heroID))
         {
             case 4:
                 if (withBody)

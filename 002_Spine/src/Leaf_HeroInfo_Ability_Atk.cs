@@ -13,8 +13,8 @@ public class Leaf_HeroInfo_Ability_Atk : MonoBehaviour, Leaf_HeroInfo
     /// </summary>
     public void UpdateDisplay(int _heroId)
     {
-        int unit_rating1 = IxvedexHero.GetRating1(_heroId);
-        BigInt Atk_Player = IxvedexCal.Hero_Atk_Player(_heroId, unit_rating1);
+        int unit_rating = IxvedexHero.GetRating(_heroId);
+        BigInt Atk_Player = IxvedexCal.Hero_Atk_Player(_heroId, unit_rating);
 
         lbValue.text = Atk_Player.ToString();
 
@@ -26,7 +26,7 @@ public class Leaf_HeroInfo_Ability_Atk : MonoBehaviour, Leaf_HeroInfo
         }
         if (lbUpgradeValue != null)
         {
-            BigInt nextAtk_Player = IxvedexCal.Hero_Atk_Player(_heroId, unit_rating1 + 1);
+            BigInt nextAtk_Player = IxvedexCal.Hero_Atk_Player(_heroId, unit_rating + 1);
             lbUpgradeValue.text = string.Format("+{0}", nextAtk_Player - Atk_Player);
         }
     }

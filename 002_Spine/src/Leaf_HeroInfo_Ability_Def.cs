@@ -13,7 +13,7 @@ public class Leaf_HeroInfo_Ability_Def : MonoBehaviour, Leaf_HeroInfo
     /// </summary>
     public void UpdateDisplay(int _heroId)
     {
-        int _unitRating = IxvedexHero.GetRating1(_heroId);
+        int _unitRating = IxvedexHero.GetRating(_heroId);
         BigInt Def_Player = IxvedexCal.Hero_Def_Player(_heroId, _unitRating);
 
         lbValue.text = Def_Player.ToString();

@@ -13,7 +13,7 @@ public class Leaf_HeroInfo_Ability_HP : MonoBehaviour, Leaf_HeroInfo
     /// </summary>
     public void UpdateDisplay(int _heroId)
     {
-        int _unitRating = IxvedexHero.GetRating1(_heroId);
+        int _unitRating = IxvedexHero.GetRating(_heroId);
         BigInt HP_Player = IxvedexCal.Hero_HP_Player(_heroId, _unitRating);
 
         lbValue.text = HP_Player.ToString();

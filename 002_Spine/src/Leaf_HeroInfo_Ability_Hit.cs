@@ -13,7 +13,7 @@ public class Leaf_HeroInfo_Ability_Hit : MonoBehaviour, Leaf_HeroInfo
     /// </summary>
     public void UpdateDisplay(int _heroId)
     {
-        int _unitRating = IxvedexHero.GetRating1(_heroId);
+        int _unitRating = IxvedexHero.GetRating(_heroId);
         BigInt HitRate_Player = IxvedexCal.Hero_HitRate(_heroId, _unitRating);
 
         lbValue.text = HitRate_Player.ToString();

@@ -13,7 +13,7 @@ public class Leaf_HeroInfo_Ability_Matk : MonoBehaviour, Leaf_HeroInfo
     /// </summary>
     public void UpdateDisplay(int _heroId)
     {
-        int _unitRating = IxvedexHero.GetRating1(_heroId);
+        int _unitRating = IxvedexHero.GetRating(_heroId);
         BigInt Matk_Player = IxvedexCal.Hero_Matk_Player(_heroId, _unitRating);
 
         lbValue.text = Matk_Player.ToString();

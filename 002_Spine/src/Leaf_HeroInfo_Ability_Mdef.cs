@@ -13,8 +13,8 @@ public class Leaf_HeroInfo_Ability_Mdef : MonoBehaviour, Leaf_HeroInfo
     /// </summary>
     public void UpdateDisplay(int _heroId)
     {
-        int unit_rating1 = IxvedexHero.GetRating1(_heroId);
-        BigInt Mdef_Player = IxvedexCal.Hero_Mdef_Player(_heroId, unit_rating1);
+        int unit_rating = IxvedexHero.GetRating(_heroId);
+        BigInt Mdef_Player = IxvedexCal.Hero_Mdef_Player(_heroId, unit_rating);
 
         lbValue.text = Mdef_Player.ToString();
 
@@ -25,7 +25,7 @@ public class Leaf_HeroInfo_Ability_Mdef : MonoBehaviour, Leaf_HeroInfo
         }
         if (lbUpgradeValue != null)
         {
-            BigInt nextMdef_Player = IxvedexCal.Hero_Mdef_Player(_heroId, unit_rating1 + 1);
+            BigInt nextMdef_Player = IxvedexCal.Hero_Mdef_Player(_heroId, unit_rating + 1);
             lbUpgradeValue.text = string.Format("+{0}", nextMdef_Player - Mdef_Player);
         }
     }

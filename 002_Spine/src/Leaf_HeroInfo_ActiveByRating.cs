@@ -19,7 +19,7 @@ public class Leaf_HeroInfo_ActiveByRating : MonoBehaviour, Leaf_HeroInfo
 
     public void UpdateDisplay(int _heroId)
     {
-        int _rating = IxvedexHero.GetRating1(_heroId);
+        int _rating = IxvedexHero.GetRating(_heroId);
         if (isNextRating)
         {
             _rating = IxvedexHero.CalNextRating(_rating);

@@ -13,7 +13,7 @@ public class Leaf_HeroInfo_Block : MonoBehaviour, Leaf_HeroInfo
     /// </summary>
     public void UpdateDisplay(int _heroId)
     {
-        int _unitRating = IxvedexHero.GetRating1(_heroId);
+        int _unitRating = IxvedexHero.GetRating(_heroId);
         BigInt BlockRate_Player = IxvedexCal.Hero_BlockRate(_heroId, _unitRating);
         
         lbValue.text = BlockRate_Player.ToString();

@@ -167,7 +167,7 @@ public class Leaf_HeroInfo_Cost : MonoBehaviour, Leaf_HeroInfo
             return;
         }
 
-        int unitRating = DataManager.ins.GetUnitRating1(_heroId);
+        int unitRating = DataManager.ins.GetUnitRating(_heroId);
         // Throws if the hero has no entry for its current rating; only the first skill order is
         // used.
         InfoSkillSet[] _aOrder = DicHero.GetInfo(_heroId).dicInfoByRating[unitRating].skillOrders;

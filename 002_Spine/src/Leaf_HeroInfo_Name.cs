@@ -10,7 +10,7 @@ public class Leaf_HeroInfo_Name : MonoBehaviour , Leaf_HeroInfo
     public void UpdateDisplay(int _heroId)
     {
         // The rating is read even when it is not used in the title branch.
-        var rating1 = DataManager.ins.GetUnitRating1(_heroId);
+        var rating1 = DataManager.ins.GetUnitRating(_heroId);
 
         lbName.text = DicMsg.ToMsg(_heroId);
 

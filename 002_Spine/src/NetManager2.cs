@@ -55,7 +55,7 @@ public class NetManager2 : MonoBehaviour
     public void Send_Notice(Action<PResult> _onFinish)
     {
         StartCoroutine(
-            ServerInterctionRoutine1(server_url + "Notice"
+            ServerInterctionRoutine(server_url + "Notice"
             , null
             , _onFinish
             , Parser_Notice)
@@ -70,7 +70,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("request_json", JsonUtility.ToJson(_request));
          
-        StartCoroutine(ServerInterctionRoutine1(server_url + "GmSaveGame", _form, _onFinish, null));
+        StartCoroutine(ServerInterctionRoutine(server_url + "GmSaveGame", _form, _onFinish, null));
     }
 
     public void Request_PvpResult_LoseForce(Action<PResult> _onFinish)
@@ -82,7 +82,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("request_json", JsonUtility.ToJson(_request));
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "PvpResult", _form, _onFinish, Parser_PvpResult));
+        StartCoroutine(ServerInterctionRoutine(server_url + "PvpResult", _form, _onFinish, Parser_PvpResult));
     }
     public void Request_PvpResult(Action<PResult> _onFinish)
     {
@@ -93,7 +93,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("request_json", JsonUtility.ToJson(_request));
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "PvpResult", _form, _onFinish, Parser_PvpResult));
+        StartCoroutine(ServerInterctionRoutine(server_url + "PvpResult", _form, _onFinish, Parser_PvpResult));
     }
 
     public void Request_PvpMatching(Action<PResult> _onFinish)
@@ -105,7 +105,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("request_json", JsonUtility.ToJson(_request));
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "PvpMatching", _form, _onFinish, Parser_PvpMaching));
+        StartCoroutine(ServerInterctionRoutine(server_url + "PvpMatching", _form, _onFinish, Parser_PvpMaching));
     }
 
     public void Request_TestPlay(string _targetUser, Action<PResult> _onFinish)
@@ -117,7 +117,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();        
         _form.AddField("request_json", JsonUtility.ToJson(_request));
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "GmTestPlay", _form, _onFinish, null));
+        StartCoroutine(ServerInterctionRoutine(server_url + "GmTestPlay", _form, _onFinish, null));
     }
 
     public void Request_SaveGame2(double _playTime, string _base64Data, Action<PResult> _onFinish)
@@ -130,7 +130,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("request_json", JsonUtility.ToJson(_request));
         
-        StartCoroutine(ServerInterctionRoutine1(server_url + "SaveGame2", _form, _onFinish, Parser_SaveGame));
+        StartCoroutine(ServerInterctionRoutine(server_url + "SaveGame2", _form, _onFinish, Parser_SaveGame));
     }
 
     public void Request_BanInfo(string _gameId, Action<PResult> _onFinish)
@@ -143,7 +143,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("request_json", JsonUtility.ToJson(_request));
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "BanInfo2", _form, _onFinish, Parser_BanInfo));
+        StartCoroutine(ServerInterctionRoutine(server_url + "BanInfo2", _form, _onFinish, Parser_BanInfo));
     }
     public void Request_PurchaseInfo(string _productId, int _cost, string _orderInfo, Action<PResult> _onFinish)
     {
@@ -158,7 +158,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("request_json", JsonUtility.ToJson(_request));
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "PurchaseInfo", _form, _onFinish, null));
+        StartCoroutine(ServerInterctionRoutine(server_url + "PurchaseInfo", _form, _onFinish, null));
     }
 
     public void Request_RankingBestUpdate2(Action<PResult> _onFinish)
@@ -168,7 +168,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("request_json", JsonUtility.ToJson(_request));
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "RankingBestUpdate2", _form, _onFinish, Parser_RankinkBestUpdate2));
+        StartCoroutine(ServerInterctionRoutine(server_url + "RankingBestUpdate2", _form, _onFinish, Parser_RankinkBestUpdate2));
     }
     public void Request_RankingPoint2(Action<PResult> _onFinish)
     {
@@ -179,7 +179,7 @@ public class NetManager2 : MonoBehaviour
         _form.AddField("request_json", JsonUtility.ToJson(_request));
         
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "RankingPoint2", _form, _onFinish, Parser_RankingPoint2));
+        StartCoroutine(ServerInterctionRoutine(server_url + "RankingPoint2", _form, _onFinish, Parser_RankingPoint2));
     }
 
     private Request_RankingPoint2 Make_Request_RankingPoint()
@@ -239,7 +239,7 @@ public class NetManager2 : MonoBehaviour
             _form.AddField("request_json", JsonUtility.ToJson(_request));
 
 
-            StartCoroutine(ServerInterctionRoutine1(server_url + "RankingPvp", _form, _onFinish, Parser_RankingPvp));
+            StartCoroutine(ServerInterctionRoutine(server_url + "RankingPvp", _form, _onFinish, Parser_RankingPvp));
         }
         else
         {
@@ -261,7 +261,7 @@ public class NetManager2 : MonoBehaviour
             _form.AddField("request_json", JsonUtility.ToJson(_request));
 
 
-            StartCoroutine(ServerInterctionRoutine1(server_url + "RankingBest2", _form, _onFinish, Parser_RankingBest));
+            StartCoroutine(ServerInterctionRoutine(server_url + "RankingBest2", _form, _onFinish, Parser_RankingBest));
         }
         else
         {
@@ -282,7 +282,7 @@ public class NetManager2 : MonoBehaviour
             _form.AddField("request_json", JsonUtility.ToJson(_request));
 
 
-            StartCoroutine(ServerInterctionRoutine1(server_url + "Ranking2", _form, _onFinish, Parser_Ranking2));
+            StartCoroutine(ServerInterctionRoutine(server_url + "Ranking2", _form, _onFinish, Parser_Ranking2));
         }
         else
         {
@@ -296,7 +296,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("game_id", _gameId);
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "ServerLogin", _form, _onFinish, Parser_ServerLogin));
+        StartCoroutine(ServerInterctionRoutine(server_url + "ServerLogin", _form, _onFinish, Parser_ServerLogin));
     }
     public void Send_SetUserName(string _gameId, string _userName, Action<PResult> _onFinish)
     {
@@ -304,7 +304,7 @@ public class NetManager2 : MonoBehaviour
         _form.AddField("game_id", _gameId);
         _form.AddField("user_name", _userName);
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "SetUserName", _form, _onFinish, Parser_SetUserName));
+        StartCoroutine(ServerInterctionRoutine(server_url + "SetUserName", _form, _onFinish, Parser_SetUserName));
     }
 
     public void Send_GuestToGoogle(string _guestId, string _googleId, Action<PResult> _onFinish)
@@ -313,7 +313,7 @@ public class NetManager2 : MonoBehaviour
         _form.AddField("guest_id", _guestId);
         _form.AddField("google_id", _googleId);
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "GuestToGoogle", _form, _onFinish,
+        StartCoroutine(ServerInterctionRoutine(server_url + "GuestToGoogle", _form, _onFinish,
             Parser_GuestToGoogle));
     }
     public void Send_GetVersion(string _market, Action<PResult> _onFinish)
@@ -321,7 +321,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("market", _market);
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "GetVersion", _form, _onFinish,
+        StartCoroutine(ServerInterctionRoutine(server_url + "GetVersion", _form, _onFinish,
             Parser_GetVersion));
     }
 
@@ -334,7 +334,7 @@ public class NetManager2 : MonoBehaviour
         _form.AddField("redirect_uri", _redirect_uri);
         _form.AddField("grant_type", "authorization_code");
 
-        StartCoroutine(ServerInterctionRoutine1("https://accounts.google.com/o/oauth2/token", _form, _onFinish,
+        StartCoroutine(ServerInterctionRoutine("https://accounts.google.com/o/oauth2/token", _form, _onFinish,
             Parser_GetAccessToken_Google));
     }
     public void Send_Create_User(string _createMode, string _createID, Action<PResult> _onFinish)
@@ -345,7 +345,7 @@ public class NetManager2 : MonoBehaviour
         _form.AddField("create_id", _createID);
 
 
-        StartCoroutine(ServerInterctionRoutine1(server_url + "CreateUser", _form, _onFinish, Parser_CreateUser));
+        StartCoroutine(ServerInterctionRoutine(server_url + "CreateUser", _form, _onFinish, Parser_CreateUser));
 
     }
     public void Send_CreateOrFindEmailId_Google(string _accessToken, Action<PResult> _onFinish)
@@ -353,7 +353,7 @@ public class NetManager2 : MonoBehaviour
         WWWForm _form = new WWWForm();
         _form.AddField("access_token", _accessToken);
         
-        StartCoroutine(ServerInterctionRoutine1(server_url + "CreateOrFindEmailId_Google", _form, _onFinish, Parser_CreateOrFindEmailId_Google));
+        StartCoroutine(ServerInterctionRoutine(server_url + "CreateOrFindEmailId_Google", _form, _onFinish, Parser_CreateOrFindEmailId_Google));
     }
 
     delegate System.Object Parsing_Notice_Delegate(string _serverData);
@@ -493,7 +493,7 @@ public class NetManager2 : MonoBehaviour
     }
     #endregion
 
-    IEnumerator ServerInterctionRoutine1(string url, WWWForm _form,
+    IEnumerator ServerInterctionRoutine(string url, WWWForm _form,
         Action<PResult> _onFinish, Parsing_Notice_Delegate _parser)
     {
         UnityWebRequest _request = UnityWebRequest.Post(url, _form);

@@ -50,10 +50,10 @@ public class OfflineManager : MonoBehaviour {
     public void Catch_OfflineTime() {
         // Must run after Load, or mLastConnectTime is still DateTime.MinValue and the span covers
         // the whole calendar.
-        offlineTime_catched = GetOfflineTime1();
+        offlineTime_catched = GetOfflineTime();
     }
 
-    private double GetOfflineTime1() {
+    private double GetOfflineTime() {
         return ( PRealDate.Time - mLastConnectTime ).TotalSeconds;
     }
 
@@ -64,7 +64,7 @@ public class OfflineManager : MonoBehaviour {
     /// The game speed argument is taken but unused; the reward is one tenth of TimeToGold for the
     /// offline seconds.
     /// </summary>
-    public static BigInt CalOfflineRewardGold1( double _offTime, float _gameSpeed ) {
+    public static BigInt CalOfflineRewardGold( double _offTime, float _gameSpeed ) {
         return GaeBal.ins.TimeToGold( _offTime ) / ( BigInt)10;
     }
 
@@ -141,7 +141,7 @@ public class OfflineManager : MonoBehaviour {
     /// </summary>
     public void ProcessOfflineWOrk() {
 
-        offlineGold_catched = CalOfflineRewardGold1( offlineTime_catched, mLastGameSpeed );
+        offlineGold_catched = CalOfflineRewardGold( offlineTime_catched, mLastGameSpeed );
         jemForRewardGain = CalJemForRewardGain( offlineGold_catched );
 
     }

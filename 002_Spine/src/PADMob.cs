@@ -50,8 +50,8 @@ public class PADMob : MonoBehaviour
 		string appId = "ca-app-pub-0000000000000000~0000000000";
 		MobileAds.Initialize( appId);
 		
-		RequestRewardedVideo1();
-		RequestInterstitial1();
+		RequestRewardedVideo();
+		RequestInterstitial();
 	}
 
 
@@ -59,7 +59,7 @@ public class PADMob : MonoBehaviour
 	/// RewardBasedVideoAd.Instance is shared. Calling this a second time would add every handler
 	/// again, and each event would then fire twice.
 	/// </summary>
-	void RequestRewardedVideo1()
+	void RequestRewardedVideo()
 	{		
 		// Get singleton reward based video ad reference.
 		this.mRewardBasedVideo = RewardBasedVideoAd.Instance;
@@ -175,7 +175,7 @@ public class PADMob : MonoBehaviour
 	
 	//--------------------------------------------------------
 
-	void RequestInterstitial1()
+	void RequestInterstitial()
 	{
 		string adUnitId = "ca-app-pub-0000000000000000/0000000001";
 		
@@ -250,7 +250,7 @@ public class PADMob : MonoBehaviour
 	{
 		mInterstitialState = AdState.EMPTY;
 		// After a close, the next interstitial is loaded at once so it is ready for the next show.
-		RequestInterstitial1();
+		RequestInterstitial();
 	}
 	
 	public void HandleOnAdLeftApplication(object sender, EventArgs args)

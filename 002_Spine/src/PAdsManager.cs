@@ -33,7 +33,7 @@ public class PAdsManager : MonoBehaviour
 		if( ShopItem_Auto_SkipAds.ins.hasSkipCount)
 			return true;
 
-		if( PUnityAds.ins.isReadyRewardedAd1)
+		if( PUnityAds.ins.isReadyRewardedAd)
 			return true;
 
 		if( PADMob.ins.IsReadyRewardedVideoWithTryLoad())
@@ -55,7 +55,7 @@ public class PAdsManager : MonoBehaviour
 			return;
 		}
 		
-		if( PUnityAds.ins.isReadyRewardedAd1)
+		if( PUnityAds.ins.isReadyRewardedAd)
 		{
 			PUnityAds.ins.ShowRewardedAd2( _onFinish);
 			return;

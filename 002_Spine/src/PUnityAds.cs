@@ -26,7 +26,7 @@ public class PUnityAds : MonoBehaviour
         return ins;
     }
 
-    public bool isReadyRewardedAd1
+    public bool isReadyRewardedAd
     {
         get => Advertisement.IsReady(PUAP_REWRD);
     }

@@ -29,7 +29,7 @@ public class QuestItem
 
     public int final_complete_jam;
 
-    public QuestState questState1 { get; private set; }
+    public QuestState questState { get; private set; }
 
     void On_2_HeroLevelUp(int _id , int _level)
     {
@@ -139,7 +139,7 @@ public class QuestItem
     /// </summary>
     void CheckState()
     {
-        switch(questState1)
+        switch(questState)
         {
             case QuestState.PLAYING:
 
@@ -294,7 +294,7 @@ public class QuestItem
     public event Action onChangedState = () => { };
     public void SetState(QuestState _state)
     {
-        questState1 = _state;
+        questState = _state;
         onChangedState();
 
         GameEvent.ins.EventQuest_ChangedState(index);
@@ -367,7 +367,7 @@ public class QuestItem
     // Calling By eState change
     public bool IsTimerOver()
     {
-        switch(questState1)
+        switch(questState)
         {
             case QuestState.WAIT_RESET:
 
@@ -409,7 +409,7 @@ public class QuestItem
         switch(_type)
         {
             case ItemType.HeroPiece:
-                return IxvedexHero.GetHeroByDropRate1();
+                return IxvedexHero.GetHeroByDropRate();
             case ItemType.GradeUpStone:
                 return 0;
             case ItemType.SkillPoint:

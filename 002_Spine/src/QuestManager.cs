@@ -89,7 +89,7 @@ public class QuestManager : MonoBehaviour
 
         foreach (var item in mQuestItems)
         {
-            if (item.Value.questState1 == QuestState.WAIT_GAIN)
+            if (item.Value.questState == QuestState.WAIT_GAIN)
             {
                 // TryGainReward moves the quest to WAIT_RESET, changing state on the same item
                 // being iterated, not the dictionary, so the loop stays valid.
@@ -125,7 +125,7 @@ public class QuestManager : MonoBehaviour
 
         foreach(var item in mQuestItems)
         {
-            if (item.Value.questState1 == QuestState.WAIT_GAIN)
+            if (item.Value.questState == QuestState.WAIT_GAIN)
                 rewardGainAbleCount++;
         }
 
@@ -234,7 +234,7 @@ public class QuestManager : MonoBehaviour
             int iIndex = questItem.index;
 
             mQuestStartTime[iIndex] = questItem.questResetTime.ToString();
-            mQuestState[iIndex] = questItem.questState1;
+            mQuestState[iIndex] = questItem.questState;
             mQuestTargetValue[iIndex] = questItem.targetValue;
             mQuestCurrentValue[iIndex] = questItem.currentValue;
             mQuestRewardType[iIndex] = questItem.rewardType;
@@ -309,7 +309,7 @@ public class QuestManager : MonoBehaviour
 
             // Restores each quest's runtime behavior from its saved state; WAIT_GAIN needs nothing
             // until the reward is claimed.
-            switch(_info.questState1)
+            switch(_info.questState)
             {
                 case QuestState.Null:
                     _info.SetState_NewQuest();
@@ -374,7 +374,7 @@ public class QuestManager : MonoBehaviour
 
     public QuestState GetQuestState(int _index)
     {
-        return mQuestItems[_index].questState1;
+        return mQuestItems[_index].questState;
     }
 
     public int GetRewardId(int _index)
@@ -400,7 +400,7 @@ public class QuestManager : MonoBehaviour
     {
         QuestItem _info = mQuestItems[_index];
 
-        if (_info.questState1 == QuestState.WAIT_GAIN)
+        if (_info.questState == QuestState.WAIT_GAIN)
         {
             GiveReward(_info);
             _info.SetState_WaitReset();
@@ -416,7 +416,7 @@ public class QuestManager : MonoBehaviour
     public void TryResetQuest(int _index)
     {
         QuestItem _info = mQuestItems[_index];
-        if (_info.questState1 == QuestState.WAIT_RESET)
+        if (_info.questState == QuestState.WAIT_RESET)
         {
             float t = _info.waitResetRemainTime;
             // Cost is remaining time divided by 2160, truncated; e.g. 10800 left gives 5 gems,
@@ -446,7 +446,7 @@ public class QuestManager : MonoBehaviour
     public void TryCompleteJem(int _index)
     {
         QuestItem _info = mQuestItems[_index];
-        if (_info.questState1 == QuestState.PLAYING)
+        if (_info.questState == QuestState.PLAYING)
         {
             if (DataManager.ins.jewel < _info.final_complete_jam)
             {

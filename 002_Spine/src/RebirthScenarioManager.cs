@@ -18,7 +18,7 @@ public class RebirthScenarioManager : MonoBehaviour
     /// <summary>
     /// 다음 시나리오가 존재한다면 되돌려준다. (스테이지가 끝나는 시점에 체크한다.)
     /// </summary>
-    public bool HasRebirthScenario1(int _lastKillBossScenario)
+    public bool HasRebirthScenario(int _lastKillBossScenario)
     {
         // "_lastKillBossScenario"는 마지막으로 처치한 보스인데 이 보스의 시나리오를 보았는지 판단한다.
 

@@ -66,7 +66,7 @@ public class Request_PvpMatching {
             if(heroIdx == 0) continue;
 			
 			int heroStar	= DataManager.ins.GetHeroStar(heroIdx);
-			int heroRating	= DataManager.ins.GetUnitRating1(heroIdx);
+			int heroRating	= DataManager.ins.GetUnitRating(heroIdx);
 			int heroRank	= DicHero.GetRank(heroIdx);
 			
 			

@@ -281,16 +281,16 @@ public class TitleScene : MonoBehaviour {
   public void In_ShowCautionLocalSave() {
     // The local save caution is shown once, and only to players not using Google.
     if ((LoginHelper.Mode == LoginMode.GOOGLE_PLAY) || (KitLocalSaveCaution.state == LocalSaveCautionState.CHECKED)) {
-      In_Notice_Show1();
+      In_Notice_Show();
     } else {
       KitLocalSaveCaution.state = LocalSaveCautionState.CHECKED;
       UiCautionLocalSave.ins.BringIn(() => {
-        In_Notice_Show1();
+        In_Notice_Show();
       });
     }
   }
 
-  public void In_Notice_Show1() {
+  public void In_Notice_Show() {
     if (UiNotice.ins.canIshowNotice) {
       UiNotice.ins.BringIn(In_GameScene);
     } else {

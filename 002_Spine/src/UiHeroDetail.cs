@@ -215,7 +215,7 @@ public class UiHeroDetail : MonoBehaviour
             i.UpdateDisplay(this.mHeroId);
         }
         LeafHero.UpdateAll( transform, mHeroId);
-        leafModelView.UpdateDisplay( mHeroId, IxvedexHero.GetRating1( mHeroId ) );
+        leafModelView.UpdateDisplay( mHeroId, IxvedexHero.GetRating( mHeroId ) );
         PUi.UpdateDisplay( transform, mHeroId);
         Update_Btn_Place();
         // Must come after Update_Btn_Training and Update_Btn_Expedition: a hero with no base skill
@@ -478,7 +478,7 @@ public class UiHeroDetail : MonoBehaviour
 
     void GradeUp_Start()
     {
-        int before = IxvedexHero.GetRating1( mHeroId );
+        int before = IxvedexHero.GetRating( mHeroId );
         // The grade-up is saved before the result panel opens, so leaving during the effect does
         // not lose it.
         this.mGradeUpResult = IxvedexHero.GradeUp( mHeroId );
@@ -655,7 +655,7 @@ public class UiHeroDetail : MonoBehaviour
             BlindStartUp.SetActive ( true );            
             // The grade blind shows only below rating 4; at 4 or more the grade-up area stays open
             // during training. Expedition below does the same.
-            if ( IxvedexHero.GetRating1( mHeroId ) < 4 )
+            if ( IxvedexHero.GetRating( mHeroId ) < 4 )
             {
                 BlindGradeUp.SetActive ( true );
             }
@@ -776,7 +776,7 @@ public class UiHeroDetail : MonoBehaviour
             BlindExpeditionLv.SetActive(true);            
             BlindExpeditionStar.SetActive(true);
 
-            if ( IxvedexHero.GetRating1( mHeroId ) < 4 )
+            if ( IxvedexHero.GetRating( mHeroId ) < 4 )
             {
                 BlindExpeditionGrade.SetActive(true);
             }

@@ -499,9 +499,9 @@ public class UiHeroPieces : MonoBehaviour
     //그레이드
     private int CompareItems_Grade(UiItemHeros _itemA, UiItemHeros _itemB)
     {
-        // Higher GetUnitRating1 value always comes first; there is no filter setting for this key.
-        int a = DataManager.ins.GetUnitRating1(_itemA.infoHero.id);
-        int b = DataManager.ins.GetUnitRating1(_itemB.infoHero.id);
+        // Higher GetUnitRating value always comes first; there is no filter setting for this key.
+        int a = DataManager.ins.GetUnitRating(_itemA.infoHero.id);
+        int b = DataManager.ins.GetUnitRating(_itemB.infoHero.id);
         if (a > b) return -1;
         else if (b > a) return 1;
         return 0;

@@ -307,14 +307,14 @@ public class UiHeroSelectedBox : MonoBehaviour
                 }
                 if (!isRecommend)
                 {
-                    s.grade = DataManager.ins.GetUnitRating1(itemList[i].infoHero.id);
+                    s.grade = DataManager.ins.GetUnitRating(itemList[i].infoHero.id);
                     s.item = itemList[i];
                     temp.Add(itemList[i].infoHero.id, s);
                 }
             }
             else
             {
-                s.grade = DataManager.ins.GetUnitRating1(itemList[i].infoHero.id);
+                s.grade = DataManager.ins.GetUnitRating(itemList[i].infoHero.id);
                 s.item = itemList[i];
                 temp.Add(itemList[i].infoHero.id, s);
             }

@@ -183,7 +183,7 @@ public class UiItemHeros : MonoBehaviour
     {
         // Ratings 1 to 4 map to frames. Any other value leaves the previous sprite, which matters
         // when cards are reused.
-        int _rating = DataManager.ins.GetUnitRating1(infoHero.id);
+        int _rating = DataManager.ins.GetUnitRating(infoHero.id);
 
         if (_hasHero)
         {

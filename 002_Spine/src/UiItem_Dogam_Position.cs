@@ -21,7 +21,7 @@ public class UiItem_Dogam_Position : MonoBehaviour
     /// </summary>
     public void MakeItems()
     {
-        foreach (var _hero in DicHero.allHerosForUser1)
+        foreach (var _hero in DicHero.allHerosForUser)
         {
             if (_hero.position == mPosition)
             {

@@ -168,7 +168,7 @@ public class UiQuest : MonoBehaviour {
         // Each quest's index picks its row by index - 1, so quest indexes must match the order
         // MakeItems built.
         foreach ( var item in QuestManager.ins.GetQuestItems() ) {
-            switch ( item.Value.questState1 ) {
+            switch ( item.Value.questState ) {
                 case QuestState.Null:
                     break;
                 case QuestState.WAIT_RESET:

@@ -145,7 +145,7 @@ public class UiRebirthTry : MonoBehaviour
 	{
 		antItem1.UpdateItem (ItemType.Gold, 0, IxvedexRebirth.CalRebirthGold ());
 		antItem2.UpdateItem (ItemType.SkillPoint, 0, IxvedexRebirth.CalculateSkillPoint ());
-		antItem3.UpdateItem (ItemType.HeroPieceRandom, 0, IxvedexRebirth.CalRebirthHeroCount1());
+		antItem3.UpdateItem (ItemType.HeroPieceRandom, 0, IxvedexRebirth.CalRebirthHeroCount());
 	}
 
 	public void UpdateDisplay()

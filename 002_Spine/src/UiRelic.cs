@@ -89,7 +89,7 @@ public class UiRelic : MonoBehaviour
 	private void UpdateDisplay()
 	{
 		List<InfoRelic> relicList;
-		relicList = DicRelic.GetRelicByPosition (mShowPosition1);
+		relicList = DicRelic.GetRelicByPosition (mShowPosition);
 
 		for (int i = 0; i < mItems.Count; i++) {
 			mItems [i].Init (relicList [i].id);
@@ -98,7 +98,7 @@ public class UiRelic : MonoBehaviour
 		Update_Tab ();
 	}
 
-	int mShowPosition1
+	int mShowPosition
 	{
 		get {
 			// 0 means no faction chosen yet. The leader's faction is used, falling back to 2, and
@@ -120,33 +120,33 @@ public class UiRelic : MonoBehaviour
 	private void Update_Tab()
 	{
 		PUi.UpdateDisplay (tnTab, 0);
-		onOff_Wi.SetOnOff (mShowPosition1 == 2);
-		onOff_Chok.SetOnOff (mShowPosition1 == 1);
-		onOff_Oh.SetOnOff (mShowPosition1 == 3);
-		onOff_Huhan.SetOnOff (mShowPosition1 == 4);
+		onOff_Wi.SetOnOff (mShowPosition == 2);
+		onOff_Chok.SetOnOff (mShowPosition == 1);
+		onOff_Oh.SetOnOff (mShowPosition == 3);
+		onOff_Huhan.SetOnOff (mShowPosition == 4);
 	}
 
 	public void BtnPositionWi()
 	{
-		mShowPosition1 = 2;
+		mShowPosition = 2;
 		UpdateDisplay ();
 	}
 
 	public void BtnPositionChok()
 	{
-		mShowPosition1 = 1;
+		mShowPosition = 1;
 		UpdateDisplay ();
 	}
 
 	public void BtnPositionOh()
 	{
-		mShowPosition1 = 3;
+		mShowPosition = 3;
 		UpdateDisplay ();
 	}
 
 	public void BtnPositionHuhan()
 	{
-		mShowPosition1 = 4;
+		mShowPosition = 4;
 		UpdateDisplay ();
 	}
 

@@ -51,14 +51,14 @@ public class UiShopAbilityUpPackItem : MonoBehaviour
     {
         if (mInfo.index == 1)
         {
-            StartCoroutine(Co_AdUpdater_Index1());
+            StartCoroutine(Co_AdUpdater_Index());
         }
     }
     /// <summary>
     /// Updates the countdown every real-time second, so it keeps running while game time is scaled
     /// or paused, and ends once the ad is ready.
     /// </summary>
-    IEnumerator Co_AdUpdater_Index1()
+    IEnumerator Co_AdUpdater_Index()
     {
         while (true)
         {

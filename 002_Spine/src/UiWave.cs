@@ -25,7 +25,7 @@ public class UiWave : MonoBehaviour
 	public void Initlize()
 	{
 		AddEvent();
-		SetText(HeroPlayManager.ins.enemyPushWave1, HeroPlayManager.ins.enemyPushWaveTotal);
+		SetText(HeroPlayManager.ins.enemyPushWave, HeroPlayManager.ins.enemyPushWaveTotal);
 	}
 
 	/// <summary>

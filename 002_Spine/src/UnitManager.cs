@@ -101,13 +101,13 @@ public class UnitManager : MonoBehaviour
         mPlayerUnitOnField[_slotIndex]       = hUnit;
 
 
-        hUnit.unitRating        = DataManager.ins.GetUnitRating1(iH.id);
+        hUnit.unitRating        = DataManager.ins.GetUnitRating(iH.id);
         hUnit.Init(iH.id, iH.unit_class, EUnitSide.Player);
 
         // Single-battle targets are set only in NormalGame here, whereas PlacePlayerUnit sets them
         // without checking the mode.
         if(GameInfo.gameMode == GameMode.NormalGame)
-            SetSingleBattleTarget1(hUnit);
+            SetSingleBattleTarget(hUnit);
 
         // The position is taken after Init and after the slot is registered, so the line lookup
         // sees the unit fully set up.
@@ -209,7 +209,7 @@ public class UnitManager : MonoBehaviour
             GameObject objChild = Instantiate(resObj, this.transform) as GameObject;
 
             HeroUnit hUnit = objChild.AddComponent<PlayerUnit>();
-            hUnit.unitRating = DataManager.ins.GetUnitRating1(iH.id);
+            hUnit.unitRating = DataManager.ins.GetUnitRating(iH.id);
             // The waiting position must already be read by InitPosition, or this stays at the
             // Vector3 default of the origin.
             objChild.transform.position = mWaitingPosition;
@@ -217,7 +217,7 @@ public class UnitManager : MonoBehaviour
 
             hUnit.Init(iH.id, iH.unit_class, EUnitSide.Player);
 
-            SetSingleBattleTarget1(hUnit);
+            SetSingleBattleTarget(hUnit);
 
             // 상태 초기화
             hUnit.mainFSM.In(EState.HERO_RESET);
@@ -231,7 +231,7 @@ public class UnitManager : MonoBehaviour
         foreach (var v in mPlayerUnitOnField)
         {
             if(v != null)
-                SetSingleBattleTarget1(v);    
+                SetSingleBattleTarget(v);    
         }
     }
     /// <summary>
@@ -276,7 +276,7 @@ public class UnitManager : MonoBehaviour
                 HeroUnit hUnit = MakeEnemyHeroUnit(iBoss.bossId, mWaitingPosition);
                 mEnemyUnitOnField.Add(hUnit);
 
-                SetSingleBattleTarget1(hUnit);
+                SetSingleBattleTarget(hUnit);
 
                 (hUnit as EnemyUnit).SetBoss(true, iBoss.dropGold);
 
@@ -298,7 +298,7 @@ public class UnitManager : MonoBehaviour
 
             mEnemyUnitOnField.Add(hUnit1);
 
-            SetSingleBattleTarget1(hUnit1);
+            SetSingleBattleTarget(hUnit1);
 
             (hUnit1 as EnemyUnit).SetBoss(true, infoBoss.dropGold);
 
@@ -311,7 +311,7 @@ public class UnitManager : MonoBehaviour
 
             mEnemyUnitOnField.Add(hUnit1);
 
-            SetSingleBattleTarget1(hUnit1);
+            SetSingleBattleTarget(hUnit1);
 
             (hUnit1 as EnemyUnit).SetBoss(true, infoBoss.dropGold);
 
@@ -324,7 +324,7 @@ public class UnitManager : MonoBehaviour
 
             mEnemyUnitOnField.Add(hUnit1);
 
-            SetSingleBattleTarget1(hUnit1);
+            SetSingleBattleTarget(hUnit1);
 
             (hUnit1 as EnemyUnit).SetBoss(true, infoBoss.dropGold);
 
@@ -534,17 +534,17 @@ public class UnitManager : MonoBehaviour
     /// 개인전 상대 설정(플레이어)
     /// </summary>
     /// <param name="_heroUnit"></param>
-    private void SetSingleBattleTarget1(HeroUnit _heroUnit)
+    private void SetSingleBattleTarget(HeroUnit _heroUnit)
     {
         if (_heroUnit == null)
             return;
         
-        int searchHeroId1   = _heroUnit.unitCode;
+        int searchHeroId   = _heroUnit.unitCode;
         var dic             = DicSingleBattleEvent.dicData;
 
-        if (dic.ContainsKey(searchHeroId1))
+        if (dic.ContainsKey(searchHeroId))
         {
-            List<InfoSingleBattleEvent> infos   = dic[searchHeroId1];
+            List<InfoSingleBattleEvent> infos   = dic[searchHeroId];
             List<int> enemys1  = new List<int>();
             for (int i = 0; i < infos.Count; i++)
             {
@@ -575,11 +575,11 @@ public class UnitManager : MonoBehaviour
             if (mPlayerUnitOnField[i] == null)
                 continue;
 
-            HeroUnit unitTg1 = mPlayerUnitOnField[i];
-            Vector3 v = unitTg1.tn.position;
+            HeroUnit unitTg = mPlayerUnitOnField[i];
+            Vector3 v = unitTg.tn.position;
             v.x += _dist;
 
-            unitTg1.mainFSM.In(EState.HERO_MOVE_TO_TARGET, v);
+            unitTg.mainFSM.In(EState.HERO_MOVE_TO_TARGET, v);
         }
 
         for (int i = 0; i < mEnemyUnitOnField.Count; i++)
@@ -587,11 +587,11 @@ public class UnitManager : MonoBehaviour
             if (mEnemyUnitOnField[i] == null)
                 continue;
 
-            HeroUnit unitTg1 = mEnemyUnitOnField[i];
-            Vector3 v = unitTg1.tn.position;
+            HeroUnit unitTg = mEnemyUnitOnField[i];
+            Vector3 v = unitTg.tn.position;
             v.x -= _dist;
 
-            unitTg1.mainFSM.In(EState.HERO_MOVE_TO_TARGET, v);
+            unitTg.mainFSM.In(EState.HERO_MOVE_TO_TARGET, v);
         }
     }
     public List<Unit> GetUnitsOnField(EUnitSide _side)
@@ -1082,7 +1082,7 @@ public class UnitManager : MonoBehaviour
     /// Here _side names the side to search, not the caller's side. Each unit's bodySize widens the
     /// range check.
     /// </summary>
-    public List<Unit> Get_HeroUnits1(Transform _tn, EUnitSide _side, float _targetLength)
+    public List<Unit> Get_HeroUnits(Transform _tn, EUnitSide _side, float _targetLength)
     {
         List<Unit> ret      = new List<Unit>();
         if (_side == EUnitSide.Enemy)

@@ -61,7 +61,7 @@ public class DungeonTests
         Assert.DoesNotContain(DungeonManager.selectedHeros, h => DicHero.dicData[h].position == banned);
 
         WaitFor(ResultShown, 400);
-        int grade = DungeonManager.currentDungeonGrade1, relic = DungeonManager.rewardId, count = DungeonManager.rewardCount;
+        int grade = DungeonManager.currentDungeonGrade, relic = DungeonManager.rewardId, count = DungeonManager.rewardCount;
         Assert.True(grade > 1);
         Assert.Equal(5 * grade, count);
         Assert.Contains(relic, DicDungeon.dicData[id][0].dropRelics);
@@ -87,7 +87,7 @@ public class DungeonTests
         Assert.Equal(5, TicketManager.ins.GetDungunTicket());
 
         WaitFor(ResultShown, 400);
-        int relic = DungeonManager.rewardId, count = DungeonManager.rewardCount, grade = DungeonManager.currentDungeonGrade1;
+        int relic = DungeonManager.rewardId, count = DungeonManager.rewardCount, grade = DungeonManager.currentDungeonGrade;
         int before = RelicManager.ins.GetCurrentPiece(relic);
         // The result board: the grade reached, its reward, and the jem price of taking it twice.
         var board = Screen();
@@ -209,7 +209,7 @@ public class DungeonTests
         Assert.Contains(DicMsg.ToMsg(20337), Do("click UiBtn.OnClick\nscreen"));
         Do("click UiAsk.BtnYes\nwait 3");
         Assert.True(ResultShown());
-        Assert.Equal(1, DungeonManager.currentDungeonGrade1);
+        Assert.Equal(1, DungeonManager.currentDungeonGrade);
         Assert.Equal(5, DungeonManager.rewardCount);
     }
 

@@ -170,13 +170,13 @@ public class HeroTests
         dm.PlusGradeStone(300 - dm.gradeStone);
         Assert.Contains("[UiHeroDetail_Grade_Ask]", Do("click UiHeroDetail.BtnGradeUp\nscreen"));
         Do("click UiHeroDetail_Grade_Ask.BtnOk\nwait 5");
-        Assert.Equal(2, dm.GetUnitRating1(Hwang));
+        Assert.Equal(2, dm.GetUnitRating(Hwang));
         Assert.Equal("0", dm.gradeStone.ToString());
         Assert.DoesNotContain("[UiHeroDetail_GradeUp_Panel]", Do("screen"));   // the rating-up panel has played and closed
 
         // Without stones it fails with nothing spent.
         Do("click UiHeroDetail.BtnGradeUp\nclick UiHeroDetail_Grade_Ask.BtnOk\nwait 5");
-        Assert.Equal(2, dm.GetUnitRating1(Hwang));
+        Assert.Equal(2, dm.GetUnitRating(Hwang));
         Assert.Contains("[UiAsk]", Do("screen"));
         Do("click UiAsk.BtnYes");
 

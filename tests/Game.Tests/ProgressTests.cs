@@ -200,7 +200,7 @@ public class ProgressTests
         var screen = GameRun.Do("screen");
         Assert.Contains("[UiQuest]", screen);
         var quest = QuestManager.ins.GetQuestItem(2);
-        Assert.Equal(QuestState.PLAYING, quest.questState1);
+        Assert.Equal(QuestState.PLAYING, quest.questState);
         // Its row: title, progress and reward; in progress, it shows the instant complete's jem price, not the gain button.
         var row = GameRun.Window(screen, "resItem(Clone)02");
         Assert.Contains("title/target1: " + DicQuest.GetTitle(2), row);
@@ -212,7 +212,7 @@ public class ProgressTests
         int hero = DataManager.ins.equipHero1[0];
         DataManager.ins.PlusGold(new BigInt(1000000), false);
         for (int i = 0; i < 10; i++) IxvedexHero.LevelUpgrade(hero);
-        Assert.Equal(QuestState.WAIT_GAIN, quest.questState1);
+        Assert.Equal(QuestState.WAIT_GAIN, quest.questState);
         row = GameRun.Window(GameRun.Do("screen"), "resItem(Clone)02");
         Assert.Contains("(10 / 10)", row);
         Assert.Contains("state/target1/gain/target1: x" + QuestManager.ins.GetRewardCount(2), row);
@@ -221,7 +221,7 @@ public class ProgressTests
         var sp = DataManager.ins.skillPoint;
         var stone = DataManager.ins.gradeStone;
         GameRun.Do("click UiQuest.TryGainAll\nwait 1");
-        Assert.Equal(QuestState.WAIT_RESET, quest.questState1);
+        Assert.Equal(QuestState.WAIT_RESET, quest.questState);
         Assert.Contains("state/target3/timer/target1: 23:59:", GameRun.Window(GameRun.Do("screen"), "resItem(Clone)02"));
         Assert.True(DataManager.ins.skillPoint == sp + new BigInt(10) || DataManager.ins.gradeStone == stone + new BigInt(30));
         Assert.Contains("[UiItemsGet]", GameRun.Do("screen"));
@@ -239,28 +239,28 @@ public class ProgressTests
         var quest = QuestManager.ins.GetQuestItem(9);
         Row<UiQuestItem>(i => i.index == 9).BtnCompleteJem();
         GameRun.Do("click UiAsk.BtnYes");
-        Assert.Equal(QuestState.PLAYING, quest.questState1);
+        Assert.Equal(QuestState.PLAYING, quest.questState);
         Assert.Contains(DicMsg.ToMsg(20153), GameRun.Do("screen"));
 
         GameRun.Do("click UiAsk.BtnYes");
         DataManager.ins.PlusJewel(quest.final_complete_jam);
         Row<UiQuestItem>(i => i.index == 9).BtnCompleteJem();
         GameRun.Do("click UiAsk.BtnYes");
-        Assert.Equal(QuestState.WAIT_GAIN, quest.questState1);
+        Assert.Equal(QuestState.WAIT_GAIN, quest.questState);
         Assert.Equal(0, (int)DataManager.ins.jewel);
 
         // A gained quest waits 24 h; skipping the wait costs the remaining time / 2160 s in jem (40).
         Row<UiQuestItem>(i => i.index == 9).BtnGainReward();
-        Assert.Equal(QuestState.WAIT_RESET, quest.questState1);
+        Assert.Equal(QuestState.WAIT_RESET, quest.questState);
         DataManager.ins.PlusJewel(39);
         Row<UiQuestItem>(i => i.index == 9).BtnResetQuest();
         GameRun.Do("click UiAsk.BtnYes");
-        Assert.Equal(QuestState.WAIT_RESET, quest.questState1);
+        Assert.Equal(QuestState.WAIT_RESET, quest.questState);
         GameRun.Do("click UiAsk.BtnYes");
         DataManager.ins.PlusJewel(1);
         Row<UiQuestItem>(i => i.index == 9).BtnResetQuest();
         GameRun.Do("click UiAsk.BtnYes");
-        Assert.Equal(QuestState.PLAYING, quest.questState1);
+        Assert.Equal(QuestState.PLAYING, quest.questState);
         Assert.Equal(0, (int)DataManager.ins.jewel);
     }
 
@@ -339,12 +339,12 @@ public class ProgressTests
         for (int i = 0; i < 10; i++) IxvedexHero.LevelUpgrade(hero);
         DataManager.ins.PlusJewel(QuestManager.ins.GetQuestItem(9).final_complete_jam);
         GameRun.Do("click resItem(Clone)09/UiQuestItem.BtnCompleteJem\nclick UiAsk.BtnYes");
-        Assert.Equal(QuestState.WAIT_GAIN, QuestManager.ins.GetQuestItem(9).questState1);
+        Assert.Equal(QuestState.WAIT_GAIN, QuestManager.ins.GetQuestItem(9).questState);
         var sp = DataManager.ins.skillPoint;
         var stone = DataManager.ins.gradeStone;
         GameRun.Do("click resItem(Clone)02/UiQuestItem.BtnGainReward\nwait 1");
-        Assert.Equal(QuestState.WAIT_RESET, QuestManager.ins.GetQuestItem(2).questState1);
+        Assert.Equal(QuestState.WAIT_RESET, QuestManager.ins.GetQuestItem(2).questState);
         Assert.True(DataManager.ins.skillPoint == sp + new BigInt(10) || DataManager.ins.gradeStone == stone + new BigInt(30));
-        Assert.Equal(QuestState.WAIT_GAIN, QuestManager.ins.GetQuestItem(9).questState1);
+        Assert.Equal(QuestState.WAIT_GAIN, QuestManager.ins.GetQuestItem(9).questState);
     }
 }

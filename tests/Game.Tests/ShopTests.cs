@@ -216,8 +216,8 @@ public class ShopTests
         Assert.DoesNotContain("{", ask);
         GameRun.Do("click UiAsk.BtnNo\nwait 1");
         // A tenth of the offline gold for the hour (the float clock may make it a hair short of it: one castle interval less).
-        var gold = OfflineManager.CalOfflineRewardGold1(3600, 1) / (BigInt)10;
-        var least = OfflineManager.CalOfflineRewardGold1(3599, 1) / (BigInt)10;
+        var gold = OfflineManager.CalOfflineRewardGold(3600, 1) / (BigInt)10;
+        var least = OfflineManager.CalOfflineRewardGold(3599, 1) / (BigInt)10;
         var before = DataManager.ins.gold;
         GameRun.Do("click UiOfflineReward.BtnGainNormal");
         var given = DataManager.ins.gold - before;

@@ -1,4 +1,4 @@
-// The start: does the Unity player's part (DESIGN, The start). It holds what each scene holds, one object a class
+// The start: does the Unity player's part. It holds what each scene holds, one object a class
 // ("Parent/Class": under a placeholder parent, as UiBtnRebirth sits in its scene, or under a path in an object listed before; "Class.field=Value": a field the scene sets, a list of objects by the paths of objects listed before, comma-separated; "Class+Other": two components on one object),
 // and hands the lists to the stand-in player, which runs the frames and the commands read from standard input.
 // UNITY_DATA, when set, is Application.persistentDataPath (where PlayerPrefs and saves go).

@@ -103,7 +103,7 @@ public static class GameRun
         return text.Replace("\n", "\\n");
     }
 
-    // A new player's way from the title into the Game scene (DESIGN's example).
+    // A new player's way from the title into the Game scene (the README's example).
     public static void ToGame(string userName)
     {
         Do(@"wait 10

@@ -288,7 +288,7 @@ public class AntItem2 : MonoBehaviour
             return;
         } 
 
-        holdItem = (GameObject)Instantiate( goSource, transform);
+        holdItem = Instantiate( goSource, transform);
     }
 
     public static string ToResourceName( ItemType _type )

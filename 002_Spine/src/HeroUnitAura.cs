@@ -77,7 +77,7 @@ public class HeroUnitAura : MonoBehaviour
 		if (mLastUnitRating != 1)
 		{
 			GameObject original = Resources.Load<GameObject>("Prefabs/Aura/" + GetAuraPrefabName());
-			mHoldAura = Object.Instantiate(original, _tn) as GameObject;
+			mHoldAura = Object.Instantiate(original, _tn);
 		}
 	}
 

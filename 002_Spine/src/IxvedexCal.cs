@@ -105,7 +105,7 @@ public class IxvedexCal
 		BigInt loopStar = 0;
 		if (GameInfo.gameMode == GameMode.SingleBattle)
 		{
-			loopStar = (int)DataManager.ins.mainStageLoopCount;
+			loopStar = DataManager.ins.mainStageLoopCount;
 			if (IxvedexStage.IsLoopStage(_stage))
 			{
 				loopStar += IxvedexStage.LoopStageToEnemyStar(_stage);
@@ -166,7 +166,7 @@ public class IxvedexCal
 		BigInt loopStar = 0;
 		if (GameInfo.gameMode == GameMode.SingleBattle)
 		{
-			loopStar = (int)DataManager.ins.mainStageLoopCount;
+			loopStar = DataManager.ins.mainStageLoopCount;
 			if (IxvedexStage.IsLoopStage(_stage))
 			{
 				loopStar += IxvedexStage.LoopStageToEnemyStar(_stage);

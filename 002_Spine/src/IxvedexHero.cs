@@ -224,7 +224,7 @@ public class IxvedexHero : MonoBehaviour
     /// </summary>
     public static eDamageSchool GetBaseDamageSchool(int _heroId, int _unitRating)
     {
-        return (eDamageSchool)DicHero.dicData[_heroId].dicInfoByRating[_unitRating].baseDamageSchool;
+        return DicHero.dicData[_heroId].dicInfoByRating[_unitRating].baseDamageSchool;
     }
 
     /// <summary>

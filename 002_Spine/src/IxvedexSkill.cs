@@ -637,7 +637,7 @@ public class IxvedexSkill
         {
             int order1Skill = DicSkillOrder.dicData[order1stSkillId].skill_id;
 
-            if ((int) order1Skill == (int) ESkill.COMBO_ATTACK || (int) order1Skill == (int) ESkill.ATK_CANCEL_CASTING)
+            if (order1Skill == (int) ESkill.COMBO_ATTACK || order1Skill == (int) ESkill.ATK_CANCEL_CASTING)
             {
                 return true;
             }
@@ -647,7 +647,7 @@ public class IxvedexSkill
         {
             int order2Skill = DicSkillOrder.dicData[order2ndSkillId].skill_id;
 
-            if ((int) order2Skill == (int) ESkill.COMBO_ATTACK || (int) order2Skill == (int) ESkill.ATK_CANCEL_CASTING)
+            if (order2Skill == (int) ESkill.COMBO_ATTACK || order2Skill == (int) ESkill.ATK_CANCEL_CASTING)
             {
                 return true;
             }

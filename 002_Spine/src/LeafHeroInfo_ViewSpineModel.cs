@@ -43,14 +43,14 @@ public class Leaf_HeroInfo_ViewSpineModel : MonoBehaviour
 		GameObject _bodyOrigin = UnitManager.ins.GetResourceHero(_heroId);
 
 
-		GameObject _body = (GameObject)Instantiate(_bodyOrigin, transform);
+		GameObject _body = Instantiate(_bodyOrigin, transform);
 		_body.transform.localScale = Vector3.one;
 		_body.transform.localPosition = Vector3.zero;
 
 		// Puts the new model on the UI layer so the NGUI camera renders it.
 		NGUITools.SetChildLayer(transform, (int)GameSetting.Layer_UI);
 
-		UnitAnimator _animator = _body.AddComponent<UnitAnimator>() as UnitAnimator;
+		UnitAnimator _animator = _body.AddComponent<UnitAnimator>();
 		_animator.Init();
 
 		_animator.PlayUnscaleAnimation();

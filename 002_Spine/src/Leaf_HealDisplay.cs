@@ -72,10 +72,10 @@ public class Leaf_HealDisplay : MonoBehaviour
             items[i].transform.localScale = Vector3.zero;
 
             // Characters start 0.2 s apart and each takes 0.4 s, so digit 3 starts at 0.4 s.
-            _seq.Insert((float)i * 0.2f,
+            _seq.Insert(i * 0.2f,
                 items[i].transform.DOMove(vTargetPosOrg, 0.4f).SetRelative(false).SetEase(Ease.OutBack));
 
-            _seq.Insert((float)i * 0.2f,
+            _seq.Insert(i * 0.2f,
                 items[i].transform.DOScale(Vector3.one, 0.4f).SetRelative(false).SetEase(Ease.OutBack));
         }
 

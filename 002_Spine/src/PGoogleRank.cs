@@ -58,7 +58,7 @@ public class PGoogleRank : MonoBehaviour {
 
 				// The payload is an object array: [0] the IScore[] scores, [1] a
 				// userID-to-userName dictionary.
-				_result.SetSuccess(new object[] { _data.Scores, (object)_listUserNameByID }, 0);
+				_result.SetSuccess(new object[] { _data.Scores, _listUserNameByID }, 0);
 				PResult.Toss(mOnLoadScore, _result);
 			});
 		}

@@ -38,7 +38,7 @@ public class PUtil
     public static GameObject InstanceGameObject(string path)
     {
         GameObject o = (GameObject)Resources.Load(path);
-        return GameObject.Instantiate(o) as GameObject;
+        return GameObject.Instantiate(o);
     }
 
     /// <summary>
@@ -52,13 +52,13 @@ public class PUtil
 
     public static GameObject InstanceGameObject(GameObject res, Transform parent)
     {
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(res, parent);
+        GameObject go = UnityEngine.Object.Instantiate(res, parent);
         return go;
     }
 
     public static GameObject InstanceGameObject(GameObject res)
     {
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(res);
+        GameObject go = UnityEngine.Object.Instantiate(res);
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
         return go;
@@ -518,7 +518,7 @@ public class PUtil
         }
 
         int minute = (int)(time / 60);
-        int hour = (int)(minute / 60);
+        int hour = minute / 60;
         minute -= (hour * 60);
 
         StringBuilder sb = new StringBuilder();

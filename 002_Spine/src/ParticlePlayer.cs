@@ -13,7 +13,7 @@ public class ParticlePlayer : MonoBehaviour
 
     public static ParticlePlayer Create(ParticlePlayer _pp)
     {
-        GameObject trunObj = (GameObject)Object.Instantiate(_pp.gameObject);
+        GameObject trunObj = Object.Instantiate(_pp.gameObject);
 
         return trunObj.GetComponent<ParticlePlayer>();
     }
@@ -32,7 +32,7 @@ public class ParticlePlayer : MonoBehaviour
 
     public static void Play(ParticlePlayer _pp, Vector3 _position, bool _autoKill = true)
     {
-        GameObject trunObj = (GameObject)Object.Instantiate(_pp.gameObject);
+        GameObject trunObj = Object.Instantiate(_pp.gameObject);
         trunObj.transform.position = _position;
         trunObj.GetComponent<ParticlePlayer>().Play(_autoKill);
     }

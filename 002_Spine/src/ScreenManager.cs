@@ -28,7 +28,7 @@ public class ScreenManager : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         screenSizeX = ratio * PGameCam.ins.cam.orthographicSize;
 
         Init_LeftRightBox();
@@ -38,7 +38,7 @@ public class ScreenManager : MonoBehaviour
 
     void Init_LeftRightBox()
     {
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         screenLeft.position = new Vector3(ratio * PGameCam.ins.cam.orthographicSize * -1, 0, 0);
         screenRight.position = new Vector3(ratio * PGameCam.ins.cam.orthographicSize, 0, 0);
 

@@ -45,7 +45,7 @@ public abstract class Skill : MonoBehaviour {
 	/// </summary>
 	public static void OneShotEffect(GameObject _resEffectObject, float _killTime, Vector3 _position) {
 	
-		var go = Instantiate(_resEffectObject) as GameObject;
+		var go = Instantiate(_resEffectObject);
 		go.SetActive(true);
 		
 		go.transform.position = _position;

@@ -26,7 +26,7 @@ public class Skill_LeaderPositionBonusAtk : Skill
         transform.SetParent(mTarget.transform);
         transform.localPosition = Vector3.zero;
         // The particle is created once and only shown or hidden afterwards.
-        mHoldParticle = GameObject.Instantiate(particleRes, mTarget.body) as GameObject;
+        mHoldParticle = GameObject.Instantiate(particleRes, mTarget.body);
         HideParticle();
         
         mTarget.actionNotice.Add(OnHeroNotice);

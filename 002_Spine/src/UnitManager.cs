@@ -93,7 +93,7 @@ public class UnitManager : MonoBehaviour
             (IxvedexHero.GetHeroPrefabName(iH.id));
 
         // Units are parented to this manager, so their world positions follow its transform.
-        GameObject objChild     = Instantiate(resObj, this.transform) as GameObject;
+        GameObject objChild     = Instantiate(resObj, this.transform);
         
         HeroUnit hUnit          = objChild.AddComponent<PlayerUnit>();
         // Writing the slot replaces any unit already there; the earlier unit is not destroyed or
@@ -206,7 +206,7 @@ public class UnitManager : MonoBehaviour
             GameObject resObj = ResourcesManager.ins.LoadFromMainAsset_Character
                 (IxvedexHero.GetHeroPrefabName(iH.id));
 
-            GameObject objChild = Instantiate(resObj, this.transform) as GameObject;
+            GameObject objChild = Instantiate(resObj, this.transform);
 
             HeroUnit hUnit = objChild.AddComponent<PlayerUnit>();
             hUnit.unitRating = DataManager.ins.GetUnitRating(iH.id);
@@ -355,7 +355,7 @@ public class UnitManager : MonoBehaviour
         InfoHero iH      = DicHero.dicData[_id];
         GameObject resObj = ResourcesManager.ins.LoadFromMainAsset_Character
             (IxvedexHero.GetHeroPrefabName(iH.id));
-        GameObject objChild = Instantiate(resObj, this.transform) as GameObject;
+        GameObject objChild = Instantiate(resObj, this.transform);
 
         HeroUnit hUnit   = objChild.AddComponent<EnemyUnit>();
         objChild.transform.position = _startPosition;

@@ -52,7 +52,7 @@ public class UnitSkillPlayer_18 : UnitSkillPlayer
 
     void PlayTargetRing()
     {
-        GameObject _e = (GameObject)Instantiate(resTargetRing);
+        GameObject _e = Instantiate(resTargetRing);
         _e.transform.position = Unit.AveragePositionForTargetRing(GetFirstTargets());
         _e.SetActive(true);
     }
@@ -98,7 +98,7 @@ public class UnitSkillPlayer_18 : UnitSkillPlayer
 
     void PlayHitEffect()
     {
-        GameObject _e = (GameObject)Instantiate(resHitEffect);
+        GameObject _e = Instantiate(resHitEffect);
         _e.transform.position = Unit.AveragePositionForTargetRing(GetFirstTargets());
         _e.SetActive(true);
     }

@@ -83,9 +83,9 @@ public class UnitSkillPlayer_20a : UnitSkillPlayer
         if (resActionEffect != null)
         {
             if( actionEffectHold )
-                mActionEffectHolder = (GameObject)Instantiate(resActionEffect, transform);
+                mActionEffectHolder = Instantiate(resActionEffect, transform);
             else
-                mActionEffectHolder = (GameObject)Instantiate(resActionEffect);
+                mActionEffectHolder = Instantiate(resActionEffect);
 
             mActionEffectHolder.transform.position = GetPosition(unit, actionEffectPositionType);
             mActionEffectHolder.SetActive(true);

@@ -84,9 +84,9 @@ public class UnitSkillPlayer_20b : UnitSkillPlayer
         if (resActionEffect != null)
         {
             if( actionEffectHold )
-                mActionEffectHolder = (GameObject)Instantiate(resActionEffect, transform);
+                mActionEffectHolder = Instantiate(resActionEffect, transform);
             else
-                mActionEffectHolder = (GameObject)Instantiate(resActionEffect);
+                mActionEffectHolder = Instantiate(resActionEffect);
 
             mActionEffectHolder.transform.position = GetPosition(unit, actionEffectPositionType);
             mActionEffectHolder.SetActive(true);

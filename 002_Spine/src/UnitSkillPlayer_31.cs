@@ -26,7 +26,7 @@ public class UnitSkillPlayer_31 : UnitSkillPlayer
             PSoundManager.ins.PlayOneShot(clipHitEffect);
 
             // 이펙트
-            GameObject _e = (GameObject)Instantiate(resHitEffect);
+            GameObject _e = Instantiate(resHitEffect);
             // Placed at the point stored by the casting state, not at the targets.
             _e.transform.position = unit.fsmSkillCasting.lastCastingEffectPoint;
             _e.SetActive(true);

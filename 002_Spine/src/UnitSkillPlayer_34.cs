@@ -60,7 +60,7 @@ public class UnitSkillPlayer_34 : UnitSkillPlayer
         // 이펙트
         if (resStartEffect != null)
         {
-            GameObject _e = (GameObject)Instantiate(resStartEffect);
+            GameObject _e = Instantiate(resStartEffect);
             // Uses the ring point stored by the casting state.
             _e.transform.position = unit.fsmSkillCasting.lastTargetRingPoint;
             _e.SetActive(true);

@@ -305,7 +305,7 @@ public class GameSpeed : MonoBehaviour {
             SetSpeed( _gameSpeed );
             StopAllCoroutines();
             // The end time is set from the stored balance each entry, so time spent in the
-            // background is charged when ChangeStateAuto reruns on resume.
+            // background is not charged: the pause recorded the balance, as the shop boosts do.
             mEndTime = PRealDate.Time.AddSeconds( GetCurrentRemainTime() );
 
             onChanged();

@@ -105,13 +105,11 @@ public class UiShopAsk : MonoBehaviour
                 break;
         }
     }
-    bool mSuperBlindOn;
     void Out_BringIn()
     {
         StopAllCoroutines();
-        if (mSuperBlindOn)
+        if (UiSuperBlind.ins.IsOnwer(gameObject))
         {
-            mSuperBlindOn = false;
             UiSuperBlind.ins.DissMiss(gameObject);
         }
     }
@@ -148,10 +146,8 @@ public class UiShopAsk : MonoBehaviour
         // The super blind covers the popup only while the open animation plays, so input during it
         // is ignored.
         UiSuperBlind.ins.BringIn(gameObject);
-        mSuperBlindOn = true;
         anim.SetTrigger("bring_in");
         yield return new WaitForSecondsRealtime(PUtil.GetAnimationLength(anim, "bring_in"));
-        mSuperBlindOn = false;
         UiSuperBlind.ins.DissMiss(gameObject);
     }
     /// <summary>

@@ -45,7 +45,7 @@ public class Leaf_HeroInfo_Switch : MonoBehaviour, Leaf_HeroInfo
 			{
 				//처음인 경우
 				mActive = true;
-				StartCoroutine(UpdateRoutine(_heroId));
+				StartCoroutine(UpdateRoutine());
 			}
 			else
 			{
@@ -129,7 +129,7 @@ public class Leaf_HeroInfo_Switch : MonoBehaviour, Leaf_HeroInfo
 	/// Rechecks every 0.5 s in real time, so the switch follows resource changes without a push
 	/// event; runs until disabled.
 	/// </summary>
-	IEnumerator UpdateRoutine(int _heroId)
+	IEnumerator UpdateRoutine()
 	{
 		while(true )
 		{

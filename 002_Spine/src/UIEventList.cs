@@ -96,7 +96,8 @@ public class UIEventList : MonoBehaviour
                 CompleteChecks[i].SetActive(true);
                 CompleteChecks[i].GetComponent<Animator>().SetTrigger("play");
             }
-            StartCoroutine(CoItemReward());
+            // Runs on PUi, so closing this window before the pop-up it waits for keeps the reward.
+            PUi.ins.StartCoroutine(CoItemReward());
         }
     }
 

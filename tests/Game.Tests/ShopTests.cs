@@ -425,6 +425,15 @@ public class ShopTests
         UiLoginReward.ins.In_BringIn(true);
         GameRun.Do("wait 1\nclick UiLoginReward.BtnClose\nwait 1");
         Assert.Equal(stones + 300 + 600, DataManager.ins.gradeStone);
+        // A claimed login reward's pop-up holds the stones back; closing the list first loses none.
+        GameRun.Do("click UiItemsGet.BtnClose\nclick UIEventList.BtnClose");
+        PRealDate.DebugAddDay(1);
+        UiLoginReward.ins.In_BringIn();
+        GameRun.Do("wait 1\nclick UiLoginReward.BtnClose\nwait 1");
+        stones = DataManager.ins.gradeStone;
+        screen = GameRun.Do("click UIEventList.BtnClose\nclick UiItemsGet.BtnClose\nwait 1\nscreen");
+        Assert.Equal(stones + 900, DataManager.ins.gradeStone);
+        Assert.Contains("lbCount: 900", screen);
     }
 
     [Fact]

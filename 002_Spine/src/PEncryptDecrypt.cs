@@ -86,7 +86,8 @@ public class PEncryptDecrypt
         CryptoStream csDecrypt = new CryptoStream(msDecrypt, cryptor, CryptoStreamMode.Read);
 
         csDecrypt.Read(orgintext, 0, orgintext.Length);
-        return Encoding.UTF8.GetString(orgintext);
+        // Zeros padding is not removed by the decryptor, so the zero bytes after the text go here.
+        return Encoding.UTF8.GetString(orgintext).TrimEnd('\0');
 
     }
 
